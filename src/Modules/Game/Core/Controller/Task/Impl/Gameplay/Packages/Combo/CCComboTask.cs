@@ -1,0 +1,26 @@
+using Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.Base;
+using Modules.Game.Core.Context;
+using Modules.Game.Core.Data.Types.Enum.Package;
+
+namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.Combo
+{
+    /// <summary>
+    /// Combo of two clusters; base handling, scores placed at the cursor.
+    /// </summary>
+    public class CCComboTask : ActionPackageTask
+    {
+        public CCComboTask(GameContext gameContext) : base(gameContext)
+        {
+
+        }
+
+        #region Overrides
+        protected override void Initialize()
+        {
+            base.Initialize();
+
+            _packageScoresType = PackageScoresHandlingType.CursorCenter;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,10 @@
+namespace Modules.UI.Base
+{
+    /// <summary>
+    /// Canvas view that keeps its orientation from the orientation base.
+    /// </summary>
+    public class UICanvasView : UIOrientationControlView
+    {
+
+    }
+}

@@ -1,0 +1,11 @@
+using Modules.UI.Base;
+
+namespace Modules.UI.Controls.Menu.Panels
+{
+    /// <summary>
+    /// Background view with no behaviour of its own.
+    /// </summary>
+    public class PanelBackground : UIOrientationControlView
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace RGPlugins.Utilities
+{
+    /// <summary>
+    /// Device info should be derived with DeviceInfoAndroid or DeviceInfoIOS or others
+    /// </summary>
+    public class DeviceInfo : DeviceInfoAndroid { }
+}

@@ -1,0 +1,14 @@
+using m3core.v3.game.api;
+using m3core.v3.type;
+
+namespace m3core.v3.package {
+  public class ActionUnitSub {
+    public TypeModified typeModified;
+    public int numberPoint;
+    public GSubstrate substrate;
+
+    public int score {
+      get { return numberPoint; }
+    }
+  }
+}

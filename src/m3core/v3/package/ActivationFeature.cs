@@ -1,0 +1,15 @@
+using m3core.v3.game.api;
+using m3core.v3.package;
+using m3core.v3.type;
+
+namespace m3core.v3.package {
+  public class ActivationFeature {
+    public Package package;
+    public bool recordScore;
+    public int numberIteration;
+
+    public TypeActionPackage packageType;
+    public TypePower powerType;
+    public TypeMatchShape matchType;
+  }
+}

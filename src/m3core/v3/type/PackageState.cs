@@ -1,0 +1,12 @@
+namespace m3core.v3.type
+{
+    public enum PackageState
+    {
+        /// <summary>
+        /// NO marks the absence of a package state.
+        /// </summary>
+        NO,
+        ACTIVE,
+        PASSIVE
+    }
+}

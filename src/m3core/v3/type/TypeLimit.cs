@@ -1,0 +1,10 @@
+namespace m3core.v3.type
+{
+    public enum TypeLimit
+    {
+        /// <summary>
+        /// Whether a level is limited by moves or by time.
+        /// </summary>
+        STEP, TIME
+    }
+}
