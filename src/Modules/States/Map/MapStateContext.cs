@@ -15,6 +15,9 @@ namespace Modules.States.Map
         OpenningLocation = 3,
 
         ScrollBack = 4,
-        ScrollForward = 5
+        ScrollForward = 5,
+
+        LevelUnlocked = MoveToNextLevel,
+        LevelComplete = StayOnCurrentLevel
     }
 }

@@ -18,5 +18,8 @@ namespace Modules.UI.Controls.Common.Panels.Goal.Items
         JarTrogglehumper = 7,
         Boots         = 8,
         Floor         = 9,
+        ClearFloor    = Floor,
+
+        Total         = 10,
     }
 }
