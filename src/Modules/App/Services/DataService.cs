@@ -1155,7 +1155,7 @@ namespace Modules.App.Services
         /// <summary>
         /// Updates the player coins, for logged player and local player.
         /// </summary>
-        public void UpdateCoins(Action OnSuccess, Action<int> OnFail = null)
+        public void UpdateCoins(Action OnSuccess = null, Action<int> OnFail = null)
         {
             _sqlDataService.UpdatePlayer(_playerModel.CurrentPlayer);
             if (NetworkService.IsConnect() && _playerModel.CurrentPlayer.IsLoggedFb)
@@ -1187,7 +1187,7 @@ namespace Modules.App.Services
         /// <summary>
         /// Updates the power ups, for logged player and local player.
         /// </summary>
-        public void UpdatePowerUps(Action OnSuccess, Action<int> OnFail = null)
+        public void UpdatePowerUps(Action OnSuccess = null, Action<int> OnFail = null)
         {
             _sqlDataService.UpdatePlayer(_playerModel.CurrentPlayer);
             if (NetworkService.IsConnect() && _playerModel.CurrentPlayer.IsLoggedFb)

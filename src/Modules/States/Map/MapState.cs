@@ -278,7 +278,7 @@ namespace Modules.States.Map
             for (int i = 0, len = _locationModel.Levels.Length; i < len; i++)
             {
                 Level level = _locationModel.Levels[i];
-                List<Friend> friends = _locationModel.GetFriendsOnTheMapForLevel(level.LevelNumber);
+                List<Modules.App.Services.Facebook.FBFriend> friends = _locationModel.GetFriendsOnTheMapForLevel(level.LevelNumber);
 
                 MapLevelNode mapLevelNode = _mapLevelNodesPath.Add(level, friends);
                 mapLevelNode.SetPlayerPanel(level.IsLevelSelected, _playerModel.CurrentPlayer.FacebookAvatar);

@@ -14,6 +14,7 @@ using Modules.Environments;
 using Modules.Locations;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Const = Modules.App.Models.Types.Const;
 
 namespace Modules.App.Services.Game
 {

@@ -185,7 +185,7 @@ namespace Modules.App.Services.Network
             }, onFail));
         }
 
-        public void SetLevel(int levelID, System.Action onSuccess, System.Action<int> onFail = null)
+        public void SetLevel(int levelID, System.Action onSuccess = null, System.Action<int> onFail = null)
         {
             var url = string.Format("{0}/player/set-level", BaseServerURL);
             var request = new HTTP.Request("POST", url);
@@ -281,7 +281,7 @@ namespace Modules.App.Services.Network
             }, onFail));
         }
 
-        public void SetLevelScore(int levelID, int score, System.Action onSuccess, System.Action<int> onFail = null)
+        public void SetLevelScore(int levelID, int score, System.Action onSuccess = null, System.Action<int> onFail = null)
         {
             var url = string.Format("{0}/player/set-score", BaseServerURL);
             var request = new HTTP.Request("POST", url);

@@ -1,4 +1,5 @@
 using Modules.App.Domain;
+using m3core.v3.game;
 using Modules.App.Services.Network;
 using Modules.App.Services.Network.Response;
 using Modules.App.Services.SQLite.Wrap;

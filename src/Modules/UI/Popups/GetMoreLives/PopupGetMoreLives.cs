@@ -37,7 +37,7 @@ namespace Modules.UI.Popups.GetMoreLives
         [SerializeField]
         private Text _textDescription;
 
-        private App.Player _currentPlayer;
+        private Modules.App.Domain.Player _currentPlayer;
 
         public event Action AskFriendsClicked;
 
@@ -49,7 +49,7 @@ namespace Modules.UI.Popups.GetMoreLives
         /// Setup must run before ResourcesUpdate can read the player. Calling it again switches the
         /// popup to the new player.
         /// </summary>
-        public void Setup(App.Player currentPlayer, int priceRefillLives)
+        public void Setup(Modules.App.Domain.Player currentPlayer, int priceRefillLives)
         {
             _currentPlayer=currentPlayer;
 
