@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using m3core.v3.api;
 using m3core.v3.game.cmp;
-using m3core.v3.tools;
 
 namespace m3core.v3.cmp {
   /// <summary>

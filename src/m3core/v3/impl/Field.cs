@@ -1,6 +1,5 @@
 using m3core.v3.api;
 using m3core.v3.cmp;
-using m3core.v3.p2.impl.tile;
 using m3core.v3.type;
 using System.Collections.Generic;
 

@@ -208,7 +208,7 @@ namespace m3core.v3.impl
         private void decStep()
         {
             // Only a step-based limit is decreased; other limit types are not touched by swaps.
-            if (target.limitation.type == TypeLimitation.MAX_STEP)
+            if (target.limitation.type == TypeLimit.STEP)
             {
                 target.limitation.decValue();
             }

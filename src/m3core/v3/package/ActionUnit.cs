@@ -4,7 +4,7 @@ using m3core.v3.cmp;
 using m3core.v3.game.api;
 using m3core.v3.type;
 
-namespace m3core.v3.package {
+namespace m3core.v3.cmp {
   /// <summary>
   /// One recorded change for animation and scoring: an element, a substrate, or both.
   /// </summary>

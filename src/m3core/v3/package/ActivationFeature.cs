@@ -1,8 +1,7 @@
 using m3core.v3.game.api;
-using m3core.v3.package;
 using m3core.v3.type;
 
-namespace m3core.v3.package {
+namespace m3core.v3.cmp {
   public class ActivationFeature {
     public Package package;
     public bool recordScore;

@@ -1,6 +1,6 @@
 using m3core.v3.type;
 
-namespace m3core.v3.package {
+namespace m3core.v3.cmp {
   /// <summary>
   /// Booster activation data; performers lists the cells taking part.
   /// </summary>

@@ -1,7 +1,7 @@
 using m3core.v3.game.api;
 using m3core.v3.type;
 
-namespace m3core.v3.package {
+namespace m3core.v3.cmp {
   public class CursorUnit {
     public CursorUnit () { }
 

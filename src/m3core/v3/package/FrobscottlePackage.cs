@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace m3core.v3.package {
+namespace m3core.v3.cmp {
   /// <summary>
   /// A package whose units are split into three parts by their idx.
   /// </summary>

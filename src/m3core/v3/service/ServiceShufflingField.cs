@@ -64,7 +64,7 @@ namespace m3core.v3.service
 
                     IBox box = field.getBox(i, j);
                     if (box.element == null || 
-                        box.element.power != TypeElePower.POWER_NON ||
+                        box.element.power != TypePower.NO_POWER ||
                         !box.element.property.shuffling)
                     {
                         continue; 
@@ -444,7 +444,7 @@ namespace m3core.v3.service
             {
                 return false;
             }
-            if(box.element.power != TypeElePower.POWER_NON)
+            if(box.element.power != TypePower.NO_POWER)
             {
                 return false;
             }
@@ -515,7 +515,7 @@ namespace m3core.v3.service
                     {
                         continue;
                     }
-                    if(box.element.power != TypeElePower.POWER_NON)
+                    if(box.element.power != TypePower.NO_POWER)
                     {
                         continue;
                     }
@@ -1010,7 +1010,7 @@ namespace m3core.v3.service
                     IElement element = elements[i];
                     if (element.active == false &&
                         element.property.typeElement == TypeElement.JEWEL &&
-                        element.power == TypeElePower.POWER_NON)
+                        element.power == TypePower.NO_POWER)
                     {
                         result = sSearchStepMatch.findStepMatch(element.parent.position, false);
                         if (result != null)

@@ -7,6 +7,8 @@ namespace m3core.v3.type
         /// </summary>
         NO,
         ACTIVE,
-        PASSIVE
+        PASSIVE,
+        // name of an older version, still used by a caller
+        NONE = NO
     }
 }

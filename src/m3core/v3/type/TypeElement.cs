@@ -23,5 +23,7 @@ namespace m3core.v3.type
             , GRAB_1 
             , GRAB_2 
             , GRAB_3
+            // names of an older version, still used by some callers
+            , NONE = NO_TYPE, NONE_ELEMENT = NO_TYPE
     }
 }

@@ -11,5 +11,7 @@ namespace m3core.v3.type
         , PORTAL_IN 
         , DEPRECATED
         , PORTAL_OUT
+        // name of an older version, still used by a caller
+        , NON = DISABLE
     }
 }

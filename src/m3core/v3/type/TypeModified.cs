@@ -20,6 +20,9 @@ namespace m3core.v3.type
         // moved from UPDATE_PROPERTY
         SUBSTRATE,
 
-        DELETE
+        DELETE,
+
+        // a substrate unit that changed nothing
+        NEGATIVE
     }
 }

@@ -11,5 +11,7 @@ namespace m3core.v3.type
          , RECIPE_SPECIAL
          , CLEAR_FLOOR
          , STANDOFF
+         // names of an older version, still used by some callers
+         , COLLECTS = RECIPE, DEEPER = CLEAR_FLOOR
     }
 }

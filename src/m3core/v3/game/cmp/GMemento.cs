@@ -120,7 +120,7 @@ namespace m3core.v3.game.cmp
             target = core.target.CloneTarget();
             // Each memento extends its parent's progress history with its own value. Example: a
             // parent history of [0.1, 0.3] plus a current progress of 0.45 gives [0.1, 0.3, 0.45].
-            dynamic.Add(target.calculateProgress());
+            dynamic.Add((float)target.calculateProgress());
             // Marks must be cleared before the field is captured and moves are searched, so stale
             // marks do not enter the snapshot.
             core.resetElementsMarksInField();
@@ -360,7 +360,7 @@ namespace m3core.v3.game.cmp
             idxStep = 0;
             numberSpore = core.sFieldAnalyzer.numberSporeInField;
             this.target = (Target)core.target.Clone();
-            dynamic.Add(target.calculateProgress());
+            dynamic.Add((float)target.calculateProgress());
             core.resetElementsMarksInField();
             if (field == null)
             {

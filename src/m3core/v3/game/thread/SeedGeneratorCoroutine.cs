@@ -1,13 +1,10 @@
 using UnityEngine;
 using m3core.v3.game.cmp;
-using m3core.v3.game.cmp.sg;
 using m3core.v3.impl;
 using m3core.v3.type;
 using m3core.v3.api;
 using m3core.v3.cmp;
 using m3core.v3.service;
-using m3core.v3.game.bot.alg;
-using m3core.v3.service.def;
 
 namespace m3core.v3.game.thread
 {

@@ -2,10 +2,7 @@ using UnityEngine;
 using m3core.v3.game.cmp;
 using m3core.v3.impl;
 using m3core.v3.cmp;
-using m3core.v3.game.cmp.sg;
 using m3core.v3.service;
-using m3core.v3.game.bot.alg;
-using m3core.v3.service.def;
 
 namespace m3core.v3.game.thread
 {

@@ -3,7 +3,6 @@ using m3core.v3.game.cmp;
 using m3core.v3.impl;
 using System;
 using System.Collections.Generic;
-using m3core.v3.game.cmp.sg;
 using System.Threading;
 
 namespace m3core.v3.game.thread

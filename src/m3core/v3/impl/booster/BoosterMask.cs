@@ -86,7 +86,7 @@ namespace m3core.v3.impl.booster {
                         }
                         // With WEAK balance a removable element that stops boosters also ends the
                         // spread along this path, even when it was already busy.
-                        if (typeBalance == TypeBalance.WEAK && element.property.stopsBooster) {
+                        if (typeBalance == TypeBalancePower.BALANCE && element.property.stopsBooster) {
                             return;
                         }
                     }
