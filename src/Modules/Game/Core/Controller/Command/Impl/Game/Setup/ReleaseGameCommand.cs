@@ -24,7 +24,7 @@ namespace Modules.Game.Core.Controller.Command.Impl.Game.Setup
         public void Execute()
         {
             // Nothing to release if the game was never initialized.
-            if (_gameStateModel.State == GameStateType.NONE)
+            if (_gameStateModel.State == GameStateType.None)
             {
                 return;
             }

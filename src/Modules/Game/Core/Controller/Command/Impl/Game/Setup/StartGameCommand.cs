@@ -33,7 +33,7 @@ namespace Modules.Game.Core.Controller.Command.Impl.Game.Setup
         public void Execute(float delay)
         {
             // A start needs an initialized game.
-            if (_gameStateModel.State == GameStateType.NONE)
+            if (_gameStateModel.State == GameStateType.None)
             {
                 return;
             }
