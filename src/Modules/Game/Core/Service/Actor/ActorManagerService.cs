@@ -69,7 +69,7 @@ namespace Modules.Game.Core.Service.Actor
             return actor;
         }
 
-        public void Remove(GameActor actor, bool immediate)
+        public void Remove(GameActor actor, bool immediate = false)
         {
             if (actor == null)
             {

@@ -174,7 +174,7 @@ namespace Modules.Game.Core.Service.View {
             _actorManagerService.Remove(sprite, immediate);
         }
 
-        public void RemoveViewHindranceLock(ElementView view, bool immediate) {
+        public void RemoveViewHindranceLock(ElementView view, bool immediate = false) {
             var sprite = view.HindranceLock;
             if (sprite == null) {
                 return;
@@ -183,7 +183,7 @@ namespace Modules.Game.Core.Service.View {
             _actorManagerService.Remove(sprite, immediate);
         }
 
-        public void RemoveViewHindranceFreeze(ElementView view, bool immediate) {
+        public void RemoveViewHindranceFreeze(ElementView view, bool immediate = false) {
             var sprite = view.HindranceFreeze;
             if (sprite == null) {
                 return;
@@ -212,7 +212,7 @@ namespace Modules.Game.Core.Service.View {
             return view;
         }
 
-        public void RemoveView(ElementView view, bool immediate) {
+        public void RemoveView(ElementView view, bool immediate = false) {
             // Only the view itself is removed here; the element-to-view binding is not touched by
             // this method.
             _actorManagerService.Remove(view, immediate);
@@ -222,7 +222,7 @@ namespace Modules.Game.Core.Service.View {
         // Helper Methods
         // ---------------------------------------------------------------------
 
-        private void AddToView(ElementView view, Core.View.Actor.Base.GameActor actor, float sortingLayer) {
+        private void AddToView(ElementView view, Modules.Game.Core.View.Actor.Base.GameActor actor, float sortingLayer) {
             // The z value sets the draw order, so the gem, blocker, lock and freeze layers always
             // stack the same way whatever order they were added in.
             actor.SetLocalZ(sortingLayer);

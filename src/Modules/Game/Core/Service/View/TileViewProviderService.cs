@@ -260,7 +260,7 @@ namespace Modules.Game.Core.Service.View
             _actorManagerService.Remove( tileCell, immediate );
         }
 
-        public void RemoveViewBase( TileView view, Boolean immediate )
+        public void RemoveViewBase( TileView view, Boolean immediate = false )
         {
             SpriteActor tileBase = view.Base;
 

@@ -84,7 +84,7 @@ namespace Modules.Game.Test.Game.Controller
         /// <summary>
         /// Makes the same proxy call as StartGame.
         /// </summary>
-        public void RestartGame(float delay)
+        public void RestartGame(float delay = 0f)
         {   
             if (_debugSettings.LogEnabled) 
                 Debug.Log("RestartGame");
@@ -92,7 +92,7 @@ namespace Modules.Game.Test.Game.Controller
             _gameProxy.Start(delay);
         }
 
-        public void ContinueGame(float delay)
+        public void ContinueGame(float delay = 0f)
         {
             if (_debugSettings.LogEnabled) 
                 Debug.Log("ContinueGame");
@@ -147,7 +147,7 @@ namespace Modules.Game.Test.Game.Controller
             _gameProxy.CancelInput();
         }
 
-        public void StartTutorial(int step)
+        public void StartTutorial(int step = 0)
         {
             _gameProxy.StartTutorial(step);
         }
