@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using RG.Models;
-using RG.Config;
-using RG.Misc;
 using Modules.App.Services.Facebook;
 
 

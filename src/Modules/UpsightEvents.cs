@@ -1,5 +1,3 @@
-using RG.Config;
-using RG.Misc;
 
 namespace Modules
 {

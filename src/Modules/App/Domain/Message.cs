@@ -1,5 +1,4 @@
 using Modules.App.Services.Facebook;
-using Modules.App.Services.State.Domain;
 using Modules.App.Services.State.Types;
 using System.Collections.Generic;
 

@@ -5,7 +5,6 @@ namespace Modules.App.Services
     using Common.Tools.Singleton;
     using Models;
     using Domain;
-    using Models.Extension;
     using SQLite;
     using SQLite.Wrap;
     using UnityEngine;
@@ -18,7 +17,6 @@ namespace Modules.App.Services
     using State.Types;
     using m3core.v3.type;
     using m3core.v3.api;
-    using m3core.v3.helper;
 
     using Facebook;
     using Locations;

@@ -3,7 +3,6 @@ using Modules.App.Domain;
 using Modules.App.Services.State.Types;
 using Modules.Environments;
 using Modules.Game.Core.Context.Scope.Signals;
-using Modules.State.EventArgs;
 using Modules.States.Base;
 using Modules.UI.Windows.LoadingInGame;
 using m3core.v3.impl;

@@ -1,7 +1,6 @@
 #region Using Directives
 
 using DG.Tweening;
-using RG.Analytics;
 using System.Collections;
 using Modules.App.Domain;
 using Modules.App.Models.Types.Const;
@@ -11,10 +10,6 @@ using Modules.UI.Popups.Information;
 using Modules.UI.Popups.Synchronization;
 using Modules.UI.Windows.Menu;
 using UnityEngine;
-using Modules.App.Facebook;
-using Modules.App.Data;
-using Modules.App.Util;
-using Modules.UI.Drawers.Loading;
 
 #endregion
 

@@ -6,7 +6,6 @@ using Modules.States.Base;
 using Modules.UI.Controls.Preloader;
 using Modules.UI.Windows.Preloader;
 using UnityEngine;
-using Modules.App.Util;
 
 #endregion
 

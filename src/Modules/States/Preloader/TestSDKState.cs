@@ -6,9 +6,7 @@ using Common.Tools.Singleton;
 using Modules.App.Models.Types.Const;
 using Modules.App.Services.State.Types;
 using Modules.States.Base;
-using Modules.UI.Drawers.Preloader;
 using Modules.UI.Windows.Test;
-using Sample.ClassLibrary.App.Context.Types;
 using UnityEngine;
 
 #endregion

@@ -1,4 +1,3 @@
-using Common.Api.Types;
 
 namespace Modules.App.Domain.Types
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Modules.App.Models;
 using Modules.App.Context;
-using Modules.App.PickerGame.Score;
 using Modules.App.Services.Network;
 using UnityEngine;
 

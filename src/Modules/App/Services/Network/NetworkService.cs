@@ -7,8 +7,6 @@ using System.Collections.Generic;
 using Common.Tools.Singleton;
 using m3core.v3.impl;
 using Newtonsoft.Json;
-using RGSDK;
-using RGSDK.Debug;
 using UnityEngine.SocialPlatforms;
 using Modules.App.Context;
 using RGPlugins.Utilities;

@@ -1,7 +1,6 @@
 using System;
 using Modules.Characters.Base;
 using UnityEngine;
-using Common.Tools.Animators;
 
 namespace Modules.Characters.Impl.Friendly {
 /// <summary>

@@ -1,4 +1,3 @@
-using Common.Tools.Logger;
 using Modules.App.Models.Types.Const;
 using Modules.App.Services.Network;
 using Modules.App.Services.State.Types;

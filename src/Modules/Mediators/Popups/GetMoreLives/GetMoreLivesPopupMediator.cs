@@ -1,5 +1,4 @@
 using Common.Tools;
-using Common.Tools.Logger;
 using Modules.App.Context;
 using Modules.App.Models.Types.Const;
 using Modules.App.Services.Network;

@@ -4,21 +4,16 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using RG.DebugUtils;
-using RGPlugins.Logger;
 
 using Const = Modules.App.Models.Types.Const;
 
 using Modules.Mediators.Base;
 
 using Modules.App.Domain;
-using Modules.App.Services.Net.Rest;
-using Modules.App.Services.Sound;
 using Modules.App.Services.State.Types;
 using Modules.App.Services.Facebook;
 using Modules.App.Services.Network;
 
-using Modules.UI.Views;
 using Modules.UI.Popups.Messages;
 using Modules.UI.Controls.Common.Popups;
 using Modules.UI.Popups.Information;

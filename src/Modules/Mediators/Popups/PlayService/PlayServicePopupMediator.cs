@@ -1,4 +1,3 @@
-using RG.DebugUtils;
 
 using Modules.Mediators.Base;
 using Const = Modules.App.Models.Types.Const;

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Modules.UI.Base;
-using RGPlugins.Helpers;
 using App = Modules.App.Domain;
 
 namespace Modules.UI.Popups.GetMoreLives

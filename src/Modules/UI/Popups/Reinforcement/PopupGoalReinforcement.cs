@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using m3core.lib.csharp;
 using m3core.v3.cmp;
 using Modules.UI.Base;
 using Modules.UI.Controls.Common.Panels.Goal;

@@ -3,17 +3,14 @@ using System.Linq;
 using Common.Tools.Singleton;
 using m3core.v3.type;
 using Modules.App.Context;
-using Modules.App.Database.Player;
 using Modules.App.Domain;
 using Modules.App.Models;
 using Modules.App.Models.Types;
 using Modules.App.Models.Types.Const;
-using Modules.App.Services.SDK.Purchase.data;
 using Modules.App.Services.State.Types;
 using Newtonsoft.Json.Utilities;
 using RGPlugins;
 using Modules.App.Services.Network;
-using Modules.App.Services.Network.Interfaces;
 using UnityEngine;
 
 namespace Modules.App.Services.SDK.Analytics

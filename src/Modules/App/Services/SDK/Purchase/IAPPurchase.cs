@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Prime31;
-using Modules.App.Common;
 using Modules.App.Domain;
-using Modules.App.Services.Data;
 using Modules.App.Context;
-using Common.Tools.Log;
 using Common.Tools.Singleton;
 using Modules.App.Services.Network;
 using Modules.App.Services.SDK.Analytics;

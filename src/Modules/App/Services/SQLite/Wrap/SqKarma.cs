@@ -1,5 +1,4 @@
 using Modules.App.Services.Network;
-using Modules.Debugger;
 
 namespace Modules.App.Services.SQLite.Wrap
 {

@@ -1,5 +1,4 @@
 using m3core.v3.impl;
-using Modules.App.Config;
 using Newtonsoft.Json;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using m3core.v3.impl;
-using Modules.Debugger;
 using Newtonsoft.Json;
 using UnityEngine;
 
