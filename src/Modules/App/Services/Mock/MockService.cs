@@ -18,9 +18,9 @@ namespace Modules.App.Services.Mock
     public class MockService
     {
         /// <summary>
-        /// Levels in each chapter; chapter k holds levels (k-1)*3+1 .. k*3.
+        /// Number of levels in each chapter, in map order: levels 1-3, 4-5, 6-7 ... 14-15.
         /// </summary>
-        public const int LevelsInJourney = 3;
+        private static readonly int[] LevelsInJourney = { 3, 2, 2, 2, 2, 2, 2 };
 
         /// <summary>
         /// A locked chapter opens by itself three hours after its last level is won.
@@ -89,6 +89,7 @@ namespace Modules.App.Services.Mock
             JourneyModel journeyModel = MonoSingleton<AppContext>.Instance.JourneyModel;
 
             List<Journey> journeys = new List<Journey>();
+            int levelNumber = 1;
             for (int i = 0; i < JourneyOrder.Length; i++)
             {
                 Journey journey = new Journey();
@@ -96,10 +97,10 @@ namespace Modules.App.Services.Mock
                 journey.Number = i + 1;
                 journey.LocationType = LocationOrder[i];
                 journey.EnvironmentType = EnvironmentOrder[i];
-                journey.Levels = new int[LevelsInJourney];
-                for (int j = 0; j < LevelsInJourney; j++)
+                journey.Levels = new int[LevelsInJourney[i]];
+                for (int j = 0; j < journey.Levels.Length; j++)
                 {
-                    journey.Levels[j] = i * LevelsInJourney + j + 1;
+                    journey.Levels[j] = levelNumber++;
                 }
                 journey.IsBundled = false;
                 journey.IsHasLocker = i < JourneyOrder.Length - 1;
