@@ -10,8 +10,8 @@ namespace Modules.UI.Windows.Map
 {
 	/// <summary>
 	/// Map HUD over the location scene: level and portal nodes, resources (lives, coins), mail,
-	/// chapter buttons, Facebook and cheats. The resource, mail and dream-world panels exist once per
-	/// screen orientation; setters update every copy.
+	/// chapter buttons, Facebook and cheats. The resource and mail panels exist once per screen
+	/// orientation; setters update every copy.
 	/// </summary>
 	public class MapWindow : UIWindowView
 	{
@@ -44,7 +44,6 @@ namespace Modules.UI.Windows.Map
 		[SerializeField] private UICanvasView[] _panelsCanvases;
 		[SerializeField] private PanelResources[] _panelsResources;
 		[SerializeField] private PanelMail[] _panelsMail;
-		[SerializeField] private PanelDreamWorld[] _panelsDreamWorld;
 
 		[SerializeField] private CoinsFly _coinsFly;
 		[SerializeField] private GameObject _buttonCheats;
