@@ -42,25 +42,16 @@ public static class GoogleIAB
     }
 }
 
-/// <summary>The billing plugin's scene object: raises the store's answers on the frame loop.</summary>
-public class GoogleIABManager : MonoBehaviour
+/// <summary>The billing plugin's events; the store's answers are raised on the frame loop, after the call has returned.</summary>
+public static class GoogleIABManager
 {
     public static event Action<GooglePurchase> purchaseSucceededEvent;
     public static event Action<string, int> purchaseFailedEvent;
     public static event Action<string> consumePurchaseFailedEvent;
 
-    private static GoogleIABManager _instance;
-    private static readonly Queue<Action> Pending = new Queue<Action>();
-
     internal static void Post(Action answer)
     {
-        if (_instance == null)
-        {
-            var gameObject = new GameObject("GoogleIABManager");
-            DontDestroyOnLoad(gameObject);
-            _instance = gameObject.AddComponent<GoogleIABManager>();
-        }
-        Pending.Enqueue(answer);
+        Engine.Post(answer);
     }
 
     internal static void RaisePurchaseSucceeded(GooglePurchase purchase)
@@ -76,13 +67,5 @@ public class GoogleIABManager : MonoBehaviour
     internal static void RaiseConsumeFailed(string error)
     {
         consumePurchaseFailedEvent?.Invoke(error);
-    }
-
-    private void Update()
-    {
-        while (Pending.Count > 0)
-        {
-            Pending.Dequeue()();
-        }
     }
 }
