@@ -239,6 +239,11 @@ namespace Backend
             if (method == "POST" && path == "/auth/login")
             {
                 string deviceId = json.GetProperty("deviceID").GetString();
+                if (string.IsNullOrEmpty(deviceId))
+                {
+                    status = 400;
+                    return JsonSerializer.Serialize(new { error = "deviceID is missing" });
+                }
                 var player = Players.FirstOrDefault(p => p.DeviceId == deviceId) ?? NewPlayer(deviceId);
                 string newToken = Guid.NewGuid().ToString("N");
                 Tokens[newToken] = player;

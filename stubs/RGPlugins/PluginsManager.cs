@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using System.Text.Json;
 using RGPlugins.PricingTool;
 using RGPlugins.PushNotification;
@@ -69,11 +70,14 @@ namespace RGPlugins
             return _pricingItems;
         }
 
-        /// <summary>The text of a file the plugin keeps in the app's data folder, or null when there is none.</summary>
+        /// <summary>
+        /// The text of a file kept in the app's data folder, or null when there is none. The game writes
+        /// such files as the raw two bytes of each char, so they are read back the same way.
+        /// </summary>
         public static string GetFileData(string path)
         {
             string fullPath = Path.Combine(Application.persistentDataPath, path);
-            return File.Exists(fullPath) ? File.ReadAllText(fullPath) : null;
+            return File.Exists(fullPath) ? Encoding.Unicode.GetString(File.ReadAllBytes(fullPath)) : null;
         }
     }
 }
