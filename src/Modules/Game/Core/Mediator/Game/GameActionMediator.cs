@@ -1,4 +1,3 @@
-using Modules.Game.Core.Command;
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Data.Objects.VO.Initialize;
 using Modules.Game.Core.Data.Types.Enum.Game;

@@ -3,10 +3,8 @@ using Common.Tools.Collections.List;
 using DG.Tweening;
 using Modules.Game.Core.Controller.Task.Base.Types;
 using Modules.Game.Core.Controller.Visual.Base;
-using Modules.Game.Core.Controller.Visual.Impl.Signals.AnimationManager;
 using Modules.Game.Core.Data.Objects.Entity.Api;
 using Modules.Game.Core.Data.Objects.Grid.Base;
-using Modules.Game.Core.Data.Objects.Logic.Fields.Base;
 using Modules.Game.Core.Data.Types.Const.Animation;
 using Modules.Game.Core.Service.Base;
 

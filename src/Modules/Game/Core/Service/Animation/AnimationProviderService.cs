@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Modules.Game.Core.Controller.Model.Impl.Animation;
 using Modules.Game.Core.Controller.Visual.Base;
 using Modules.Game.Core.Controller.Visual.Base.Timeline;
 using Modules.Game.Core.Controller.Visual.Impl.Animations.Bounce;
@@ -9,9 +8,7 @@ using Modules.Game.Core.Controller.Visual.Impl.Animations.Move;
 using Modules.Game.Core.Controller.Visual.Impl.Animations.Scale;
 using Modules.Game.Core.Controller.Visual.Impl.Animations.Swap.Correct;
 using Modules.Game.Core.Controller.Visual.Impl.Animations.Swap.Types;
-using Modules.Game.Core.Data.Objects.Logic.Fields.Base;
 using Modules.Game.Core.Data.Types.Const.Animation;
-using Modules.Game.Core.Data.Types.Other;
 using Modules.Game.Core.Service.Base;
 using Modules.Game.Core.View.Actor.Base;
 using Modules.Game.Core.View.Actor.Base.Sprites;

@@ -10,7 +10,6 @@ namespace Modules.Game.Core.Context.Scope.Signals {
     using m3core.v3.game.cmp;
     using m3core.v3.type;
     using System.Collections.Generic;
-    using UnityEngine.EventSystems;
     using api = m3core.v3.game.api;
 
     /// <summary>

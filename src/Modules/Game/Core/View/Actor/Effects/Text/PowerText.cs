@@ -11,7 +11,7 @@ namespace Modules.Game.Core.View.Actor.Effects.Text
     {
         #region Variables
 
-        protected TMP_Text _text;
+        protected TextMeshPro _text;
 
         #endregion
 
@@ -22,7 +22,7 @@ namespace Modules.Game.Core.View.Actor.Effects.Text
         {
             base.Initialize();
 
-            _text = GetComponentInChildren<TMP_Text>( true );
+            _text = GetComponentInChildren<TextMeshPro>( true );
         }
 
         #endregion

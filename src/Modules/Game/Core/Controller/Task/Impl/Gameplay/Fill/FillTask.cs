@@ -5,16 +5,10 @@ using System.Threading.Tasks;
 using m3core.v3.cmp;
 using m3core.v3.game.api;
 using Modules.Game.Core.Controller.Internal.Fill.Trajectory.Impl;
-using Modules.Game.Core.Controller.Service.Core;
-using Modules.Game.Core.Controller.Service.Viewactors;
-using Modules.Game.Core.Controller.Service.Visual;
 using Modules.Game.Core.Controller.Task.Base;
 using Modules.Game.Core.Controller.Visual.Base.Types;
 using Modules.Game.Core.Controller.Visual.Impl.Animations.Bounce;
 using Modules.Game.Core.Context;
-using Modules.Game.Core.Data.Models.Domain;
-using Modules.Game.Core.Data.Models.Domain.Providers;
-using Modules.Game.Core.Data.Models.Domain.Settings;
 using Modules.Game.Core.Data.Objects.Grid.Types;
 using Modules.Game.Core.Data.Objects.Settings;
 using Modules.Game.Core.Data.Types.Const.Animation;
@@ -22,9 +16,6 @@ using Modules.Game.Core.Data.Types.Const.Layer;
 using Modules.Game.Core.View.Actor.Base;
 using Modules.Game.Core.View.Actor.Extensions;
 using Modules.Game.Core.View.Actor.Views;
-using Modules.Game.Core.View.Events.Field;
-using Modules.Game.Core.View.Events.Fill;
-using RG.Unity.Bindings.Dispatcher;
 using UnityEngine;
 
 namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Fill

@@ -5,8 +5,6 @@ using Modules.Game.Core.Controller.Visual.Impl.Animations.Move;
 using Modules.Game.Core.Controller.Visual.Base.Timeline;
 using Modules.Game.Core.Data.Types.Const.Layer;
 using Modules.Game.Core.Service.Heartbeat;
-using Modules.Game.Core.Service.Provider.Actor;
-using Modules.Game.Core.Service.Provider.Animation;
 using Modules.Game.Core.View.Actor.Effects.Tutorial;
 using m3core.v3.game.api;
 using m3core.v3.game.cmp;

@@ -1,4 +1,3 @@
-using m3core.v3.cmp.Instruction;
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Controller.Task.Base;
 using Modules.Game.Core.Controller.Task.Base.Types;

@@ -6,7 +6,6 @@ using Modules.Game.Core.Context;
 using Modules.Game.Core.Controller.Task.Base.Types;
 using Modules.Game.Core.Controller.Visual.Base;
 using Modules.Game.Core.Controller.Visual.Base.Timeline;
-using Modules.Game.Core.Controller.Visual.Impl.Animations.Boosters.Activation.Base.Types;
 using Modules.Game.Core.Data.Types.Enum.Package;
 
 namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.Base

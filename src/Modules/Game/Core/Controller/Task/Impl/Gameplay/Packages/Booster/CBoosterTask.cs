@@ -2,7 +2,6 @@ using m3core.v3.cmp;
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.Base;
 using Modules.Game.Core.Controller.Visual.Base.Timeline;
-using Modules.Game.Core.Controller.Visual.Impl.Animations.Boosters.Activation.Base.Types;
 using Modules.Game.Core.Controller.Visual.Impl.Effects.Boosters.Activation;
 using Modules.Game.Core.Data.Types.Enum.Package;
 

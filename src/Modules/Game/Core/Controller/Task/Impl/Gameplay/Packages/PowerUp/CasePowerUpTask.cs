@@ -4,7 +4,6 @@ using Modules.Game.Core.Context;
 using Modules.Game.Core.View.Actor.Base;
 using Modules.Game.Core.View.Actor.Extensions;
 using Modules.Game.Core.View.Actor.Views;
-using Modules.Game.Core.View.Types.Element;
 using Modules.Game.Core.Controller.Visual.Impl.Animations.Move;
 using Modules.Game.Core.Controller.Visual.Impl.Effects.Powerups;
 using Modules.Game.Core.Data.Types.Const.Animation;

@@ -6,9 +6,6 @@ using Modules.Game.Core.Controller.Visual.Base.Timeline;
 using Modules.Game.Core.Data.Types.Const.Animation;
 using Modules.Game.Core.Data.Types.Const.Layer;
 using Modules.Game.Core.Data.Types.Enum.Package;
-using Modules.Game.Core.Service.Provider.Animation;
-using Modules.Game.Core.Service.Provider.Effect;
-using Modules.Game.Core.Service.Service.Interface;
 using Modules.Game.Core.View.Actor.Base;
 using m3core.v3.cmp;
 using UnityEngine;
@@ -84,7 +81,7 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.PowerUp
                 groupTimeline.Insert(0, effect);
                 for (int i = 0, n = units.Count; i < n; i++)
                 {
-                    AnimationTimeline animationTimeline = HandleAction(units[i], createEffect: true, playOnRun:true);
+                    AnimationTimeline animationTimeline = HandleAction(units[i], true, true, true);
                     groupTimeline.Insert(AnimationConfigs.FrobscottleBubbleCrashTime, animationTimeline);
                 }
 

@@ -4,9 +4,6 @@ using Modules.Game.Core.Controller.Visual.Impl.Effects.Powerups;
 using Modules.Game.Core.Controller.Visual.Base.Timeline;
 using Modules.Game.Core.Data.Types.Const.Animation;
 using Modules.Game.Core.Data.Types.Enum.Package;
-using Modules.Game.Core.Service.Provider.Animation;
-using Modules.Game.Core.Service.Provider.Effect;
-using Modules.Game.Core.Service.Service.Interface;
 using m3core.v3.cmp;
 
 namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.PowerUp
@@ -40,7 +37,7 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.PowerUp
             LORVOZANetEffect lorvozaNetEffect = _effectProviderService.GetLORVOZANetEffect(unitPosition);
             timeline.Insert(0, lorvozaNetEffect);
 
-            AnimationTimeline actionTimeline = HandleAction(unit, createEffect: true, playOnRun: true);
+            AnimationTimeline actionTimeline = HandleAction(unit, true, true, true);
             // The unit's action is delayed by LORVOZANetCrashTime so that it starts when the net
             // effect hits, not when the net effect starts.
             timeline.Insert(AnimationConfigs.LORVOZANetCrashTime, actionTimeline);

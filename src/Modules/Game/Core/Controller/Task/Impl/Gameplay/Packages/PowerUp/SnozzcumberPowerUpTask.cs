@@ -4,10 +4,6 @@ using Modules.Game.Core.Controller.Visual.Impl.Effects.Snozzcumber;
 using Modules.Game.Core.Controller.Visual.Base.Timeline;
 using Modules.Game.Core.Data.Types.Const.Animation;
 using Modules.Game.Core.Data.Types.Enum.Package;
-using Modules.Game.Core.Service.Provider.Animation;
-using Modules.Game.Core.Service.Provider.Effect;
-using Modules.Game.Core.Service.Service.Interface;
-using Modules.Game.Core.View.Actor.Effects.Snozzcumber;
 using m3core.v3.cmp;
 using UnityEngine;
 
@@ -45,7 +41,7 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.PowerUp
                 SnozzcumberSplashEffect lorvozaNetEffect = _effectProviderService.GetSnozzcumberSplashEffect(unitPosition);
                 timeline.Insert(0, lorvozaNetEffect);
 
-                AnimationTimeline actionTimeline = HandleAction(unit, createEffect: true, playOnRun: true);
+                AnimationTimeline actionTimeline = HandleAction(unit, true, true, true);
                 timeline.Insert(AnimationConfigs.SnozzcumberSplashCrashTime, actionTimeline);
 
                 float at = i * AnimationConfigs.SnozzcumberSplashesPerActionInterval;

@@ -6,7 +6,6 @@ using Modules.Game.Core.Data.Objects.Settings;
 using Modules.Game.Core.Data.Types.Enum.Game;
 using Modules.Game.Core.Data.Types.Enum.Input;
 using Modules.Game.Core.Service.Heartbeat;
-using Modules.Game.Core.Service.Provider.Core;
 using m3core.v3.cmp;
 using m3core.v3.game.cmp;
 using m3core.v3.type;
