@@ -15,6 +15,8 @@ using Modules.App.Services.State;
 using Modules.App.Services.UI;
 using Modules.Characters.Impl.Friendly;
 using Modules.Environments;
+using Modules.Game.Core.Data.Objects.Settings;
+using Modules.Game.Core.Setup;
 using Modules.Locations;
 using Modules.States.InGame;
 using Modules.States.Loading;
@@ -93,7 +95,7 @@ namespace Host.Scenes
             SceneWiring.Set(inGameState, "_goalTrailSystem", goalTrails.gameObject);
 
             SceneWiring.Child<ScreenManager>(appRoot);
-            SceneWiring.Child<EasyTouchInputManager>(appRoot);
+            var input = SceneWiring.Child<EasyTouchInputManager>(appRoot);
             var soundManager = SceneWiring.Child<SoundManager>(appRoot);
             foreach (var player in new[] { "_sfxPlayer", "_musicPlayer" })
             {
@@ -101,14 +103,40 @@ namespace Host.Scenes
                 soundPlayer.gameObject.AddComponent<AudioSource>();
                 SceneWiring.Set(soundManager, player, soundPlayer);
             }
-            SceneWiring.Child<PoolManager>(appRoot);
+            var pools = SceneWiring.Child<PoolManager>(appRoot);
             SceneWiring.Child<SpriteProvider>(appRoot);
             SceneWiring.Child<ColorProvider>(appRoot);
             SceneWiring.Child<NetworkService>(appRoot);
-            SceneWiring.Child<GameController>(appRoot);
+            BuildGame(appRoot, inGameState, pools, input);
             SceneWiring.Child<LocalizationManager>(appRoot);
 
             SceneWiring.Wire(root);
+        }
+
+        // The in-game engine under GameController: its bootstrap, the stage, the asset libraries (as
+        // the GameTest scene builds them) and the in-game state's camera for touch input.
+        static void BuildGame(AppRoot appRoot, InGameState inGameState, PoolManager pools, EasyTouchInputManager input)
+        {
+            var camera = SceneWiring.Child<Camera>(inGameState, "GameCamera");
+            camera.orthographic = true;
+            camera.orthographicSize = 10f;
+            camera.transform.position = new Vector3(0f, 0f, -10f);
+            SceneWiring.Set(inGameState, "_camera", camera);
+
+            var gameController = SceneWiring.Child<GameController>(appRoot);
+            SceneWiring.Child<GameBootstrap>(gameController);
+            var stage = SceneWiring.Child<Transform>(gameController, "Stage");
+            var prefabs = SceneWiring.Child<Transform>(gameController, "Prefabs");
+            SceneWiring.Set(gameController, "_gameConfiguration", new GameConfiguration
+            {
+                DebugSettings = new DebugSettings(),
+                FieldSettings = new FieldSettings { Stage = stage, TileSize = new Vector2(1f, 1f), TileSpacing = new Vector2(0.05f, 0.05f), BackdropFaceColor = Color.white, BackdropOutlineColor = Color.white, BackdropDimColor = Color.white },
+                PoolSettings = new PoolSettings { PoolManager = pools },
+                InputSettings = new InputSettings { InputCamera = camera, InputManager = input },
+                AssetLibrarySettings = GameAssets.Build(prefabs),
+                HintsSettings = new HintsSettings { IsEnabled = true, LastActivityDelay = 5f, IntervalTime = 5f },
+                TutorialHintsSettings = new HintsSettings { IsEnabled = true, LastActivityDelay = 3f, IntervalTime = 3f }
+            });
         }
 
         static void BuildUI(Scene scene)
