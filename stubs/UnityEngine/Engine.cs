@@ -52,6 +52,7 @@ namespace UnityEngine
             ForEachBehaviour("LateUpdate");
             LateUpdating?.Invoke();
             ForEachBehaviour("OnGUI");
+            FlushDestroys();
             StepCoroutines(Phase.EndOfFrame);
             FlushDestroys();
         }
