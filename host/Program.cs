@@ -1,47 +1,31 @@
-using System.Diagnostics;
-using System.Threading;
-using Host.Scenes;
-using UnityEngine;
-using UnityEngine.SceneManagement;
+using System;
+using System.Globalization;
 
 namespace Host
 {
     // The start: registers the scenes, loads the first one and runs the frame loop.
-    //   dotnet run --project host                    the game, from its Preloader scene
-    //   dotnet run --project host -- <Scene>         another registered scene (GameTest)
-    //   ... --frames N                               stop after N frames
-    //   ... --cheats                                 the app settings enable cheats
+    // Usage: Host <mode> [--frames N]   (modes: see Modes.cs; one file per mode under Scenes/)
     public static class Program
     {
         public static int Main(string[] args)
         {
-            string first = Modules.App.Models.Types.Const.AppScenes.Preloader;
-            int frames = int.MaxValue;
+            string mode = null;
+            int? frames = null;
             for (int i = 0; i < args.Length; i++)
             {
-                if (args[i] == "--frames" && i + 1 < args.Length) frames = int.Parse(args[++i]);
-                else if (args[i] == "--cheats") AppScenes.IsCheatsEnabled = true;
-                else first = args[i];
+                if (args[i] == "--frames" && i + 1 < args.Length) frames = int.Parse(args[++i], CultureInfo.InvariantCulture);
+                else if (mode == null) mode = args[i];
+                else { Console.Error.WriteLine("unknown argument: " + args[i]); return 2; }
             }
-
-            Register();
-            SceneManager.LoadScene(first);
-
-            // Frames follow the clock, as on a device.
-            var clock = Stopwatch.StartNew();
-            for (int frame = 0; frame < frames && !Engine.QuitRequested; frame++)
+            mode ??= Modes.Default;
+            if (mode == null || !Modes.All.ContainsKey(mode))
             {
-                Engine.Tick();
-                int ahead = (int)(frame * Engine.FrameStep * 1000 - clock.ElapsedMilliseconds);
-                if (ahead > 0) Thread.Sleep(ahead);
+                Console.Error.WriteLine("usage: Host <mode> [--frames N]; modes: " + string.Join(", ", Modes.All.Keys));
+                return 2;
             }
+            Boot.Start(mode);
+            Boot.Run(frames);
             return 0;
-        }
-
-        public static void Register()
-        {
-            AppScenes.Register();
-            GameTestScene.Register();
         }
     }
 }
