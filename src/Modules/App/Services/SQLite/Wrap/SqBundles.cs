@@ -5,7 +5,7 @@ namespace Modules.App.Services.SQLite.Wrap
 {
     public class SqBundles
     {
-		[SQLite4Unity3d.PrimaryKey]
+		[global::SQLite.PrimaryKey]
 		public int id { get; set; }
 
 		public Byte[] data { get; set; }

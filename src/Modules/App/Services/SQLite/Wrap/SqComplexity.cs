@@ -9,7 +9,7 @@ namespace Modules.App.Services.SQLite.Wrap
     /// </summary>
     public class SqComplexity
     {
-        [SQLite4Unity3d.PrimaryKey]
+        [global::SQLite.PrimaryKey]
         public int levelId { get; set; }
         public Byte[] data { get; set; }
 

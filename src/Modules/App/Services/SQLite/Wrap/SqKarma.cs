@@ -8,8 +8,8 @@ namespace Modules.App.Services.SQLite.Wrap
     /// </summary>
     public class SqKarma
     {
-        [SQLite4Unity3d.PrimaryKey]
-        [SQLite4Unity3d.AutoIncrement]
+        [global::SQLite.PrimaryKey]
+        [global::SQLite.AutoIncrement]
         public int id { get; set; }
 
         public byte[] data { get; set; }

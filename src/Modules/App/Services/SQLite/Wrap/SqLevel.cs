@@ -10,7 +10,7 @@ namespace Modules.App.Services.SQLite.Wrap
     /// </summary>
     public class SqLevel
     {
-        [SQLite4Unity3d.PrimaryKey]
+        [global::SQLite.PrimaryKey]
         public int levelId { get; set; }
         public byte[] data { get; set; }
 

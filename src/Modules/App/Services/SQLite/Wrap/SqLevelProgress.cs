@@ -9,7 +9,7 @@ namespace Modules.App.Services.SQLite.Wrap
         {
         }
 
-        [SQLite4Unity3d.PrimaryKey]
+        [global::SQLite.PrimaryKey]
         public int levelId { get; set; }
         public int hightScore { get; set; }
         public int scoreForOneStar { get; set; }

@@ -10,7 +10,7 @@ namespace Modules.App.Services.SQLite.Wrap
     /// </summary>
     public class SqPlayer
     {
-		[SQLite4Unity3d.PrimaryKey]
+		[global::SQLite.PrimaryKey]
 		public int id { get; set; }
 
 		public byte[] data { get; set; }

@@ -11,7 +11,7 @@ namespace Modules.App.Services.SQLite.Wrap
     {
         public SqProgress() { }
 
-		[SQLite4Unity3d.PrimaryKey]
+		[global::SQLite.PrimaryKey]
 		public int id { get; set; }
 
 		public byte[] data { get; set; }

@@ -8,7 +8,7 @@ namespace Modules.App.Services.SQLite.Wrap
     /// </summary>
     public class SqTarget
     {
-		[SQLite4Unity3d.PrimaryKey]
+		[global::SQLite.PrimaryKey]
 		public int levelID { get; set; }
 		public byte[] data { get; set; }
 
