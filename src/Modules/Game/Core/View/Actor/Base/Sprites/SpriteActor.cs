@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace Modules.Game.Core.View.Actor.Base.Sprites
@@ -48,14 +47,6 @@ namespace Modules.Game.Core.View.Actor.Base.Sprites
             _spriteRenderer.color = color;
 
             base.SetColor( color );
-        }
-
-        public override void SetMask( Boolean isMasked )
-        {
-            // A masked sprite shows only inside a sprite mask, as an element does in a tunnel.
-            _spriteRenderer.maskInteraction = isMasked ? SpriteMaskInteraction.VisibleInsideMask : SpriteMaskInteraction.None;
-
-            base.SetMask( isMasked );
         }
 
         #endregion
