@@ -98,7 +98,7 @@ Web: www.dev-two.example";
 
 
             _popupCredits.SetContentRelianceText(reliance);
-            _popupCredits.SetContentCylaVikText(cylavik);
+            _popupCredits.SetContentILogosText(cylavik);
             // Forces a layout pass after the text change so the scroll area's size matches the new
             // content before it is drawn.
             _popupCredits.ScrollRect.Rebuild(UnityEngine.UI.CanvasUpdate.LatePreRender);
