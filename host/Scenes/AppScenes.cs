@@ -55,6 +55,14 @@ namespace Host.Scenes
         // Cheats are off unless the start asks for them.
         public static bool IsCheatsEnabled;
 
+        // The game from its start: the Preloader scene (the default host mode).
+        [Mode("Game", IsDefault = true)]
+        public static void Start()
+        {
+            Register();
+            SceneManager.LoadScene(Names.Preloader);
+        }
+
         public static void Register()
         {
             SceneManager.RegisterBuilder(Names.Preloader, BuildPreloader);
@@ -67,7 +75,7 @@ namespace Host.Scenes
         static void BuildPreloader(Scene scene)
         {
             var preloader = new GameObject("Preloader").AddComponent<AppPreloader>();
-            SceneWiring.Set(preloader, "_appSettings", new AppSettings { IsCheatsEnabled = IsCheatsEnabled });
+            AppWiring.Set(preloader, "_appSettings", new AppSettings { IsCheatsEnabled = IsCheatsEnabled });
         }
 
         static void BuildApp(Scene scene)
@@ -76,58 +84,58 @@ namespace Host.Scenes
             root.AddComponent<AppContext>();
             var appRoot = root.AddComponent<AppRoot>();
 
-            var stateManager = SceneWiring.Child<StateManager>(appRoot);
-            SceneWiring.Child<PreloaderState>(stateManager);
-            SceneWiring.Child<MenuState>(stateManager);
-            SceneWiring.Child<LoadingMapState>(stateManager);
-            var mapState = SceneWiring.Child<MapState>(stateManager);
-            SceneWiring.Child<LoadingInGameState>(stateManager);
-            var inGameState = SceneWiring.Child<InGameState>(stateManager);
-            SceneWiring.Child<Modules.States.Preloader.TestSDKState>(stateManager);
-            SceneWiring.Child<CheatsState>(stateManager);
+            var stateManager = AppWiring.Child<StateManager>(appRoot);
+            AppWiring.Child<PreloaderState>(stateManager);
+            AppWiring.Child<MenuState>(stateManager);
+            AppWiring.Child<LoadingMapState>(stateManager);
+            var mapState = AppWiring.Child<MapState>(stateManager);
+            AppWiring.Child<LoadingInGameState>(stateManager);
+            var inGameState = AppWiring.Child<InGameState>(stateManager);
+            AppWiring.Child<Modules.States.Preloader.TestSDKState>(stateManager);
+            AppWiring.Child<CheatsState>(stateManager);
 
-            var character = SceneWiring.Child<FriendlyGiantCharacter>(appRoot);
-            var animator = SceneWiring.Child<FriendlyGiantAnimator>(character);
-            SceneWiring.Child<Animator>(animator);
-            SceneWiring.Set(character, "_characterAnimator", animator);
-            SceneWiring.Child<MapCameraController>(mapState);
-            var goalTrails = SceneWiring.Child<GoalTrailSystem>(inGameState);
-            SceneWiring.Set(inGameState, "_goalTrailSystem", goalTrails.gameObject);
+            var character = AppWiring.Child<FriendlyGiantCharacter>(appRoot);
+            var animator = AppWiring.Child<FriendlyGiantAnimator>(character);
+            AppWiring.Child<Animator>(animator);
+            AppWiring.Set(character, "_characterAnimator", animator);
+            AppWiring.Child<MapCameraController>(mapState);
+            var goalTrails = AppWiring.Child<GoalTrailSystem>(inGameState);
+            AppWiring.Set(inGameState, "_goalTrailSystem", goalTrails.gameObject);
 
-            SceneWiring.Child<ScreenManager>(appRoot);
-            var input = SceneWiring.Child<EasyTouchInputManager>(appRoot);
-            var soundManager = SceneWiring.Child<SoundManager>(appRoot);
+            AppWiring.Child<ScreenManager>(appRoot);
+            var input = AppWiring.Child<EasyTouchInputManager>(appRoot);
+            var soundManager = AppWiring.Child<SoundManager>(appRoot);
             foreach (var player in new[] { "_sfxPlayer", "_musicPlayer" })
             {
-                var soundPlayer = SceneWiring.Child<SoundPlayer>(soundManager, player);
+                var soundPlayer = AppWiring.Child<SoundPlayer>(soundManager, player);
                 soundPlayer.gameObject.AddComponent<AudioSource>();
-                SceneWiring.Set(soundManager, player, soundPlayer);
+                AppWiring.Set(soundManager, player, soundPlayer);
             }
-            var pools = SceneWiring.Child<PoolManager>(appRoot);
-            SceneWiring.Child<SpriteProvider>(appRoot);
-            SceneWiring.Child<ColorProvider>(appRoot);
-            SceneWiring.Child<NetworkService>(appRoot);
+            var pools = AppWiring.Child<PoolManager>(appRoot);
+            AppWiring.Child<SpriteProvider>(appRoot);
+            AppWiring.Child<ColorProvider>(appRoot);
+            AppWiring.Child<NetworkService>(appRoot);
             BuildGame(appRoot, inGameState, pools, input);
-            SceneWiring.Child<LocalizationManager>(appRoot);
+            AppWiring.Child<LocalizationManager>(appRoot);
 
-            SceneWiring.Wire(root);
+            AppWiring.Fill(root);
         }
 
         // The in-game engine under GameController: its bootstrap, the stage, the asset libraries (as
         // the GameTest scene builds them) and the in-game state's camera for touch input.
         static void BuildGame(AppRoot appRoot, InGameState inGameState, PoolManager pools, EasyTouchInputManager input)
         {
-            var camera = SceneWiring.Child<Camera>(inGameState, "GameCamera");
+            var camera = AppWiring.Child<Camera>(inGameState, "GameCamera");
             camera.orthographic = true;
             camera.orthographicSize = 10f;
             camera.transform.position = new Vector3(0f, 0f, -10f);
-            SceneWiring.Set(inGameState, "_camera", camera);
+            AppWiring.Set(inGameState, "_camera", camera);
 
-            var gameController = SceneWiring.Child<GameController>(appRoot);
-            SceneWiring.Child<GameBootstrap>(gameController);
-            var stage = SceneWiring.Child<Transform>(gameController, "Stage");
-            var prefabs = SceneWiring.Child<Transform>(gameController, "Prefabs");
-            SceneWiring.Set(gameController, "_gameConfiguration", new GameConfiguration
+            var gameController = AppWiring.Child<GameController>(appRoot);
+            AppWiring.Child<GameBootstrap>(gameController);
+            var stage = AppWiring.Child<Transform>(gameController, "Stage");
+            var prefabs = AppWiring.Child<Transform>(gameController, "Prefabs");
+            AppWiring.Set(gameController, "_gameConfiguration", new GameConfiguration
             {
                 DebugSettings = new DebugSettings(),
                 FieldSettings = new FieldSettings { Stage = stage, TileSize = new Vector2(1f, 1f), TileSpacing = new Vector2(0.05f, 0.05f), BackdropFaceColor = Color.white, BackdropOutlineColor = Color.white, BackdropDimColor = Color.white },
@@ -155,10 +163,10 @@ namespace Host.Scenes
             // The settings panels sit on the map and in-game windows; the in-game window holds its own.
             uiManager.MapPanelSettings.transform.SetParent(uiManager.MapWindow.transform, false);
             uiManager.InGamePanelSettings.transform.SetParent(uiManager.InGameWindow.transform, false);
-            SceneWiring.Set(uiManager.InGameWindow, "_panelSettings", uiManager.InGamePanelSettings);
+            AppWiring.Set(uiManager.InGameWindow, "_panelSettings", uiManager.InGamePanelSettings);
 
             // Windows and popups hide themselves when they wake up (UIScreenView.Initialize).
-            SceneWiring.Wire(uiManager.gameObject);
+            AppWiring.Fill(uiManager.gameObject);
         }
 
         static void BuildLocation(Scene scene)
@@ -167,18 +175,21 @@ namespace Host.Scenes
             var levels = new Transform[LevelNodes];
             for (int i = 0; i < levels.Length; i++)
             {
-                levels[i] = SceneWiring.Child<Transform>(location, "LevelNode" + i);
+                levels[i] = AppWiring.Child<Transform>(location, "LevelNode" + i);
                 levels[i].position = new Vector3(0, 0, i * 10);
             }
-            SceneWiring.Set(location, "_levelNodesGizmos", levels);
-            SceneWiring.Wire(location.gameObject);
+            AppWiring.Set(location, "_levelNodesGizmos", levels);
+            // Index 0 is the previous-chapter portal, 1 the next one.
+            SceneWiring.SetArraySize(typeof(LocationController), "_portalNodesGizmos", 2);
+            SceneWiring.SetArraySize(typeof(LocationController), "_charactersGizmos", 3);
+            AppWiring.Fill(location.gameObject);
         }
 
         static void BuildEnvironment(Scene scene)
         {
             var environment = new GameObject(scene.name).AddComponent<EnvironmentController>();
-            SceneWiring.Child<ParalaxCameraMovement>(environment);
-            SceneWiring.Wire(environment.gameObject);
+            AppWiring.Child<ParalaxCameraMovement>(environment);
+            AppWiring.Fill(environment.gameObject);
         }
     }
 }
