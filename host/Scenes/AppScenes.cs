@@ -165,6 +165,9 @@ namespace Host.Scenes
             uiManager.InGamePanelSettings.transform.SetParent(uiManager.InGameWindow.transform, false);
             AppWiring.Set(uiManager.InGameWindow, "_panelSettings", uiManager.InGamePanelSettings);
 
+            // One progress interval per star.
+            SceneWiring.SetArraySize(typeof(Modules.UI.Controls.InGame.Panels.PanelScores), "_starProgressIntervals", 3);
+
             // Windows and popups hide themselves when they wake up (UIScreenView.Initialize).
             AppWiring.Fill(uiManager.gameObject);
         }

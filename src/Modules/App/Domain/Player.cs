@@ -116,14 +116,16 @@ namespace Modules.App.Domain
         /// </summary>
         public DateTime UpdateTimerAndAmountLifes()
         {
-            if (_amountLives >= MaxLives || TimeToFullRefillLives == 0)
+            if (_amountLives >= MaxLives)
             {
-                if (_amountLives < MaxLives)
-                {
-                    AmountLives = MaxLives;
-                }
                 TimeToFullRefillLives = 0;
                 return DateTime.MinValue;
+            }
+
+            // Lives below the maximum with no timer (set directly): the refill starts now.
+            if (TimeToFullRefillLives == 0)
+            {
+                TimeToFullRefillLives = GetCurrentTime() + (MaxLives - _amountLives) * LifeRefillTime;
             }
 
             long left = TimeToFullRefillLives - GetCurrentTime();

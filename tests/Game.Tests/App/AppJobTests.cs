@@ -1,0 +1,61 @@
+using System.Linq;
+using Modules.App.Models.Types.Enums;
+using Modules.UI.Popups.LevelTarget;
+using Xunit;
+
+namespace Game.Tests.App
+{
+    // The app's jobs from its start: the host's boot, then the views' button methods as the scenes' buttons call them.
+    public class AppJobTests
+    {
+        [Fact]
+        public void Start_ShowsTheMenu()
+        {
+            AppRun.Start();
+
+            Assert.True(AppRun.Shows(AppRun.UI.MenuWindow));
+            Assert.Equal(1, AppRun.Player.LastUnlockLevel);
+            Assert.Equal(5, AppRun.Player.AmountLives);
+        }
+
+        [Fact]
+        public void Play_OpensTheMapAtTheFurthestUnlockedLevel()
+        {
+            AppRun.Start();
+            AppRun.Player.LastUnlockLevel = 5;
+
+            AppRun.ToMap();
+
+            Assert.Equal(JourneyType.London, AppRun.Context.JourneyModel.CurrentJourney.Type);
+            var levels = AppRun.Context.GameLocationModel.Levels;
+            Assert.Equal(new[] { 4, 5 }, levels.Select(l => l.LevelNumber));
+            Assert.True(levels.Single(l => l.LevelNumber == 5).IsLevelSelected);
+        }
+
+        [Fact]
+        public void ChooseLevel_LockedDoesNothing_NoLivesAsksForLives_ElsePlayLoadsTheRound()
+        {
+            AppRun.Start();
+            AppRun.ToMap();
+            var ui = AppRun.UI;
+            var nodes = ui.MapWindow.MapLevelNodesPath;
+
+            nodes.GetLevelOfNumber(2).OnClick();
+            Assert.Empty(ui.CurrentWindowPopups);
+
+            AppRun.Player.AmountLives = 0;
+            nodes.GetLevelOfNumber(1).OnClick();
+            Assert.True(AppRun.Shows(ui.GetMoreLivesPopup));
+            ui.Hide(ui.GetMoreLivesPopup);
+
+            AppRun.Player.AddLifes(5);
+            nodes.GetLevelOfNumber(1).OnClick();
+            Assert.True(AppRun.Shows(ui.LevelTargetNormalPopup));
+            Assert.Equal(PopupLevelTargetContext.PreLevel, AppRun.Context.TempModel.PopupLevelTargetContext);
+
+            ui.LevelTargetNormalPopup.OnButtonPlayClick();
+            AppRun.Until(() => ui.CurrentWindow == ui.InGameWindow && AppRun.Shows(ui.InGameWindow));
+            Assert.Equal(1, AppRun.Context.TempModel.LevelNumber);
+        }
+    }
+}
