@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Common.Utils;
-using DarkTonic.MasterAudio;
 using DG.Tweening;
 using HedgehogTeam.EasyTouch;
 using m3core.v3.impl;

@@ -11,7 +11,6 @@ using m3core.v3.domain.response;
 using m3core.v3.game.cmp;
 using m3core.v3.game.thread;
 using m3core.v3.network.adapter;
-using SimpleJSON;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
