@@ -120,7 +120,7 @@ namespace Game.Tests.RulesEngine
         }
 
         [Fact]
-        public void LineBoosterFromAFourMatch_ClearsItsColumnWhenMatched()
+        public void LineBoosterFromAFourMatch_ClearsItsColumnUpToAStopperWhenMatched()
         {
             CoreConfigurator configurator = StartLevel1();
             CoreLogic core = configurator.core;
@@ -134,12 +134,21 @@ namespace Game.Tests.RulesEngine
             int r = boosterBox.position.i, c = boosterBox.position.j, d = c + 2 < 7 ? 1 : -1, row = r > 0 ? r - 1 : r + 1;
             Paint(core, (r, c), (r, c + d), (row, c + 2 * d));
             boosterBox.element.power = TypePower.BOOSTER_LINE_VER;
+            // a gag two rows away stops the line: it is hit, what lies beyond it stays
+            int gag = r >= 3 ? r - 2 : r + 2;
+            IBox gagBox = core.field.boxes[gag, c];
+            gagBox.element = null;
+            core.sCreateElements.createElement(TypeElement.GAG, gagBox);
             Assert.Equal(TypeInputResult.CORRECT, configurator.loop.input(P(row, c + 2 * d), P(r, c + 2 * d)));
 
             List<IPackage> packages = configurator.loop.activateMatches();
             Package line = ((Package)packages[0]).findChainPackages().Single();
             Assert.Equal(TypePower.BOOSTER_LINE_VER, line.typePower);
-            for (int i = 0; i < 7; i++) Assert.Null(core.field.boxes[i, c].element);
+            for (int i = 0; i < 7; i++)
+            {
+                bool beyond = gag < r ? i < gag : i > gag;
+                Assert.Equal(beyond, core.field.boxes[i, c].element != null);
+            }
         }
 
         [Fact]
