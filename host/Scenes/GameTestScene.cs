@@ -24,6 +24,14 @@ namespace Host.Scenes
 
         public static void Register() => SceneManager.RegisterBuilder(Name, Build);
 
+        // Host mode: the scene waits on its view's buttons (the tests press them).
+        [Mode(Name)]
+        public static void Start()
+        {
+            Register();
+            SceneManager.LoadScene(Name);
+        }
+
         static void Build(Scene scene)
         {
             var camera = new GameObject("Camera").AddComponent<Camera>();
@@ -49,40 +57,25 @@ namespace Host.Scenes
             context.TutorialHintsSettings = new HintsSettings { IsEnabled = true, LastActivityDelay = 3f, IntervalTime = 3f };
             context.LevelNumber = LevelNumber;
 
-            var controller = harness.AddComponent<GameTestController>();
-            Set(controller, "_context", context);
-
-            var view = new GameObject("GameTestView").AddComponent<GameTestView>();
+            harness.AddComponent<GameTestController>();
             var mediator = harness.AddComponent<GameTestMediator>();
-            Set(mediator, "_context", context);
-            Set(mediator, "_controller", controller);
-            Set(mediator, "_view", view);
+            var view = new GameObject("GameTestView").AddComponent<GameTestView>();
+            // The references the scene file holds: the context, controller and view, and the view's
+            // buttons, texts and panels.
+            SceneWiring.Fill(harness);
+            SceneWiring.Fill(view.gameObject);
 
-            // Each of the view's controls is a child; a button _xButton calls the mediator's XClick,
-            // as its onClick was set in the scene (the stop button has no handler).
+            // A button _xButton calls the mediator's XClick, as its onClick was set in the scene
+            // (the stop button has none).
             foreach (var field in typeof(GameTestView).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
             {
-                var control = new GameObject(field.Name.TrimStart('_'));
-                control.transform.SetParent(view.transform, false);
-                if (field.FieldType == typeof(Button))
-                {
-                    var button = control.AddComponent<Button>();
-                    var name = field.Name.TrimStart('_');
-                    var click = typeof(GameTestMediator).GetMethod(char.ToUpper(name[0]) + name.Substring(1, name.Length - 1 - "Button".Length) + "Click");
-                    if (click != null)
-                        button.onClick.AddListener(() => click.Invoke(mediator, null));
-                    field.SetValue(view, button);
-                }
-                else if (field.FieldType == typeof(Text))
-                    field.SetValue(view, control.AddComponent<Text>());
-                else if (field.FieldType == typeof(RectTransform))
-                    field.SetValue(view, control.AddComponent<RectTransform>());
+                var name = field.Name.TrimStart('_');
+                if (field.FieldType != typeof(Button))
+                    continue;
+                var click = typeof(GameTestMediator).GetMethod(char.ToUpper(name[0]) + name.Substring(1, name.Length - 1 - "Button".Length) + "Click");
+                if (click != null)
+                    ((Button)field.GetValue(view)).onClick.AddListener(() => click.Invoke(mediator, null));
             }
-        }
-
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
         }
     }
 }

@@ -1,0 +1,52 @@
+using Modules.Game.Core.Data.Types.Enum.Game;
+using Xunit;
+
+namespace Game.Tests.InGame
+{
+    // The jobs of the in-game engine, from the game test scene's start.
+    public class RoundTests
+    {
+        [Fact]
+        public void InitializeStartRestartAndRelease()
+        {
+            var game = InGameHarness.Boot();
+            game.Click("initializeGame");
+            Assert.True(game.RunUntil(() => game.State == GameStateType.Initialized));
+            Assert.NotEmpty(game.Context.ModelScope.ActorRegistryModel.RegisteredActors.buffer);
+
+            game.Click("startGame");
+            Assert.True(game.RunUntil(() => game.IsPlayerTurn));
+            Assert.Equal(1, game.Turn);
+            int moves = game.Moves;
+            Assert.True(moves > 0);
+
+            game.Click("restartGame");
+            Assert.True(game.RunUntil(() => game.IsPlayerTurn));
+            Assert.Equal(1, game.Turn);
+            Assert.Equal(moves, game.Moves);
+
+            game.Click("releaseGame");
+            game.RunSeconds(0.5f);
+            Assert.Equal(GameStateType.None, game.State);
+            Assert.Null(game.Context.ModelScope.CoreModel.CoreLoop);
+        }
+
+        [Fact]
+        public void SwapPlaysTheMatchAndRefills()
+        {
+            var game = InGameHarness.Started();
+            int moves = game.Moves;
+            int scores = game.Scores;
+            var (from, to) = game.PossibleSwap();
+
+            game.Swipe(from, to);
+            Assert.True(game.RunUntil(() => game.Turn == 2 && game.IsPlayerTurn));
+
+            Assert.Equal(moves - 1, game.Moves);
+            Assert.True(game.Scores > scores);
+            // The field is full again: every cell holds an element.
+            foreach (var element in game.Context.ServiceScope.CoreProviderService.GetElements())
+                Assert.NotNull(element);
+        }
+    }
+}
