@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
 using HedgehogTeam.EasyTouch;
@@ -20,6 +21,8 @@ namespace Game.Tests.InGame
     internal sealed class InGameHarness
     {
         public GameContext Context;
+        // The type of every task and animation started, in order.
+        public readonly List<string> Tasks = new List<string>();
         public Camera Camera;
         GameTestView _view;
 
@@ -33,6 +36,7 @@ namespace Game.Tests.InGame
             harness.Context = (GameContext)typeof(GameBootstrap).GetField("_gameContext", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(bootstrap);
             harness.Camera = UnityEngine.Object.FindObjectOfType<Camera>();
             harness._view = UnityEngine.Object.FindObjectOfType<GameTestView>();
+            harness.Context.EventSignalScope.TaskStartingSignal.AddListener(task => harness.Tasks.Add(task.GetType().Name));
             return harness;
         }
 
@@ -120,6 +124,33 @@ namespace Game.Tests.InGame
                 var to = Context.ServiceScope.CoreProviderService.GetElement(from, step.actionDirection).position;
                 return (from, to);
             }
+            return (null, null);
+        }
+
+        public m3core.v3.api.IElement ElementAt(PVector2 coord) => Context.ModelScope.CoreModel.CoreLogic.field.getBox(coord).element;
+
+        // Two neighbours whose swap no possible step names: swapping them matches nothing.
+        public (PVector2, PVector2) IdleSwap()
+        {
+            var steps = Context.ModelScope.HandlingModel.HandlingPossibleMatches;
+            var size = Context.ServiceScope.CoreProviderService.GetFieldSize();
+            for (int i = 0; i < size.i; i++)
+                for (int j = 0; j + 1 < size.j; j++)
+                {
+                    var a = new PVector2(i, j);
+                    var b = new PVector2(i, j + 1);
+                    if (ElementAt(a) == null || ElementAt(b) == null || ElementAt(a).color == ElementAt(b).color)
+                        continue;
+                    bool named = false;
+                    foreach (var step in steps)
+                    {
+                        var from = step.actionElements.parent.position;
+                        var to = Context.ServiceScope.CoreProviderService.GetElement(from, step.actionDirection).position;
+                        named |= (from.Equals(a) && to.Equals(b)) || (from.Equals(b) && to.Equals(a));
+                    }
+                    if (!named)
+                        return (a, b);
+                }
             return (null, null);
         }
     }

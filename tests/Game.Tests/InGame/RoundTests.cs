@@ -1,3 +1,4 @@
+using m3core.v3.type;
 using Modules.Game.Core.Data.Types.Enum.Game;
 using Xunit;
 
@@ -22,6 +23,7 @@ namespace Game.Tests.InGame
 
             game.Click("restartGame");
             Assert.True(game.RunUntil(() => game.IsPlayerTurn));
+            Assert.Contains("IdleSwapInputTask", game.Tasks);
             Assert.Equal(1, game.Turn);
             Assert.Equal(moves, game.Moves);
 
@@ -47,6 +49,57 @@ namespace Game.Tests.InGame
             // The field is full again: every cell holds an element.
             foreach (var element in game.Context.ServiceScope.CoreProviderService.GetElements())
                 Assert.NotNull(element);
+        }
+
+        [Fact]
+        public void SwapWithoutMatchIsUndone()
+        {
+            var game = InGameHarness.Started();
+            int moves = game.Moves;
+            var (from, to) = game.IdleSwap();
+            int fromId = game.ElementAt(from).id;
+            int toId = game.ElementAt(to).id;
+
+            game.Swipe(from, to);
+            Assert.True(game.RunUntil(() => game.IsPlayerTurn && game.Context.ModelScope.InputSelectionModel.IsValidated == false && game.Context.ModelScope.AnimationRegistryModel.RegisteredAnimations.size == 0));
+
+            Assert.Contains("IdleSwapInputTask", game.Tasks);
+            Assert.Equal(1, game.Turn);
+            Assert.Equal(moves, game.Moves);
+            Assert.Equal(fromId, game.ElementAt(from).id);
+            Assert.Equal(toId, game.ElementAt(to).id);
+        }
+
+        [Fact]
+        public void LastMoveWithTheTargetMetWinsTheRound()
+        {
+            var game = InGameHarness.Started();
+            var target = game.Context.ModelScope.CoreModel.CoreLogic.target;
+            target.limitation.currentValue = 1;
+            target.findSetting(TypeTrSetting.SCORE).needToCollected = 1;
+
+            var (from, to) = game.PossibleSwap();
+            game.Swipe(from, to);
+            Assert.True(game.RunUntil(() => game.State == GameStateType.Finished));
+
+            Assert.Equal(LevelState.COMPLETE, game.Context.ModelScope.GameCacheModel.TargetState);
+        }
+
+        [Fact]
+        public void MovesRunOutThenContinueGivesExtraMoves()
+        {
+            var game = InGameHarness.Started();
+            var target = game.Context.ModelScope.CoreModel.CoreLogic.target;
+            target.limitation.currentValue = 1;
+
+            var (from, to) = game.PossibleSwap();
+            game.Swipe(from, to);
+            Assert.True(game.RunUntil(() => game.State == GameStateType.Finished));
+            Assert.Equal(LevelState.FAIL, game.Context.ModelScope.GameCacheModel.TargetState);
+
+            game.Click("continueGame");
+            Assert.True(game.RunUntil(() => game.IsPlayerTurn));
+            Assert.Equal(target.limitation.extraValue, target.limitation.currentValue);
         }
     }
 }
