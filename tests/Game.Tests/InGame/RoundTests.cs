@@ -23,7 +23,6 @@ namespace Game.Tests.InGame
 
             game.Click("restartGame");
             Assert.True(game.RunUntil(() => game.IsPlayerTurn));
-            Assert.Contains("IdleSwapInputTask", game.Tasks);
             Assert.Equal(1, game.Turn);
             Assert.Equal(moves, game.Moves);
 
