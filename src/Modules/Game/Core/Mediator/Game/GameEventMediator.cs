@@ -223,21 +223,29 @@ namespace Modules.Game.Core.Mediator.Game
         #region INPUT
 
         /// <summary>
-        /// A valid swap needs no confirmation, so it is approved at once; power-ups wait for the
-        /// approval the view asks for.
+        /// A valid swap needs no confirmation, so it is approved at once; a power-up shows what its
+        /// valid selection will affect and waits for the approval the view asks for.
         /// </summary>
         private void InputSelectionValidationSuccess(CoreInputType inputType, bool isValid)
         {
-            if (inputType == CoreInputType.Swap && isValid)
+            if (!isValid)
+            {
+                return;
+            }
+
+            if (inputType == CoreInputType.Swap)
             {
                 _approveInputSelectionSignal.Dispatch(true);
+            }
+            else
+            {
+                _highlightPowerUpAffectSignal.Dispatch();
             }
         }
 
         private void InputSelectionChanged()
         {
             _updatePlayerActivitySignal.Dispatch();
-            _highlightPowerUpAffectSignal.Dispatch();
         }
 
         /// <summary>
