@@ -57,5 +57,29 @@ namespace Game.Tests.App
             AppRun.Until(() => ui.CurrentWindow == ui.InGameWindow && AppRun.Shows(ui.InGameWindow));
             Assert.Equal(1, AppRun.Context.TempModel.LevelNumber);
         }
+
+        [Fact]
+        public void Win_Celebrates_UnlocksTheNextLevel_AndKeepsTheProgressAfterARestart()
+        {
+            var round = AppRun.ToRound();
+            string data = UnityEngine.Application.persistentDataPath;
+            var ui = AppRun.UI;
+            AppRun.Target.limitation.currentValue = 1;
+            AppRun.Target.findSetting(m3core.v3.type.TypeTrSetting.SCORE).needToCollected = 1;
+
+            AppRun.PlayAMove(round);
+            AppRun.Until(() => AppRun.Shows(ui.LevelCelebrationPopup), 3000);
+            Assert.Equal(2, AppRun.Player.LastUnlockLevel);
+            AppRun.Until(() => AppRun.Shows(ui.LevelTargetNormalPopup), 1200);
+            Assert.Equal(PopupLevelTargetContext.LevelResultComplete, AppRun.Context.TempModel.PopupLevelTargetContext);
+
+            ui.LevelTargetNormalPopup.OnButtonNextClick();
+            AppRun.Until(() => ui.CurrentWindow == ui.MapWindow && AppRun.Shows(ui.MapWindow));
+            Assert.True(AppRun.Context.GameLocationModel.Levels.Single(l => l.LevelNumber == 1).IsLevelCompleted);
+
+            AppRun.Start(data);
+            Assert.Equal(2, AppRun.Player.LastUnlockLevel);
+            Assert.True(AppRun.Context.DataService.IsLevelComplete(1));
+        }
     }
 }

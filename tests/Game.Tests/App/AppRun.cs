@@ -38,17 +38,51 @@ namespace Game.Tests.App
             Until(() => UI.CurrentWindow == UI.MapWindow && UI.MapWindow.gameObject.activeSelf);
         }
 
+        // Menu → map → level 1 → Play: the round, up to the player's first turn.
+        public static Game.Tests.InGame.InGameHarness ToRound()
+        {
+            Start();
+            ToMap();
+            UI.MapWindow.MapLevelNodesPath.GetLevelOfNumber(1).OnClick();
+            UI.LevelTargetNormalPopup.OnButtonPlayClick();
+            Until(() => UI.CurrentWindow == UI.InGameWindow && Context.GameController.GameProxy != null);
+            var bootstrap = Context.GameController.GetComponentInChildren<Modules.Game.Core.Setup.GameBootstrap>(true);
+            var round = new Game.Tests.InGame.InGameHarness
+            {
+                Context = (Modules.Game.Core.Context.GameContext)typeof(Modules.Game.Core.Setup.GameBootstrap)
+                    .GetField("_gameContext", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(bootstrap),
+                Camera = Context.StateManager.InGameState.GetComponentInChildren<Camera>(true)
+            };
+            Until(() => round.IsPlayerTurn);
+            return round;
+        }
+
+        public static m3core.v3.api.ITarget Target => Context.GameController.CoreConfigurator.core.target;
+
+        // Plays one possible swap.
+        public static void PlayAMove(Game.Tests.InGame.InGameHarness round)
+        {
+            var (from, to) = round.PossibleSwap();
+            round.Swipe(from, to);
+        }
+
         public static void Until(Func<bool> condition, int frames = 1800)
         {
-            bool reached = Engine.RunUntil(condition, frames);
+            bool reached = false;
+            for (int i = 0; i < frames && !(reached = condition()); i++)
+            {
+                Engine.Tick();
+                // The rules engine runs on worker threads: each frame leaves them a moment.
+                System.Threading.Thread.Sleep(1);
+            }
             Assert.True(reached, "condition not reached in " + frames + " frames; log:\n" + string.Join("\n", Debug.Lines.TakeLast(15)) + string.Join("\n", Engine.Exceptions));
             Assert.Empty(Engine.Exceptions);
         }
 
         public static void Seconds(float seconds)
         {
-            Engine.RunFrames((int)(seconds / Engine.FrameStep) + 1);
-            Assert.Empty(Engine.Exceptions);
+            float end = Time.time + seconds;
+            Until(() => Time.time >= end, (int)(seconds / Engine.FrameStep) + 10);
         }
 
         public static bool Shows(Modules.UI.Base.UIScreenView view) => view.gameObject.activeSelf;
