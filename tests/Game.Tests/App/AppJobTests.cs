@@ -81,5 +81,58 @@ namespace Game.Tests.App
             Assert.Equal(2, AppRun.Player.LastUnlockLevel);
             Assert.True(AppRun.Context.DataService.IsLevelComplete(1));
         }
+
+        [Fact]
+        public void OutOfMoves_TooFewCoinsIsRefused_BuyingPlaysOn_ClosingCostsALife()
+        {
+            var round = AppRun.ToRound();
+            var ui = AppRun.UI;
+            int price = AppRun.Context.PurchaseModel.PurchaseExtraMoves.Price;
+            AppRun.Player.AmountCoins = price - 1;
+            AppRun.Target.limitation.currentValue = 1;
+
+            AppRun.PlayAMove(round);
+            AppRun.Until(() => AppRun.Shows(ui.OutOfMovesPopup), 3000);
+            ui.OutOfMovesPopup.OnButtonBuyMovesClicked();
+            Assert.Equal(price - 1, AppRun.Player.AmountCoins);
+            Assert.True(AppRun.Shows(ui.InformationPopup));
+            AppRun.Until(() => AppRun.Shows(ui.OutOfMovesPopup), 600);
+            Assert.Equal(5, AppRun.Player.AmountLives);
+
+            AppRun.Player.AmountCoins = price;
+            ui.OutOfMovesPopup.OnButtonBuyMovesClicked();
+            AppRun.Until(() => round.IsPlayerTurn);
+            Assert.Equal(0, AppRun.Player.AmountCoins);
+            Assert.Equal(AppRun.Target.limitation.extraValue, AppRun.Target.limitation.currentValue);
+
+            AppRun.Target.limitation.currentValue = 1;
+            AppRun.PlayAMove(round);
+            AppRun.Until(() => AppRun.Shows(ui.OutOfMovesPopup), 3000);
+            ui.OutOfMovesPopup.OnButtonCloseClicked();
+            AppRun.Until(() => AppRun.Shows(ui.LevelTargetNormalPopup), 600);
+            Assert.Equal(PopupLevelTargetContext.LevelResultFail, AppRun.Context.TempModel.PopupLevelTargetContext);
+            Assert.Equal(4, AppRun.Player.AmountLives);
+        }
+
+        [Fact]
+        public void Restart_StartsTheRoundAgain_QuitAfterAMoveCostsALife()
+        {
+            var round = AppRun.ToRound();
+            var ui = AppRun.UI;
+            var limitation = AppRun.Target.limitation;
+
+            AppRun.PlayAMove(round);
+            AppRun.Until(() => round.IsPlayerTurn && limitation.currentValue < limitation.baseValue);
+            ui.InGameWindow.OnButtonRestartGameClick();
+            AppRun.Until(() => round.IsPlayerTurn && limitation.currentValue == limitation.baseValue);
+
+            AppRun.PlayAMove(round);
+            AppRun.Until(() => round.IsPlayerTurn && limitation.currentValue < limitation.baseValue);
+            ui.InGameWindow.OnButtonExitGameClick();
+            Assert.True(AppRun.Shows(ui.PopupQuitLevel));
+            ui.PopupQuitLevel.OnButtonQuitClick();
+            AppRun.Until(() => ui.CurrentWindow == ui.MapWindow && AppRun.Shows(ui.MapWindow));
+            Assert.Equal(4, AppRun.Player.AmountLives);
+        }
     }
 }
