@@ -1,0 +1,120 @@
+using System;
+using m3core.v3.type;
+using Modules.App.Domain;
+using Xunit;
+
+namespace Game.Tests.App
+{
+    // The rules the app's jobs rest on: lives and their timer, power-up balances, level unlocking,
+    // and the player's record in SQLite.
+    public class AppRulesTests
+    {
+        const long R = Player.LifeRefillTime;
+
+        static Player FullPlayer() => new Player { AmountLives = Player.MaxLives, LastUnlockLevel = 1 };
+
+        [Fact]
+        public void Lives_ALostLifeComesBackAfterItsPeriod_AndFullLivesStopTheTimer()
+        {
+            var player = FullPlayer();
+            Assert.True(player.RemoveLife());
+            Assert.True(player.RemoveLife());
+            Assert.Equal(3, player.AmountLives);
+            Assert.InRange(player.TimeToFullRefillLives - player.GetCurrentTime(), 2 * R - 1000, 2 * R);
+
+            // One period passes: one life is back, the next comes a period later.
+            player.TimeToFullRefillLives -= R;
+            DateTime next = player.UpdateTimerAndAmountLifes();
+            Assert.Equal(4, player.AmountLives);
+            Assert.InRange((next - DateTime.MinValue).TotalMilliseconds, R - 1000, R);
+
+            player.TimeToFullRefillLives = player.GetCurrentTime() - 1;
+            Assert.Equal(DateTime.MinValue, player.UpdateTimerAndAmountLifes());
+            Assert.Equal(Player.MaxLives, player.AmountLives);
+            Assert.Equal(0, player.TimeToFullRefillLives);
+        }
+
+        [Fact]
+        public void Lives_NoneLeftIsRefused_AddedLivesStopAtTheMaximum()
+        {
+            var player = FullPlayer();
+            for (int i = 0; i < Player.MaxLives; i++) player.RemoveLife();
+            Assert.False(player.RemoveLife());
+            Assert.Equal(0, player.AmountLives);
+
+            long full = player.TimeToFullRefillLives;
+            player.AddLifes(1);
+            Assert.Equal(1, player.AmountLives);
+            Assert.Equal(full - R, player.TimeToFullRefillLives);
+
+            player.AddLifes(10);
+            Assert.Equal(Player.MaxLives, player.AmountLives);
+            Assert.Equal(0, player.TimeToFullRefillLives);
+        }
+
+        [Fact]
+        public void PowerUps_UsingOneTakesItsOwnBalance_NeverBelowZero()
+        {
+            var player = FullPlayer();
+            player.AmountPowerupDreamTrumpet = 1;
+
+            Assert.True(player.HasPowerupBalance(TypePower.POWER_UP_TRUMPET_HOR));
+            Assert.False(player.HasPowerupBalance(TypePower.POWER_UP_NET));
+            player.DedactedPowerupBalance(TypePower.POWER_UP_TRUMPET);
+            player.DedactedPowerupBalance(TypePower.POWER_UP_TRUMPET);
+            player.DedactedPowerupBalance(TypePower.NO_POWER);
+            Assert.Equal(0, player.AmountPowerupDreamTrumpet);
+            Assert.False(player.HasPowerupBalance(TypePower.POWER_UP_TRUMPET));
+        }
+
+        [Fact]
+        public void Unlocking_TheFrontierLevelOpensTheNext_AReplayDoesNot_AChapterEndWaitsForItsLock()
+        {
+            AppRun.Start();
+            var data = AppRun.Context.DataService;
+            var player = AppRun.Player;
+
+            data.SetLevelComplete(1, data.GetTarget(1));
+            Assert.Equal(2, player.LastUnlockLevel);
+            data.SetLevelComplete(1, data.GetTarget(1));
+            Assert.Equal(2, player.LastUnlockLevel);
+
+            // Level 3 ends the first chapter, which is locked: the next one opens when its timer runs out.
+            player.LastUnlockLevel = 3;
+            data.SetLevelComplete(3, data.GetTarget(3));
+            Assert.Equal(3, player.LastUnlockLevel);
+            Assert.NotEqual(0, player.TimeToOpenNewLocation);
+            Assert.NotEqual(DateTime.MinValue, data.UpdateTimerLocation());
+
+            player.TimeToOpenNewLocation = player.GetCurrentTime() - 1;
+            data.UpdateTimerLocation();
+            Assert.Equal(4, player.LastUnlockLevel);
+            Assert.Equal(0, player.TimeToOpenNewLocation);
+        }
+
+        [Fact]
+        public void Record_ThePlayerRowKeepsEveryField_AndALevelKeepsItsBestScore()
+        {
+            AppRun.Start();
+            var sql = AppRun.Context.SQLGameService;
+            var player = AppRun.Player;
+            player.AmountCoins = 120;
+            player.AmountPowerupCase = 3;
+            player.LastUnlockLevel = 7;
+            player.LastCompleteLevel = 6;
+            player.RemoveLife();
+            player.IsFreeCoinsShowed = true;
+            sql.UpdatePlayer(player);
+
+            var row = sql.GetPlayer();
+            Assert.Equal((120, 3, 7, 6, 4, player.TimeToFullRefillLives, true),
+                (row.coins, row.powerUpCase, row.lastUnlockLevel, row.lastCompleteLevel, row.lives, row.timeToFullLifes, row.isFreeCoinsShowed));
+
+            sql.SetLevelProgress(2, 900, 1, 2, 3);
+            sql.SetLevelProgress(2, 500, 4, 5, 6);
+            Assert.Equal(900, sql.GetLevelProgress(2).hightScore);
+            sql.SetLevelProgress(2, 1500, 4, 5, 6);
+            Assert.Equal(1500, sql.GetLevelProgress(2).hightScore);
+        }
+    }
+}
