@@ -134,5 +134,29 @@ namespace Game.Tests.App
             AppRun.Until(() => ui.CurrentWindow == ui.MapWindow && AppRun.Shows(ui.MapWindow));
             Assert.Equal(4, AppRun.Player.AmountLives);
         }
+    
+        [Fact]
+        public void NoMoreMoves_ShowsTheNotice_CostsALife_ThenRetryPlaysAgain()
+        {
+            var round = AppRun.ToRound();
+            var ui = AppRun.UI;
+
+            // What the round does when even a shuffle leaves no move: the target check fails, the round finishes.
+            AppRun.Context.GameController.GameEventSignalScope.GameTargetFailedSignal.Dispatch(AppRun.Target, m3core.v3.type.LevelState.NO_MORE_MOVES);
+            round.Context.ActionSignalScope.FinishGameSignal.Dispatch();
+            AppRun.Until(() => AppRun.Shows(ui.NoMoreMovesPopup));
+            Assert.Equal(4, AppRun.Player.AmountLives);
+
+            AppRun.Until(() => AppRun.Shows(ui.LevelTargetNormalPopup), 600);
+            Assert.False(AppRun.Shows(ui.NoMoreMovesPopup));
+            Assert.Equal(PopupLevelTargetContext.LevelResultFail, AppRun.Context.TempModel.PopupLevelTargetContext);
+
+            ui.LevelTargetNormalPopup.OnButtonRetryClick();
+            Assert.False(AppRun.Shows(ui.LevelTargetNormalPopup));
+            AppRun.Until(() => AppRun.Shows(ui.GoalReinforcementPopup));
+            AppRun.Until(() => !AppRun.Shows(ui.GoalReinforcementPopup) && round.IsPlayerTurn);
+            Assert.Equal(ui.InGameWindow, ui.CurrentWindow);
+            Assert.Equal(4, AppRun.Player.AmountLives);
+        }
     }
 }
