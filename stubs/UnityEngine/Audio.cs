@@ -7,20 +7,14 @@ namespace UnityEngine
         bool _playing;
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public int timeSamples { get; set; }
-        public float time { get => timeSamples / (float)(clip?.frequency ?? 44100); set => timeSamples = (int)(value * (clip?.frequency ?? 44100)); }
         // Playing from Play() until Stop(), or until a non-looping clip of known length has run out.
         public bool isPlaying => _playing && (loop || clip == null || clip.length <= 0 || Time.time - _startedAt < clip.length);
         public void Play() { _playing = true; _startedAt = Time.time; }
         public void Stop() { _playing = false; timeSamples = 0; }
         public void Pause() => _playing = false;
-        public void UnPause() => _playing = true;
         public readonly System.Collections.Generic.List<AudioClip> OneShots = new System.Collections.Generic.List<AudioClip>();
         public void PlayOneShot(AudioClip clip) => OneShots.Add(clip);
-        public void PlayOneShot(AudioClip clip, float volumeScale) => OneShots.Add(clip);
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float smoothDeltaTime => deltaTime;
         public static float fixedDeltaTime { get => Engine.FrameStep; set => Engine.FrameStep = value; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad => time;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
         internal static void Advance(float step)
@@ -41,23 +40,13 @@ namespace UnityEngine
         }
         static string Str(object m) => m == null ? "Null" : m.ToString();
         public static void Log(object message) => Write(LogType.Log, Str(message));
-        public static void Log(object message, Object context) => Log(message);
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, Str(message));
-        public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Write(LogType.Error, Str(message));
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception exception) => Write(LogType.Exception, exception.ToString());
         public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
         public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, Str(message)); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static bool isDebugBuild => true;
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
@@ -75,7 +64,6 @@ namespace UnityEngine
         }
         public static string dataPath { get; set; } = AppContext.BaseDirectory.TrimEnd('/', '\\');
         public static string streamingAssetsPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        public static string temporaryCachePath => Path.GetTempPath();
         // The backend setting: without GAME_BACKEND_URL the game sees no network.
         public static NetworkReachability internetReachability =>
             string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_BACKEND_URL")) ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -83,10 +71,8 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static bool isEditor => false;
         public static bool isPlaying => true;
-        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
         public static int targetFrameRate { get; set; } = -1;
         public static string version { get; set; } = "1.0";
-        public static string bundleIdentifier { get; set; } = "com.game";
         public static readonly List<string> OpenedUrls = new List<string>();
         public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("Application.OpenURL: " + url); }
         public static void Quit() { Debug.Log("Application.Quit"); Engine.QuitRequested = true; }
@@ -99,11 +85,7 @@ namespace UnityEngine
         // Portrait phone by default; the host may set another size.
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
-        public static float dpi { get; set; } = 420;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-        public static bool fullScreen { get; set; } = true;
-        public static int sleepTimeout { get; set; }
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
     public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, A = 97, B = 98, C = 99, D = 100, E = 101, S = 115, W = 119, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, Mouse0 = 323 }
@@ -115,26 +97,17 @@ namespace UnityEngine
         static readonly Dictionary<KeyCode, int> _down = new Dictionary<KeyCode, int>(), _up = new Dictionary<KeyCode, int>();
         public static void PressKey(KeyCode k) { _held.Add(k); _down[k] = Time.frameCount + 1; }
         public static void ReleaseKey(KeyCode k) { _held.Remove(k); _up[k] = Time.frameCount + 1; }
-        public static bool GetKey(KeyCode k) => _held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => _down.TryGetValue(k, out int f) && f == Time.frameCount;
         public static bool GetKeyUp(KeyCode k) => _up.TryGetValue(k, out int f) && f == Time.frameCount;
         public static Vector3 acceleration { get; set; }
-        public static Vector3 mousePosition { get; set; }
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
-        public static int touchCount => 0;
-        public static bool multiTouchEnabled { get; set; }
     }
 
     public static class Random
     {
         static System.Random _rng = new System.Random();
         public static void InitState(int seed) => _rng = new System.Random(seed);
-        public static int seed { set => InitState(value); }
         public static int Range(int min, int max) => max <= min ? min : _rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)_rng.NextDouble() * (max - min);
-        public static float value => (float)_rng.NextDouble();
         public static Vector3 onUnitSphere
         {
             get
@@ -146,8 +119,6 @@ namespace UnityEngine
                 return new Vector3((float)(x1 * k), (float)(x2 * k), (float)(1 - 2 * s));
             }
         }
-        public static Vector3 insideUnitSphere => onUnitSphere * (float)Math.Pow(_rng.NextDouble(), 1.0 / 3);
-        public static Vector2 insideUnitCircle { get { double a = _rng.NextDouble() * 2 * Math.PI, r = Math.Sqrt(_rng.NextDouble()); return new Vector2((float)(Math.Cos(a) * r), (float)(Math.Sin(a) * r)); } }
     }
 
     public class TextAsset : Object
@@ -170,13 +141,12 @@ namespace UnityEngine
         // Stand-in-only: an asset (e.g. a code-built prefab) the host makes loadable under a path.
         public static void Register(string path, Object asset) => _registered[path] = asset;
 
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static Object Load(string path, Type type)
         {
             if (_registered.TryGetValue(path, out var reg) && type.IsInstanceOfType(reg)) return reg;
             string file = FindFile(path);
-            if (type == typeof(TextAsset) || (type == typeof(Object) && file != null && IsText(file)))
+            if (type == typeof(TextAsset))
                 return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
             if (file == null) return null;
             // Art and sounds are blank placeholders.
@@ -185,13 +155,6 @@ namespace UnityEngine
             if (type == typeof(AudioClip)) return new AudioClip { name = Path.GetFileNameWithoutExtension(file) };
             return null;
         }
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            string dir = Path.Combine(Root, path);
-            if (!Directory.Exists(dir)) return new T[0];
-            return Directory.GetFiles(dir).Select(f => Load(Path.GetRelativePath(Root, Path.ChangeExtension(f, null)).Replace('\\', '/'), typeof(T)) as T).Where(a => a != null).ToArray();
-        }
-        static bool IsText(string f) => new[] { ".txt", ".json", ".xml", ".csv", ".bytes", ".html", ".yaml", ".md" }.Contains(Path.GetExtension(f).ToLowerInvariant());
         static string FindFile(string path)
         {
             string full = Path.Combine(Root, path.Replace('\\', '/'));
@@ -200,7 +163,6 @@ namespace UnityEngine
             return Directory.GetFiles(dir).Where(f => Path.GetFileNameWithoutExtension(f) == stem && !f.EndsWith(".meta")).OrderBy(f => f).FirstOrDefault();
         }
         public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
-        public static void UnloadAsset(Object asset) { }
     }
 
     public static class PlayerPrefs
@@ -217,7 +179,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) => _values[key] = value;
         public static bool HasKey(string key) => _values.ContainsKey(key);
         public static void DeleteKey(string key) => _values.Remove(key);
-        public static void DeleteAll() => _values.Clear();
         public static void Save() { }
     }
 }

@@ -34,10 +34,8 @@ namespace UnityEngine
         public Scene scene => SceneManager.GetSceneByHandle(_scene);
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool CompareTag(string t) => tag == t;
         public bool activeSelf => _activeSelf;
         public bool activeInHierarchy => IsAlive && _activeSelf && (_transform._parent == null || _transform._parent._gameObject.activeInHierarchy);
-        public bool isStatic { get; set; }
 
         public void SetActive(bool value)
         {
@@ -62,10 +60,8 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => _components.FirstOrDefault(c => type.IsInstanceOfType(c) && c.IsAlive);
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(string type) => _components.FirstOrDefault(c => c.GetType().Name == type && c.IsAlive);
         public Component[] GetComponents(Type type) => _components.Where(c => type.IsInstanceOfType(c) && c.IsAlive).ToArray();
         public T[] GetComponents<T>() => _components.Where(c => c is T && c.IsAlive).Cast<T>().ToArray();
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
         public Component GetComponentInChildren(Type type, bool includeInactive = false) => Engine.InTree(this, type, includeInactive).FirstOrDefault();
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
@@ -73,7 +69,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Engine.InTree(this, typeof(T), includeInactive).Cast<T>().ToArray();
         public T GetComponentInParent<T>() { for (var t = _transform; t != null; t = t._parent) if (t._gameObject.activeInHierarchy) { var c = t._gameObject.GetComponent(typeof(T)); if (c != null) return (T)(object)c; } return default; }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { var r = new List<T>(); for (var t = _transform; t != null; t = t._parent) if (includeInactive || t._gameObject.activeInHierarchy) r.AddRange(t._gameObject.GetComponents<T>()); return r.ToArray(); }
 
         public static GameObject Find(string name)
         {
@@ -90,9 +85,6 @@ namespace UnityEngine
             }
             return Engine.AllGameObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => Engine.AllGameObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.AllGameObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
 
     public class Component : Object
@@ -102,14 +94,10 @@ namespace UnityEngine
         public GameObject gameObject => _gameObject;
         public Transform transform => _gameObject?._transform;
         public override string name { get => _gameObject?.name; set { if (_gameObject != null) _gameObject.name = value; } }
-        public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
-        public bool CompareTag(string t) => _gameObject.tag == t;
         public Component GetComponent(Type type) => _gameObject.GetComponent(type);
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
-        public Component GetComponent(string type) => _gameObject.GetComponent(type);
         public Component[] GetComponents(Type type) => _gameObject.GetComponents(type);
         public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
-        public void GetComponents<T>(List<T> results) => _gameObject.GetComponents(results);
         public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => _gameObject.GetComponentInChildren<T>(includeInactive);
         public Component GetComponentInChildren(Type type, bool includeInactive = false) => _gameObject.GetComponentInChildren(type, includeInactive);
@@ -117,7 +105,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) => _gameObject.GetComponentsInChildren<T>(includeInactive);
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => _gameObject.GetComponentsInChildren(type, includeInactive);
         public T GetComponentInParent<T>() => _gameObject.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => _gameObject.GetComponentsInParent<T>(includeInactive);
     }
 
     public class Behaviour : Component
@@ -145,7 +132,6 @@ namespace UnityEngine
         public Transform root { get { var t = this; while (t._parent != null) t = t._parent; return t; } }
         public int childCount => _children.Count;
         public Transform GetChild(int index) => _children[index];
-        public bool hasChanged { get; set; }
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -174,9 +160,6 @@ namespace UnityEngine
             var list = _parent._children; list.Remove(this);
             list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
         }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void DetachChildren() { foreach (var c in _children.ToList()) c.SetParent(null); }
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (t == p) return true; return false; }
         public Transform Find(string n)
         {
@@ -189,7 +172,6 @@ namespace UnityEngine
             }
             return cur;
         }
-        public Transform FindChild(string n) => Find(n);
         public IEnumerator GetEnumerator() => _children.ToList().GetEnumerator();
 
         public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
@@ -226,7 +208,6 @@ namespace UnityEngine
             var v = _localRotation * Vector3.Scale(_localScale, p) + _localPosition;
             return _parent == null ? v : _parent.TransformPoint(v);
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             var v = _parent == null ? p : _parent.InverseTransformPoint(p);
@@ -234,21 +215,16 @@ namespace UnityEngine
             return new Vector3(Div(v.x, _localScale.x), Div(v.y, _localScale.y), Div(v.z, _localScale.z));
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
 
         public void Translate(Vector3 t) => Translate(t, Space.Self);
         public void Translate(Vector3 t, Space relativeTo) => position += relativeTo == Space.World ? t : TransformDirection(t);
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-        public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
         public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
             var q = Quaternion.Euler(eulers);
             if (relativeTo == Space.Self) _localRotation = _localRotation * q; else rotation = q * rotation;
         }
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-        public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
         public void Rotate(Vector3 axis, float angle, Space relativeTo)
         {
             if (relativeTo == Space.Self) _localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
@@ -261,7 +237,6 @@ namespace UnityEngine
             rotation = q * rotation;
         }
         public void LookAt(Vector3 target) { var d = target - position; if (d.sqrMagnitude > 0) rotation = FromTo(Vector3.forward, d); }
-        public void LookAt(Transform target) => LookAt(target.position);
     }
 }
 
@@ -273,12 +248,7 @@ namespace UnityEngine
         public Vector2 sizeDelta = new Vector2(100, 100);
         // Anchors are taken as the parent's pivot: the anchored position is the local position.
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-        public Vector2 offsetMin { get => anchoredPosition - Vector2.Scale(sizeDelta, pivot); set { var d = value - offsetMin; sizeDelta -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - pivot); } }
-        public Vector2 offsetMax { get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); set { var d = value - offsetMax; sizeDelta += d; anchoredPosition += Vector2.Scale(d, pivot); } }
-        public enum Axis { Horizontal = 0, Vertical = 1 }
-        public void SetSizeWithCurrentAnchors(Axis axis, float size) { if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size; }
         public void GetWorldCorners(Vector3[] corners)
         {
             var r = rect;

@@ -42,7 +42,6 @@ namespace UnityEngine
         }
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
-        public static void DestroyObject(Object obj) => Destroy(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
@@ -65,9 +64,6 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object[] FindObjectsOfType(Type type) => Engine.FindAll(type, false).ToArray();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindAll(typeof(T), false).Cast<T>().ToArray();
-        public static Object FindObjectOfType(Type type, bool includeInactive) => Engine.FindAll(type, includeInactive).FirstOrDefault();
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object => (T)Engine.FindAll(typeof(T), includeInactive).FirstOrDefault();
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => Engine.FindAll(typeof(T), includeInactive).Cast<T>().ToArray();
     }
 
     public class ScriptableObject : Object

@@ -8,14 +8,13 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset { get; set; }
-        public bool isTrigger { get; set; }
         public virtual Bounds bounds => new Bounds(transform.TransformPoint(offset), Vector3.zero);
         public bool OverlapPoint(Vector2 point) { var b = bounds; return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y; }
     }
 
     public sealed class BoxCollider2D : Collider2D
     {
-        public Vector2 size { get; set; } = Vector2.one;
+        public Vector2 size { get; set; } = new Vector2(1, 1);
         // Axis-aligned: the box's centre is the transformed offset, its size the size times the lossy scale.
         public override Bounds bounds
         {
@@ -31,9 +30,7 @@ namespace UnityEngine
     {
         public Collider2D collider { get; set; }
         public Vector2 point { get; set; }
-        public Vector2 normal { get; set; }
         public float distance { get; set; }
-        public float fraction { get; set; }
         public Transform transform => collider != null ? collider.transform : null;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
@@ -41,7 +38,6 @@ namespace UnityEngine
     public static class Physics2D
     {
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
 
         static IEnumerable<Collider2D> Active(int layerMask) => Engine.FindAll(typeof(Collider2D), false).Cast<Collider2D>()
             .Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0);
@@ -65,7 +61,7 @@ namespace UnityEngine
                     tMin = Math.Max(tMin, t1); tMax = Math.Min(tMax, t2);
                     if (tMin > tMax) hit = false;
                 }
-                if (hit) hits.Add(new RaycastHit2D { collider = c, point = origin + dir * tMin, distance = tMin, fraction = float.IsInfinity(distance) ? 0 : tMin / distance });
+                if (hit) hits.Add(new RaycastHit2D { collider = c, point = origin + dir * tMin, distance = tMin });
             }
             return hits.OrderBy(h => h.distance).ToList();
         }
@@ -73,7 +69,6 @@ namespace UnityEngine
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers);
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => Raycast(origin, direction, distance, DefaultRaycastLayers);
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) => Cast(origin, direction, distance, layerMask).FirstOrDefault();
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) => Cast(origin, direction, distance, layerMask).ToArray();
         public static int RaycastNonAlloc(Vector2 origin, Vector2 direction, RaycastHit2D[] results) => RaycastNonAlloc(origin, direction, results, float.PositiveInfinity, DefaultRaycastLayers);
         public static int RaycastNonAlloc(Vector2 origin, Vector2 direction, RaycastHit2D[] results, float distance, int layerMask)
         {

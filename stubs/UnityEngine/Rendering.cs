@@ -13,9 +13,6 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
-        public Color backgroundColor { get; set; }
-        public int cullingMask { get; set; } = -1;
         float? _aspect;
         Matrix4x4? _projection;
         public int pixelWidth => Screen.width;
@@ -28,7 +25,7 @@ namespace UnityEngine
             {
                 if (_projection.HasValue) return _projection.Value;
                 if (orthographic) return Matrix4x4.Ortho(-orthographicSize * aspect, orthographicSize * aspect, -orthographicSize, orthographicSize, nearClipPlane, farClipPlane);
-                var m = Matrix4x4.zero; float f = 1f / Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+                var m = Matrix4x4.zero; float f = 1f / (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
                 m[0, 0] = f / aspect; m[1, 1] = f; m[2, 2] = -(farClipPlane + nearClipPlane) / (farClipPlane - nearClipPlane);
                 m[2, 3] = -2 * farClipPlane * nearClipPlane / (farClipPlane - nearClipPlane); m[3, 2] = -1;
                 return m;
@@ -37,11 +34,10 @@ namespace UnityEngine
         }
         public void ResetProjectionMatrix() => _projection = null;
 
-        public static Camera main => Engine.FindAll(typeof(Camera), false).Cast<Camera>().Where(c => c.enabled).OrderBy(c => c.tag == "MainCamera" ? 0 : 1).FirstOrDefault();
-        public static Camera[] allCameras => Engine.FindAll(typeof(Camera), false).Cast<Camera>().Where(c => c.enabled).ToArray();
+        public static Camera main => Engine.FindAll(typeof(Camera), false).Cast<Camera>().Where(c => c.enabled).OrderBy(c => c.gameObject.tag == "MainCamera" ? 0 : 1).FirstOrDefault();
 
         // Half the view's height at distance z in front of the camera.
-        float HalfHeight(float z) => orthographic ? orthographicSize : Math.Abs(z) * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+        float HalfHeight(float z) => orthographic ? orthographicSize : Math.Abs(z) * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
         public Vector3 ViewportToWorldPoint(Vector3 v)
         {
             float h = HalfHeight(v.z);
@@ -64,7 +60,6 @@ namespace UnityEngine
             var near = ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane));
             return new Ray(near, near - transform.position);
         }
-        public Ray ViewportPointToRay(Vector3 v) => ScreenPointToRay(ViewportToScreenPoint(v));
     }
 
     public class Shader : Object
@@ -80,32 +75,20 @@ namespace UnityEngine
         public Material(Material source) { shader = source.shader; name = source.name; foreach (var p in source._props) _props[p.Key] = p.Value; _keywords.UnionWith(source._keywords); }
         public Shader shader { get; set; }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public bool HasProperty(string name) => _props.ContainsKey(name) || name == "_Color" || name == "_MainTex";
         public void SetColor(string name, Color value) => _props[name] = value;
         public Color GetColor(string name) => _props.TryGetValue(name, out var v) && v is Color c ? c : Color.white;
-        public void SetFloat(string name, float value) => _props[name] = value;
-        public float GetFloat(string name) => _props.TryGetValue(name, out var v) && v is float f ? f : 0;
         public void SetVector(string name, Vector4 value) => _props[name] = value;
-        public Vector4 GetVector(string name) => _props.TryGetValue(name, out var v) && v is Vector4 f ? f : Vector4.zero;
-        public void SetTexture(string name, Texture value) => _props[name] = value;
-        public Texture GetTexture(string name) => _props.TryGetValue(name, out var v) ? v as Texture : null;
         public void SetTextureOffset(string name, Vector2 value) => _props[name + "_ST_offset"] = value;
-        public Vector2 GetTextureOffset(string name) => _props.TryGetValue(name + "_ST_offset", out var v) && v is Vector2 f ? f : Vector2.zero;
         public void SetTextureScale(string name, Vector2 value) => _props[name + "_ST_scale"] = value;
-        public Vector2 GetTextureScale(string name) => _props.TryGetValue(name + "_ST_scale", out var v) && v is Vector2 f ? f : Vector2.one;
         public void EnableKeyword(string keyword) => _keywords.Add(keyword);
         public void DisableKeyword(string keyword) => _keywords.Remove(keyword);
-        public bool IsKeywordEnabled(string keyword) => _keywords.Contains(keyword);
     }
 
     public class Renderer : Component
     {
         Material _material, _shared;
         public bool enabled { get; set; } = true;
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         // Reading .material gives this renderer its own copy, as Unity does.
         public Material material
         {
@@ -113,16 +96,12 @@ namespace UnityEngine
             set { _material = value; _shared = value; }
         }
         public Material sharedMaterial { get => _material ?? _shared; set { _shared = value; _material = null; } }
-        public Material[] materials { get => new[] { material }; set => material = value.FirstOrDefault(); }
-        public Material[] sharedMaterials { get => new[] { sharedMaterial }; set => sharedMaterial = value.FirstOrDefault(); }
     }
 
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     public sealed class MeshRenderer : Renderer { }
@@ -137,35 +116,27 @@ namespace UnityEngine
     public sealed class Mesh : Object
     {
         public Vector3[] vertices { get; set; } = new Vector3[0];
-        public Vector2[] uv { get; set; } = new Vector2[0];
-        public Color[] colors { get; set; } = new Color[0];
         public int[] triangles { get; set; } = new int[0];
-        public int subMeshCount { get; set; } = 1;
         public void SetTriangles(int[] tris, int submesh) => triangles = tris;
-        public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
         // Merges the meshes into this one, each moved by its transform.
         public void CombineMeshes(CombineInstance[] combine)
         {
-            var v = new List<Vector3>(); var u = new List<Vector2>(); var c = new List<Color>(); var t = new List<int>();
+            var v = new List<Vector3>(); var t = new List<int>();
             foreach (var ci in combine)
             {
                 if (ci.mesh == null) continue;
                 int b = v.Count;
                 v.AddRange(ci.mesh.vertices.Select(p => ci.transform.MultiplyPoint3x4(p)));
-                u.AddRange(ci.mesh.uv); c.AddRange(ci.mesh.colors);
                 t.AddRange(ci.mesh.triangles.Select(i => i + b));
             }
-            vertices = v.ToArray(); uv = u.ToArray(); colors = c.ToArray(); triangles = t.ToArray();
+            vertices = v.ToArray(); triangles = t.ToArray();
         }
-        public void RecalculateBounds() { }
-        public void RecalculateNormals() { }
     }
 
     public struct CombineInstance
     {
         public Mesh mesh { get; set; }
         public Matrix4x4 transform { get; set; }
-        public int subMeshIndex { get; set; }
     }
 
     public sealed class LightmapData { }
@@ -178,7 +149,6 @@ namespace UnityEngine
     {
         public static Color color { get; set; } = Color.white;
         public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 
     public sealed class ParticleSystem : Component
@@ -195,19 +165,12 @@ namespace UnityEngine
         readonly List<Particle> _particles = new List<Particle>();
         public Color startColor { get; set; } = Color.white;
         public float startLifetime { get; set; } = 5f;
-        public float startSpeed { get; set; } = 5f;
-        public float startSize { get; set; } = 1f;
         public int maxParticles { get; set; } = 1000;
-        public bool loop { get; set; } = true;
         public bool isPlaying { get; private set; }
-        public bool isStopped => !isPlaying;
-        public int particleCount => _particles.Count;
         public void Play() => Play(true);
         public void Play(bool withChildren) { isPlaying = true; if (withChildren) foreach (var p in Children()) p.isPlaying = true; }
         public void Stop() => Stop(true);
         public void Stop(bool withChildren) { isPlaying = false; if (withChildren) foreach (var p in Children()) p.isPlaying = false; }
-        public void Pause() => isPlaying = false;
-        public void Clear() => _particles.Clear();
         IEnumerable<ParticleSystem> Children() => GetComponentsInChildren<ParticleSystem>(true).Where(p => p != this);
         // Emitted particles start at the system's position with its start colour and lifetime.
         public void Emit(int count)
@@ -231,28 +194,17 @@ namespace UnityEngine
     public sealed class Animator : Behaviour
     {
         readonly Dictionary<int, object> _params = new Dictionary<int, object>();
-        public float speed { get; set; } = 1f;
-        public int CurrentState { get; private set; }
         public static int StringToHash(string name) { unchecked { int h = 0; foreach (char c in name) h = h * 31 + c; return h; } }
-        public void Play(int stateNameHash) => CurrentState = stateNameHash;
-        public void Play(string stateName) => Play(StringToHash(stateName));
+        public int StateHash { get; private set; }
+        public void Play(int stateNameHash) => StateHash = stateNameHash;
         public void SetInteger(int id, int value) => _params[id] = value;
-        public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
-        public int GetInteger(int id) => _params.TryGetValue(id, out var v) && v is int i ? i : 0;
         public void SetTrigger(int id) => _params[id] = true;
-        public void SetTrigger(string name) => SetTrigger(StringToHash(name));
-        public void ResetTrigger(int id) => _params.Remove(id);
-        public void SetBool(int id, bool value) => _params[id] = value;
-        public bool GetBool(int id) => _params.TryGetValue(id, out var v) && v is bool b && b;
-        public void SetFloat(int id, float value) => _params[id] = value;
-        public float GetFloat(int id) => _params.TryGetValue(id, out var v) && v is float f ? f : 0;
     }
 
     public sealed class Animation : Behaviour
     {
         public bool isPlaying { get; private set; }
         public bool Play() { isPlaying = true; return true; }
-        public bool Play(string animation) => Play();
         public void Stop() => isPlaying = false;
     }
 
@@ -268,14 +220,13 @@ namespace UnityEngine
         public Keyframe[] keys = new Keyframe[0];
         public AnimationCurve() { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
         // Linear between keys (tangents are not kept); clamped outside them.
         public float Evaluate(float t)
         {
             if (keys.Length == 0) return 0;
             if (t <= keys[0].time) return keys[0].value;
             for (int i = 1; i < keys.Length; i++)
-                if (t <= keys[i].time) return Mathf.LerpUnclamped(keys[i - 1].value, keys[i].value, (t - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+                if (t <= keys[i].time) { float k = (t - keys[i - 1].time) / (keys[i].time - keys[i - 1].time); return keys[i - 1].value + (keys[i].value - keys[i - 1].value) * k; }
             return keys[keys.Length - 1].value;
         }
     }

@@ -15,7 +15,6 @@ namespace UnityEngine.SceneManagement
         public string name => Data?.Name;
         public bool isLoaded => Data != null && Data.Loaded;
         public int buildIndex => Data?.BuildIndex ?? -1;
-        public int rootCount => GetRootGameObjects().Length;
         public bool IsValid() => Data != null;
         public GameObject[] GetRootGameObjects() { int h = handle; return Engine.AllGameObjects().Where(g => g._scene == h && g._transform._parent == null).ToArray(); }
         public static bool operator ==(Scene a, Scene b) => a.handle == b.handle;
@@ -44,12 +43,8 @@ namespace UnityEngine.SceneManagement
             if (!_builders.ContainsKey(name)) _buildOrder.Add(name);
             _builders[name] = build;
         }
-        public static bool HasBuilder(string name) => _builders.ContainsKey(name);
 
-        public static int sceneCount => _scenes.Count;
         public static Scene GetActiveScene() => new Scene(ActiveHandle());
-        public static bool SetActiveScene(Scene scene) { if (!scene.isLoaded) return false; _active = scene.handle; return true; }
-        public static Scene GetSceneAt(int index) => new Scene(_scenes[index].Handle);
         public static Scene GetSceneByName(string name) => new Scene(_scenes.LastOrDefault(s => s.Name == name)?.Handle ?? 0);
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);

@@ -84,7 +84,6 @@ namespace UnityEngine.UI
         internal void Unregister(Toggle t) => _toggles.Remove(t);
         internal void NotifyOn(Toggle on) { foreach (var t in _toggles.ToList()) if (t != on && t.isOn) { bool keep = allowSwitchOff; allowSwitchOff = true; t.isOn = false; allowSwitchOff = keep; } }
         public IEnumerable<Toggle> ActiveToggles() => _toggles.Where(t => t.isOn);
-        public bool AnyTogglesOn() => _toggles.Any(t => t.isOn);
         public void SetAllTogglesOff() { bool keep = allowSwitchOff; allowSwitchOff = true; foreach (var t in _toggles.ToList()) t.isOn = false; allowSwitchOff = keep; }
     }
 
@@ -106,17 +105,11 @@ namespace UnityEngine.UI
 
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Constraint { Flexible = 0, FixedColumnCount = 1, FixedRowCount = 2 }
-        public Constraint constraint { get; set; }
         public int constraintCount { get; set; } = 2;
-        public Vector2 cellSize { get; set; } = new Vector2(100, 100);
-        public Vector2 spacing { get; set; }
     }
 
     public class ScrollRect : UIBehaviour, IRequiresRectTransform
     {
-        public RectTransform content { get; set; }
-        public Vector2 normalizedPosition { get; set; }
         public void Rebuild(CanvasUpdate executing) { }
     }
 }
