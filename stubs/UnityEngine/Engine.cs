@@ -17,10 +17,6 @@ namespace UnityEngine
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static bool QuitRequested { get; internal set; }
 
-        // Hooks for the other stand-ins (tweens, main-thread queues): run after the MonoBehaviours' Update / LateUpdate.
-        public static event Action Updating;
-        public static event Action LateUpdating;
-
         static readonly List<GameObject> _objects = new List<GameObject>();
         static readonly List<Component> _behaviours = new List<Component>();
         static readonly List<Component> _startQueue = new List<Component>();
@@ -45,12 +41,10 @@ namespace UnityEngine
             RunStarts();
             ForEachBehaviour("Update");
             while (_posted.TryDequeue(out var a)) Guard(a);
-            Updating?.Invoke();
             RunInvokes();
             StepCoroutines(Phase.Update);
             RunStarts();
             ForEachBehaviour("LateUpdate");
-            LateUpdating?.Invoke();
             ForEachBehaviour("OnGUI");
             FlushDestroys();
             StepCoroutines(Phase.EndOfFrame);
@@ -79,8 +73,8 @@ namespace UnityEngine
         }
 
         // Objects created between BeginBuild and EndBuild get Awake/OnEnable only at EndBuild, as a loaded scene or an instantiated prefab does.
-        public static void BeginBuild() => _buildDepth++;
-        public static void EndBuild()
+        internal static void BeginBuild() => _buildDepth++;
+        internal static void EndBuild()
         {
             if (--_buildDepth > 0) return;
             _buildDepth = 0;
