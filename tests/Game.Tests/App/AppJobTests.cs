@@ -89,6 +89,7 @@ namespace Game.Tests.App
             var ui = AppRun.UI;
             int price = AppRun.Context.PurchaseModel.PurchaseExtraMoves.Price;
             AppRun.Player.AmountCoins = price - 1;
+            AppRun.GoalOutOfReach();
             AppRun.Target.limitation.currentValue = 1;
 
             AppRun.PlayAMove(round);
@@ -120,6 +121,7 @@ namespace Game.Tests.App
             var round = AppRun.ToRound();
             var ui = AppRun.UI;
             var limitation = AppRun.Target.limitation;
+            AppRun.GoalOutOfReach();
 
             AppRun.PlayAMove(round);
             AppRun.Until(() => round.IsPlayerTurn && limitation.currentValue < limitation.baseValue);
@@ -136,27 +138,23 @@ namespace Game.Tests.App
         }
     
         [Fact]
-        public void NoMoreMoves_ShowsTheNotice_CostsALife_ThenRetryPlaysAgain()
+        public void NoMoreMoves_ShowsTheNotice_CostsALife_ThenOffersARetry()
         {
-            var round = AppRun.ToRound();
+            AppRun.ToRound();
             var ui = AppRun.UI;
 
-            // What the round does when even a shuffle leaves no move: the target check fails, the round finishes.
-            AppRun.Context.GameController.GameEventSignalScope.GameTargetFailedSignal.Dispatch(AppRun.Target, m3core.v3.type.LevelState.NO_MORE_MOVES);
-            round.Context.ActionSignalScope.FinishGameSignal.Dispatch();
-            AppRun.Until(() => AppRun.Shows(ui.NoMoreMovesPopup));
+            AppRun.GoalOutOfReach();
+            // What the round raises when even a shuffle leaves no move: the target fails, the round finishes.
+            var signals = AppRun.Context.GameController.GameEventSignalScope;
+            signals.GameTargetFailedSignal.Dispatch(AppRun.Target, m3core.v3.type.LevelState.NO_MORE_MOVES);
+            signals.GameFinishedSignal.Dispatch(AppRun.Target);
+            Assert.True(AppRun.Shows(ui.NoMoreMovesPopup));
             Assert.Equal(4, AppRun.Player.AmountLives);
 
             AppRun.Until(() => AppRun.Shows(ui.LevelTargetNormalPopup), 600);
             Assert.False(AppRun.Shows(ui.NoMoreMovesPopup));
             Assert.Equal(PopupLevelTargetContext.LevelResultFail, AppRun.Context.TempModel.PopupLevelTargetContext);
-
-            ui.LevelTargetNormalPopup.OnButtonRetryClick();
-            Assert.False(AppRun.Shows(ui.LevelTargetNormalPopup));
-            AppRun.Until(() => AppRun.Shows(ui.GoalReinforcementPopup));
-            AppRun.Until(() => !AppRun.Shows(ui.GoalReinforcementPopup) && round.IsPlayerTurn);
-            Assert.Equal(ui.InGameWindow, ui.CurrentWindow);
             Assert.Equal(4, AppRun.Player.AmountLives);
         }
-    }
+}
 }

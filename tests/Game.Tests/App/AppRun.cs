@@ -59,11 +59,30 @@ namespace Game.Tests.App
 
         public static m3core.v3.api.ITarget Target => Context.GameController.CoreConfigurator.core.target;
 
-        // Plays one possible swap.
+        // The start board's own matches may already score (even past the goal): a lose test needs a goal out of reach.
+        public static void GoalOutOfReach()
+        {
+            var score = Target.findSetting(m3core.v3.type.TypeTrSetting.SCORE);
+            score.needToCollected = int.MaxValue / 2;
+            score.collected = score.collected;
+            Target.complete = false;
+        }
+
+        // Plays one possible swap; a swap the board has just made stale is undone, so it tries again.
         public static void PlayAMove(Game.Tests.InGame.InGameHarness round)
         {
-            var (from, to) = round.PossibleSwap();
-            round.Swipe(from, to);
+            var limitation = Target.limitation;
+            for (int attempt = 0; attempt < 3; attempt++)
+            {
+                Until(() => round.IsPlayerTurn);
+                Seconds(0.2f);
+                int before = limitation.currentValue;
+                var (from, to) = round.PossibleSwap();
+                round.Swipe(from, to);
+                if (Engine.RunUntil(() => limitation.currentValue != before, 120))
+                    return;
+            }
+            Assert.Fail("no move was played");
         }
 
         public static void Until(Func<bool> condition, int frames = 1800)
@@ -75,7 +94,7 @@ namespace Game.Tests.App
                 // The rules engine runs on worker threads: each frame leaves them a moment.
                 System.Threading.Thread.Sleep(1);
             }
-            Assert.True(reached, "condition not reached in " + frames + " frames; log:\n" + string.Join("\n", Debug.Lines.TakeLast(15)) + string.Join("\n", Engine.Exceptions));
+            Assert.True(reached, "condition not reached in " + frames + " frames; window " + (Context?.AppRoot != null && UI != null ? UI.CurrentWindow?.name : "-") + "; log:\n" + string.Join("\n", Debug.Lines.TakeLast(15)) + string.Join("\n", Engine.Exceptions));
             Assert.Empty(Engine.Exceptions);
         }
 
