@@ -116,5 +116,23 @@ namespace Game.Tests.App
             sql.SetLevelProgress(2, 1500, 4, 5, 6);
             Assert.Equal(1500, sql.GetLevelProgress(2).hightScore);
         }
+    
+        [Fact]
+        public void Chapters_SevenInMapOrder_EachLevelOnceAndShippingItsData()
+        {
+            AppRun.Start();
+            var journeys = AppRun.Context.JourneyModel.Journeys;
+
+            Assert.Equal(7, journeys.Count);
+            int expected = 1;
+            foreach (var journey in journeys)
+                foreach (int level in journey.Levels)
+                {
+                    Assert.Equal(expected++, level);
+                    Assert.NotNull(UnityEngine.Resources.Load<UnityEngine.TextAsset>("GameData/lv" + level + "/config"));
+                    Assert.NotNull(AppRun.Context.DataService.GetTarget(level));
+                }
+            Assert.False(journeys[journeys.Count - 1].IsHasLocker);
+        }
     }
 }
