@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using System.Linq;
-using m3core.v3.api;
 using m3core.v3.cmp;
 using m3core.v3.type;
 using Xunit;
@@ -10,26 +8,6 @@ namespace Game.Tests.InGame
     // Boosters made by long and crossed matches, and combos of two boosters swapped together.
     public class BoosterTests
     {
-        // Repaints the field's jewels so that nothing matches, then puts colour x on the given cells.
-        static void Paint(InGameHarness game, IEnumerable<(int, int)> xCells)
-        {
-            var field = game.Context.ModelScope.CoreModel.CoreLogic.field;
-            var jewels = new List<IElement>();
-            for (int i = 0; i < field.size.i; i++)
-                for (int j = 0; j < field.size.j; j++)
-                {
-                    var e = field.getBox(new PVector2(i, j))?.element;
-                    if (e != null && e.property.match && e.power == TypePower.NO_POWER)
-                        jewels.Add(e);
-                }
-            var colors = jewels.Select(e => e.color).Distinct().OrderBy(c => c).ToArray();
-            Assert.True(colors.Length >= 4);
-            foreach (var e in jewels)
-                e.color = colors[(e.parent.position.i + 2 * e.parent.position.j) % 3];
-            foreach (var (i, j) in xCells)
-                field.getBox(new PVector2(i, j)).element.color = colors[3];
-        }
-
         [Theory]
         // Four in a row: a line booster.
         [InlineData("Match4Task", new[] { 2, 0, 2, 1, 2, 3 }, TypePower.BOOSTER_LINE_HOR, TypePower.BOOSTER_LINE_VER)]
@@ -43,7 +21,7 @@ namespace Game.Tests.InGame
         {
             var game = InGameHarness.Started();
             var xCells = Enumerable.Range(0, cells.Length / 2).Select(k => (cells[2 * k], cells[2 * k + 1])).Append((3, 2));
-            Paint(game, xCells);
+            game.Paint(xCells);
 
             // The colour below (2, 2) moves up into the gap.
             game.Swipe(new PVector2(3, 2), new PVector2(2, 2));
@@ -56,7 +34,7 @@ namespace Game.Tests.InGame
 
         [Theory]
         [InlineData(TypePower.BOOSTER_LINE_HOR, TypePower.BOOSTER_BOMB_3x3, "HVBComboTask")]
-        [InlineData(TypePower.BOOSTER_SUPER, TypePower.BOOSTER_SUPER, "SSComboTask")]
+        [InlineData(TypePower.BOOSTER_LINE_VER, TypePower.BOOSTER_LINE_HOR, "HVHVComboTask")]
         public void TwoBoostersSwappedPlayTheirCombo(TypePower first, TypePower second, string task)
         {
             var game = InGameHarness.Started();

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using m3core.v3.api;
+using m3core.v3.type;
 using System.Reflection;
 using System.Threading;
 using HedgehogTeam.EasyTouch;
@@ -129,29 +132,25 @@ namespace Game.Tests.InGame
 
         public m3core.v3.api.IElement ElementAt(PVector2 coord) => Context.ModelScope.CoreModel.CoreLogic.field.getBox(coord).element;
 
-        // Two neighbours whose swap no possible step names: swapping them matches nothing.
-        public (PVector2, PVector2) IdleSwap()
+        // Repaints the field's jewels in three colours so that no line of three forms, not even
+        // after a swap; then puts a fourth colour on the given cells.
+        public void Paint(IEnumerable<(int, int)> xCells)
         {
-            var steps = Context.ModelScope.HandlingModel.HandlingPossibleMatches;
-            var size = Context.ServiceScope.CoreProviderService.GetFieldSize();
-            for (int i = 0; i < size.i; i++)
-                for (int j = 0; j + 1 < size.j; j++)
+            var field = Context.ModelScope.CoreModel.CoreLogic.field;
+            var jewels = new List<IElement>();
+            for (int i = 0; i < field.size.i; i++)
+                for (int j = 0; j < field.size.j; j++)
                 {
-                    var a = new PVector2(i, j);
-                    var b = new PVector2(i, j + 1);
-                    if (ElementAt(a) == null || ElementAt(b) == null || ElementAt(a).color == ElementAt(b).color)
-                        continue;
-                    bool named = false;
-                    foreach (var step in steps)
-                    {
-                        var from = step.actionElements.parent.position;
-                        var to = Context.ServiceScope.CoreProviderService.GetElement(from, step.actionDirection).position;
-                        named |= (from.Equals(a) && to.Equals(b)) || (from.Equals(b) && to.Equals(a));
-                    }
-                    if (!named)
-                        return (a, b);
+                    var e = field.getBox(new PVector2(i, j))?.element;
+                    if (e != null && e.property.match && e.power == TypePower.NO_POWER)
+                        jewels.Add(e);
                 }
-            return (null, null);
+            var colors = jewels.Select(e => e.color).Distinct().OrderBy(c => c).ToArray();
+            Assert.True(colors.Length >= 4);
+            foreach (var e in jewels)
+                e.color = colors[(e.parent.position.i + 2 * e.parent.position.j) % 3];
+            foreach (var (i, j) in xCells)
+                field.getBox(new PVector2(i, j)).element.color = colors[3];
         }
     }
 }

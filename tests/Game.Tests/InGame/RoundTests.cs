@@ -1,3 +1,4 @@
+using m3core.v3.cmp;
 using m3core.v3.type;
 using Modules.Game.Core.Data.Types.Enum.Game;
 using Xunit;
@@ -55,7 +56,8 @@ namespace Game.Tests.InGame
         {
             var game = InGameHarness.Started();
             int moves = game.Moves;
-            var (from, to) = game.IdleSwap();
+            game.Paint(new (int, int)[0]);
+            var (from, to) = (new PVector2(3, 2), new PVector2(2, 2));
             int fromId = game.ElementAt(from).id;
             int toId = game.ElementAt(to).id;
 
@@ -90,6 +92,7 @@ namespace Game.Tests.InGame
             var game = InGameHarness.Started();
             var target = game.Context.ModelScope.CoreModel.CoreLogic.target;
             target.limitation.currentValue = 1;
+            target.findSetting(TypeTrSetting.SCORE).needToCollected = int.MaxValue;
 
             var (from, to) = game.PossibleSwap();
             game.Swipe(from, to);
