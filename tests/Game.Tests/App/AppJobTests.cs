@@ -6,8 +6,11 @@ using Xunit;
 namespace Game.Tests.App
 {
     // The app's jobs from its start: the host's boot, then the views' button methods as the scenes' buttons call them.
-    public class AppJobTests
+    public class AppJobTests : System.IDisposable
     {
+        // The rules engine's worker threads may still be finishing a step of this round.
+        public void Dispose() => AppRun.Drain();
+
         [Fact]
         public void Start_ShowsTheMenu()
         {

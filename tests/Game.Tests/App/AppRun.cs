@@ -104,6 +104,16 @@ namespace Game.Tests.App
             Until(() => Time.time >= end, (int)(seconds / Engine.FrameStep) + 10);
         }
 
+        // Lets the rounds' worker threads finish and their results come back before the next test boots.
+        public static void Drain()
+        {
+            for (int i = 0; i < 30; i++)
+            {
+                System.Threading.Thread.Sleep(5);
+                Engine.Tick();
+            }
+        }
+
         public static bool Shows(Modules.UI.Base.UIScreenView view) => view.gameObject.activeSelf;
     }
 }
