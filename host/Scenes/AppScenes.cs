@@ -96,7 +96,10 @@ namespace Host.Scenes
 
             var character = AppWiring.Child<FriendlyGiantCharacter>(appRoot);
             var animator = AppWiring.Child<FriendlyGiantAnimator>(character);
-            AppWiring.Child<Animator>(animator);
+            // The giant's clips (art we lack) call the power-up's apply method at the frame it takes effect.
+            var clips = animator.gameObject.AddComponent<Animator>();
+            clips.ClipEvents[FriendlyGiantAnimator.FrobscottleTrigger] = (1f, nameof(FriendlyGiantAnimator.EventFrobscottlePowerUpApply));
+            clips.ClipEvents[FriendlyGiantAnimator.SnozzcumberTrigger] = (1f, nameof(FriendlyGiantAnimator.EventSnozzcumberPowerUpApply));
             AppWiring.Set(character, "_characterAnimator", animator);
             AppWiring.Child<MapCameraController>(mapState);
             var goalTrails = AppWiring.Child<GoalTrailSystem>(inGameState);

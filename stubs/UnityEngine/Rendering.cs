@@ -198,7 +198,24 @@ namespace UnityEngine
         public int StateHash { get; private set; }
         public void Play(int stateNameHash) => StateHash = stateNameHash;
         public void SetInteger(int id, int value) => _params[id] = value;
-        public void SetTrigger(int id) => _params[id] = true;
+        public void SetTrigger(int id)
+        {
+            _params[id] = true;
+            if (ClipEvents.TryGetValue(id, out var e)) _events.Add((Time.time + e.time, e.function));
+        }
+
+        // Stand-in only: the animation events of the clip each trigger starts, as the saved controller and clips hold them (seconds into the clip, method).
+        public readonly Dictionary<int, (float time, string function)> ClipEvents = new Dictionary<int, (float, string)>();
+        readonly List<(float time, string function)> _events = new List<(float, string)>();
+        // An event that is due calls its method on every script of the animator's object.
+        void Update()
+        {
+            foreach (var e in _events.Where(e => e.time <= Time.time).ToList())
+            {
+                _events.Remove(e);
+                foreach (var script in gameObject.GetComponents<MonoBehaviour>()) Engine.Message(script, e.function);
+            }
+        }
     }
 
     public sealed class Animation : Behaviour

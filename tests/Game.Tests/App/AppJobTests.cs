@@ -159,5 +159,24 @@ namespace Game.Tests.App
             Assert.Equal(PopupLevelTargetContext.LevelResultFail, AppRun.Context.TempModel.PopupLevelTargetContext);
             Assert.Equal(4, AppRun.Player.AmountLives);
         }
+
+        // The giant's power-ups wait for the frame of its clip that applies them, then play without taking a move.
+        [Theory]
+        [InlineData("OnButtonPowerupFrobscottleClick")]
+        [InlineData("OnButtonPowerupSnozzcumberClick")]
+        public void GiantsPowerUp_PlaysAtItsClipEvent(string button)
+        {
+            var round = AppRun.ToRound();
+            AppRun.GoalOutOfReach();
+            int moves = AppRun.Target.limitation.currentValue;
+            AppRun.Player.AmountPowerupFrobscottle = AppRun.Player.AmountPowerupSnozzcumber = 1;
+
+            typeof(Modules.UI.Windows.InGame.InGameWindow).GetMethod(button).Invoke(AppRun.UI.InGameWindow, null);
+            round.Tap(new m3core.v3.cmp.PVector2(3, 3));
+            AppRun.Until(() => round.Turn == 2 && round.IsPlayerTurn);
+
+            Assert.Equal(1, AppRun.Player.AmountPowerupFrobscottle + AppRun.Player.AmountPowerupSnozzcumber);
+            Assert.Equal(moves, AppRun.Target.limitation.currentValue);
+        }
 }
 }
