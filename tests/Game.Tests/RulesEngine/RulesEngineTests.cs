@@ -168,7 +168,7 @@ namespace Game.Tests.RulesEngine
         }
 
         [Fact]
-        public void FieldWithNoMoveLeft_IsShuffledIntoOneWithAMove()
+        public void FieldWithNoMoveLeft_IsShuffledIntoOneWithAMoveAndNoMatch()
         {
             CoreConfigurator configurator = StartLevel1();
             CoreLogic core = configurator.core;
@@ -179,6 +179,8 @@ namespace Game.Tests.RulesEngine
             Assert.NotEmpty(configurator.loop.shufflingField());
 
             Assert.NotNull(configurator.loop.findStepMatches());
+            // the moves it sets up are three-piece ones: none is a line already
+            Assert.Null(configurator.loop.activateMatches());
             Assert.Equal(colours, core.field.getColorsState().OrderBy(x => x).ToList());
             Assert.Equal(LevelState.STILL_PLAYING, core.levelState);
         }

@@ -1174,14 +1174,15 @@ namespace m3core.v3.service
         }
 
         /// <summary>
-        /// Looks for a ready-move shape at the box regardless of colour. The shape is kept only if
-        /// all its pieces can still be moved.
+        /// Looks for a three-piece ready-move shape at the box regardless of colour: the callers
+        /// recolour it with MATCH_KITTEN pieces. The shape is kept only if all its pieces can
+        /// still be moved.
         /// </summary>
         private StepMatch getStep(IBox box)
         {
             if (isValidElement(box))
             {
-                StepMatch result = sSearchStepMatch.findStepMatchWithoutColor(box);
+                StepMatch result = sSearchStepMatch.findStepMatchWithoutColor(box, TypePriority.LOW);
                 if (result != null && isValidElements(result.elements))
                 {
                     return result;
