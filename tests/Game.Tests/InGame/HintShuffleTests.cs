@@ -1,5 +1,3 @@
-using System.Linq;
-using m3core.v3.cmp;
 using m3core.v3.type;
 using Modules.Game.Core.Data.Types.Enum.Game;
 using Xunit;
@@ -26,16 +24,7 @@ namespace Game.Tests.InGame
         public void FieldWithNoMoveLeftIsShuffled()
         {
             var game = InGameHarness.Started();
-            var field = game.Context.ModelScope.CoreModel.CoreLogic.field;
-            var colors = game.Context.ServiceScope.CoreProviderService.GetElements().Select(e => e.color).Distinct().OrderBy(c => c).ToArray();
-            // Two-by-two blocks of four colours: no swap lines up three.
-            for (int i = 0; i < field.size.i; i++)
-                for (int j = 0; j < field.size.j; j++)
-                {
-                    var e = field.getBox(new PVector2(i, j))?.element;
-                    if (e != null)
-                        e.color = colors[(i / 2 + j / 2 * 2) % 4];
-                }
+            game.Paint(new (int, int)[0]);
             Assert.Null(game.Context.ServiceScope.CoreProviderService.GetPossibleMatchSteps());
 
             // The check that follows every cascade, as the event mediator asks for it.

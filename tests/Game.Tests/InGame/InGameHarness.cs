@@ -133,7 +133,8 @@ namespace Game.Tests.InGame
         public m3core.v3.api.IElement ElementAt(PVector2 coord) => Context.ModelScope.CoreModel.CoreLogic.field.getBox(coord).element;
 
         // Repaints the field's jewels in three colours so that no line of three forms, not even
-        // after a swap; then puts a fourth colour on the given cells.
+        // after a swap; then puts a fourth colour on the given cells. Boosters the start made
+        // become plain jewels.
         public void Paint(IEnumerable<(int, int)> xCells)
         {
             var field = Context.ModelScope.CoreModel.CoreLogic.field;
@@ -142,13 +143,16 @@ namespace Game.Tests.InGame
                 for (int j = 0; j < field.size.j; j++)
                 {
                     var e = field.getBox(new PVector2(i, j))?.element;
-                    if (e != null && e.property.match && e.power == TypePower.NO_POWER)
+                    if (e != null && e.property.match)
                         jewels.Add(e);
                 }
-            var colors = jewels.Select(e => e.color).Distinct().OrderBy(c => c).ToArray();
+            var colors = jewels.Select(e => e.color).Where(c => c > 0).Distinct().OrderBy(c => c).ToArray();
             Assert.True(colors.Length >= 4);
             foreach (var e in jewels)
+            {
+                e.power = TypePower.NO_POWER;
                 e.color = colors[(e.parent.position.i + 2 * e.parent.position.j) % 3];
+            }
             foreach (var (i, j) in xCells)
                 field.getBox(new PVector2(i, j)).element.color = colors[3];
         }
