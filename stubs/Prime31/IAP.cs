@@ -16,12 +16,20 @@ namespace Prime31
     /// <summary>
     /// No store is reachable: product data is an empty list and a purchase fails as not paid. Only a
     /// test may call TestApproveNextPurchase; the next purchase then succeeds as the store would report it
-    /// (purchaseSucceededEvent, then the completion). Answers arrive on a later frame, as from the store.
+    /// (purchaseSucceededEvent, then the completion), and its receipt passes the receipt check stand-in.
+    /// Answers arrive on a later frame, as from the store.
     /// </summary>
     public static class IAP
     {
         private static int _approvedPurchases;
         private static int _lastOrder;
+        private static readonly HashSet<string> _approvedReceipts = new HashSet<string>();
+
+        /// <summary>For the receipt check stand-in: true only for the receipt of a purchase a test approved.</summary>
+        internal static bool IsApprovedReceipt(string productId, string purchaseToken)
+        {
+            return _approvedReceipts.Contains(productId + "/" + purchaseToken);
+        }
 
         /// <summary>Stand-in only, for tests: lets the next purchase succeed. Nothing in the game calls it.</summary>
         public static void TestApproveNextPurchase()
@@ -72,6 +80,7 @@ namespace Prime31
                 purchaseState = GooglePurchase.GooglePurchaseState.Purchased,
                 signature = string.Empty
             };
+            _approvedReceipts.Add(productId + "/" + purchase.purchaseToken);
             purchase.originalJson = JsonSerializer.Serialize(new { purchase.orderId, purchase.productId, purchase.purchaseTime, purchase.purchaseToken });
             if (!consumable)
             {

@@ -145,10 +145,7 @@ namespace Modules.App.Services.SDK.Purchase
                         PurchaseCompleted(false);
                     }
                 } 
-                else if (PurchaseCompleted != null)
-                {
-                    PurchaseCompleted(true);
-                }
+                // A paid purchase is reported once, after its receipt check (OnPurchaseSucceededEvent).
             });
 
         }
