@@ -178,6 +178,24 @@ namespace Backend
             lock (Sync) { return Karma.TryGetValue(seedId, out var k) ? k : 0; }
         }
 
+        /// <summary>A gift ("life-gift" or "key-gift") one Facebook user's game sent another; answered once the receiver's game sent it back.</summary>
+        public static void AddGift(string kind, string fromFacebookId, string toFacebookId, bool answered = false)
+        {
+            lock (Sync)
+            {
+                Gifts.Add(new Gift { Id = ++_lastGiftId, Kind = kind, From = fromFacebookId, To = toFacebookId, Answered = answered, CreatedAt = DateTime.UtcNow });
+            }
+        }
+
+        /// <summary>The gifts of a kind from one Facebook user to another still on the server: whether each is answered, oldest first.</summary>
+        public static List<bool> FindGifts(string kind, string fromFacebookId, string toFacebookId)
+        {
+            lock (Sync)
+            {
+                return Gifts.Where(g => g.Kind == kind && g.From == fromFacebookId && g.To == toFacebookId).Select(g => g.Answered).ToList();
+            }
+        }
+
         private static BackendPlayer NewPlayer(string deviceId)
         {
             var player = new BackendPlayer { Id = Players.Count + 1, DeviceId = deviceId };
