@@ -167,6 +167,9 @@ namespace Host.Scenes
 
             // One progress interval per star.
             SceneWiring.SetArraySize(typeof(Modules.UI.Controls.InGame.Panels.PanelScores), "_starProgressIntervals", 3);
+            // Three key slots on a chapter's portal.
+            SceneWiring.SetArraySize(typeof(Modules.UI.Controls.Map.Nodes.MapLevelPortalKeys), "_objectEmptyKeys", 3);
+            SceneWiring.SetArraySize(typeof(Modules.UI.Controls.Map.Nodes.MapLevelPortalKeys), "_objectActiveKeys", 3);
 
             // Windows and popups hide themselves when they wake up (UIScreenView.Initialize).
             AppWiring.Fill(uiManager.gameObject);
