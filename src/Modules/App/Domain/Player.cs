@@ -9,7 +9,9 @@ namespace Modules.App.Domain
     /// TimeToFullRefillLives is the moment the lives are full again (0 when full),
     /// TimeToOpenNewLocation the moment the locked chapter opens (0 when none is pending).
     /// The timer methods return the time left as a DateTime counted from DateTime.MinValue, so
-    /// the views print it with "mm:ss"; DateTime.MinValue means no timer runs.
+    /// the views print it with "mm:ss"; DateTime.MinValue means no timer runs. On that scale now
+    /// is DateTime.MinValue (GetDateTimeNow), so a timer less now is the delay the push
+    /// notifications take.
     /// </summary>
     public class Player
     {
@@ -69,9 +71,12 @@ namespace Modules.App.Domain
             return (long)(DateTime.UtcNow - Epoch).TotalMilliseconds;
         }
 
+        /// <summary>
+        /// Now on the timers' scale: they count the time left from DateTime.MinValue.
+        /// </summary>
         public DateTime GetDateTimeNow()
         {
-            return DateTime.UtcNow;
+            return DateTime.MinValue;
         }
 
         /// <summary>

@@ -997,7 +997,7 @@ namespace Modules.States.InGame
 			if (_playerModel.CurrentPlayer.AmountLives < 4)
 			{
 				message = _localizationManager.GetLocalizateText(AppLocalisation.PushLifeFull);
-				lifePushTime = _playerModel.CurrentPlayer.TimeToFullRefillLives;
+				lifePushTime = _playerModel.CurrentPlayer.TimeToFullRefillLives - _playerModel.CurrentPlayer.GetCurrentTime();
 
 				_notificationService.SendNotification(message, lifePushTime, string.Empty, "app_icon.png"
 				, string.Empty, string.Empty, string.Empty);
