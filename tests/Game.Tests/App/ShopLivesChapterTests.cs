@@ -18,6 +18,7 @@ namespace Game.Tests.App
         {
             AppRun.Drain();
             Backend.BackendServer.Stop();
+            Facebook.Unity.FB.LogOut();
         }
 
         // Online (the backend stand-in serves), on the map; logged out of Facebook, as on a new device.
