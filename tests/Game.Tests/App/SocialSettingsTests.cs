@@ -1,0 +1,140 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.App
+{
+    // Settings, rate us, quit, cheats, social and the loading screen's jobs, from the start through the views' button methods.
+    public class SocialSettingsTests : System.IDisposable
+    {
+        public void Dispose()
+        {
+            Host.Scenes.AppScenes.IsCheatsEnabled = false;
+            AppRun.Drain();
+        }
+
+        [Fact]
+        public void Settings_MusicAndSoundToggle_CreditsOpenAndClose()
+        {
+            AppRun.Start();
+            AppRun.ToMap();
+            var ui = AppRun.UI;
+            var sound = AppRun.Context.SoundManager;
+            var panel = ui.MapPanelSettings;
+
+            panel.OnButtonSettingsClick();
+            panel.OnButtonMusicClick();
+            Assert.True(sound.GetMusicMute());
+            Assert.False(sound.GetSfxMute());
+            panel.OnButtonSoundClick();
+            Assert.True(sound.GetSfxMute());
+            panel.OnButtonMusicClick();
+            panel.OnButtonSoundClick();
+            Assert.False(sound.GetMusicMute() || sound.GetSfxMute());
+
+            panel.OnButtonCreditsClick();
+            Assert.True(AppRun.Shows(ui.CreditsPopup));
+            ui.CreditsPopup.OnButtonCloseClick();
+            AppRun.Until(() => !AppRun.Shows(ui.CreditsPopup), 120);
+        }
+
+        [Fact]
+        public void RateUs_CloseSetsTheTimer_RateOpensTheStorePageAndIsSaved()
+        {
+            AppRun.Start();
+            AppRun.ToMap();
+            var ui = AppRun.UI;
+
+            ui.MapWindow.OnButtonDreamWorldClick();
+            Assert.True(AppRun.Shows(ui.RateUsPopup));
+            ui.RateUsPopup.OnButtonCloseClick();
+            Assert.True(AppRun.Player.TimeToNextRating > AppRun.Player.GetCurrentTime());
+            AppRun.Until(() => !AppRun.Shows(ui.RateUsPopup), 120);
+
+            ui.MapWindow.OnButtonDreamWorldClick();
+            ui.RateUsPopup.OnButtonRateClick();
+            Assert.Single(Application.OpenedUrls);
+            Assert.True(AppRun.Player.IsRated);
+            Assert.True(AppRun.Context.SQLGameService.GetPlayer().isRated);
+        }
+
+        [Fact]
+        public void Escape_OnTheMenuOffersToQuit_PlayStays_QuitEndsTheGame()
+        {
+            AppRun.Start();
+            var ui = AppRun.UI;
+
+            Input.PressKey(KeyCode.Escape);
+            AppRun.Until(() => AppRun.Shows(ui.PopupQuitGame), 10);
+            Input.ReleaseKey(KeyCode.Escape);
+            ui.PopupQuitGame.OnButtonPlayClick();
+            AppRun.Until(() => !AppRun.Shows(ui.PopupQuitGame), 120);
+            Assert.False(Engine.QuitRequested);
+
+            Input.PressKey(KeyCode.Escape);
+            AppRun.Until(() => AppRun.Shows(ui.PopupQuitGame), 10);
+            Input.ReleaseKey(KeyCode.Escape);
+            ui.PopupQuitGame.OnButtonQuitClick();
+            Assert.True(Engine.QuitRequested);
+        }
+
+        [Fact]
+        public void Cheats_ShownOnlyWhenEnabled_EditCoinsLevelsLivesKeysAndPowerUps_BackToTheMap()
+        {
+            AppRun.Start();
+            AppRun.ToMap();
+            Assert.False(AppRun.UI.MapWindow.transform.GetComponentsInChildren<Transform>(true).Any(t => t.name == "_buttonCheats" && t.gameObject.activeSelf));
+
+            Host.Scenes.AppScenes.IsCheatsEnabled = true;
+            AppRun.Start();
+            AppRun.ToMap();
+            var ui = AppRun.UI;
+            var player = AppRun.Player;
+            Assert.Contains(ui.MapWindow.transform.GetComponentsInChildren<Transform>(true), t => t.name == "_buttonCheats" && t.gameObject.activeSelf);
+
+            ui.MapWindow.OnButtonCheatsClick();
+            AppRun.Until(() => ui.CurrentWindow == ui.CheatsWindow);
+            var cheats = ui.CheatsWindow;
+            cheats.OnButtonGet100CoinsClick();
+            Assert.Equal(100, player.AmountCoins);
+            cheats.OnButtonRemoveLifeClick();
+            Assert.Equal(4, player.AmountLives);
+            cheats.OnButtonAddLifeClick();
+            Assert.Equal(5, player.AmountLives);
+            // A key counts only while a chapter lock waits.
+            player.TimeToOpenNewLocation = player.GetCurrentTime() + 1000;
+            cheats.OnButtonAddKeyClick();
+            Assert.Equal(1, player.AmountPhizzwizards);
+            cheats.OnButtonAdd10PowerUpsClick();
+            Assert.Equal(10, player.AmountPowerupNet);
+            Assert.Equal(10, player.AmountPowerupSnozzcumber);
+            cheats.OnButtonResetPowerUpsClick();
+            Assert.Equal(0, player.AmountPowerupCase);
+            cheats.OnButtonResetLivesClick();
+            Assert.Equal(0, player.AmountLives);
+            cheats.OnButtonResetCoinsClick();
+            Assert.Equal(0, player.AmountCoins);
+
+            cheats.OnButtonUnlockNextLevelClick();
+            AppRun.Until(() => ui.CurrentWindow == ui.MapWindow && AppRun.Shows(ui.MapWindow));
+            Assert.Equal(2, player.LastUnlockLevel);
+
+            ui.MapWindow.OnButtonCheatsClick();
+            AppRun.Until(() => ui.CurrentWindow == ui.CheatsWindow);
+            ui.CheatsWindow.OnButtonCompleteLocationLevelsClick();
+            AppRun.Until(() => ui.CurrentWindow == ui.MapWindow && AppRun.Shows(ui.MapWindow));
+            Assert.Equal(AppRun.Context.JourneyModel.GetJourneyByNumLevel(1).Levels.Last(), player.LastUnlockLevel);
+
+            ui.MapWindow.OnButtonCheatsClick();
+            AppRun.Until(() => ui.CurrentWindow == ui.CheatsWindow);
+            ui.CheatsWindow.OnButtonResetAllLevelsClick();
+            AppRun.Until(() => ui.CurrentWindow == ui.MapWindow && AppRun.Shows(ui.MapWindow));
+            Assert.Equal(1, player.LastUnlockLevel);
+
+            ui.MapWindow.OnButtonCheatsClick();
+            AppRun.Until(() => ui.CurrentWindow == ui.CheatsWindow);
+            ui.CheatsWindow.OnButtonBackClick();
+            AppRun.Until(() => ui.CurrentWindow == ui.MapWindow && AppRun.Shows(ui.MapWindow));
+        }
+    }
+}
