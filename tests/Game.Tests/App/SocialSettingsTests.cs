@@ -11,6 +11,8 @@ namespace Game.Tests.App
         {
             Host.Scenes.AppScenes.IsCheatsEnabled = false;
             AppRun.Drain();
+            Facebook.Unity.FB.LogOut();
+            Backend.BackendServer.Stop();
         }
 
         [Fact]
@@ -135,6 +137,33 @@ namespace Game.Tests.App
             AppRun.Until(() => ui.CurrentWindow == ui.CheatsWindow);
             ui.CheatsWindow.OnButtonBackClick();
             AppRun.Until(() => ui.CurrentWindow == ui.MapWindow && AppRun.Shows(ui.MapWindow));
+        }
+    
+        [Fact]
+        public void FacebookLogin_TakesTheFurtherProgress_ShowsFriendsOnTheMapAndInTheLevelLeaderboard()
+        {
+            Backend.BackendServer.Start();
+            Backend.BackendServer.AddFacebookUser("200", "Ann Friend");
+            Backend.BackendServer.AddPlayer("200", 2).Scores[1] = 700;
+            // The same user played further on another device.
+            Backend.BackendServer.AddPlayer("100000000000001", 3);
+            AppRun.Start();
+            var ui = AppRun.UI;
+            var temp = AppRun.Context.TempModel;
+
+            ui.MenuWindow.OnButtonLoginClick();
+            AppRun.Until(() => AppRun.Shows(ui.InformationPopup) && temp.PopupFacebookStateContext == Modules.UI.Popups.Information.PopupInformationContext.Connected);
+            Assert.True(AppRun.Player.IsLoggedFb);
+            Assert.Equal(3, AppRun.Player.LastUnlockLevel);
+            Assert.Equal(3, AppRun.Context.SQLGameService.GetPlayer().lastUnlockLevel);
+
+            AppRun.Until(() => !AppRun.Shows(ui.InformationPopup));
+            AppRun.ToMap();
+            Assert.Contains(AppRun.Context.GameLocationModel.GetFriendsOnTheMapForLevel(2), f => f.Name == "Ann Friend");
+            AppRun.Player.LastUnlockLevel = 3;
+            ui.MapWindow.MapLevelNodesPath.GetLevelOfNumber(1).OnClick();
+            Assert.True(AppRun.Shows(ui.LevelTargetNormalPopup));
+            Assert.Contains(AppRun.Context.DataService.GetFriendsScoreForLevel(1), f => f.Name == "Ann Friend" && f.Score == 700);
         }
     }
 }
