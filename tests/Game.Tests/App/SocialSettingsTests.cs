@@ -165,5 +165,58 @@ namespace Game.Tests.App
             Assert.True(AppRun.Shows(ui.LevelTargetNormalPopup));
             Assert.Contains(AppRun.Context.DataService.GetFriendsScoreForLevel(1), f => f.Name == "Ann Friend" && f.Score == 700);
         }
+    
+        [Fact]
+        public void PlayGames_SignsInOnTheFirstLaunch_ShowsLeaderboardsAndAchievements_SignsOut()
+        {
+            GooglePlayGames.PlayGamesPlatform.Instance?.SignOut();
+            GooglePlayGames.PlayGamesPlatform.ShownScreens.Clear();
+            PlayerPrefs.DeleteKey("game_launched_before");
+            AppRun.Start();
+            var social = AppRun.Context.SocialGameService;
+            var ui = AppRun.UI;
+            Assert.True(social.IsLogin);
+
+            ui.MenuWindow.OnButtonPlayServiceClick();
+            Assert.True(AppRun.Shows(ui.PlayServicePopup));
+            ui.PlayServicePopup.OnButtonLeaderboardClick();
+            ui.PlayServicePopup.OnButtonAchievementsClick();
+            Assert.Equal(new[] { "leaderboards", "achievements" }, GooglePlayGames.PlayGamesPlatform.ShownScreens);
+            ui.PlayServicePopup.OnButtonSignInClick();
+            Assert.False(social.IsLogin);
+
+            // Later launches don't sign in again.
+            AppRun.Start();
+            Assert.False(AppRun.Context.SocialGameService.IsLogin);
+        }
+
+        [Fact]
+        public void Achievements_PowerUpsAndTheLevelScoreAreCountedInSQLite_AndReported()
+        {
+            GooglePlayGames.PlayGamesPlatform.ReportedProgress.Clear();
+            PlayerPrefs.DeleteKey("game_launched_before");
+            var round = AppRun.ToRound();
+            string data = Application.persistentDataPath;
+            var ui = AppRun.UI;
+            AppRun.Player.AmountPowerupNet = 2;
+            for (int turn = 2; turn <= 3; turn++)
+            {
+                ui.InGameWindow.OnButtonPowerupNetClick();
+                round.Tap(new m3core.v3.cmp.PVector2(3, 3));
+                AppRun.Until(() => round.Turn == turn && round.IsPlayerTurn, 3000);
+            }
+            Assert.Contains(new System.Collections.Generic.KeyValuePair<string, double>("ACHIEVEMENT_ID_2", 20), GooglePlayGames.PlayGamesPlatform.ReportedProgress);
+
+            AppRun.Target.limitation.currentValue = 1;
+            AppRun.Target.findSetting(m3core.v3.type.TypeTrSetting.SCORE).needToCollected = 1;
+            AppRun.PlayAMove(round);
+            AppRun.Until(() => AppRun.Shows(ui.LevelCelebrationPopup), 3000);
+            int score = AppRun.Target.findSetting(m3core.v3.type.TypeTrSetting.USER_SCORE).collected;
+
+            AppRun.Start(data);
+            var progress = AppRun.Context.SQLGameService.GetProgressByAchievement();
+            Assert.Equal(2, progress.numberOfActionTheNet);
+            Assert.Equal(score, progress.numberScoreInALevel);
+        }
     }
 }

@@ -906,7 +906,7 @@ namespace Modules.States.Map
 
         private void MapWindow_PlayServiceClicked()
         {
-
+            _uiManager.Show(_uiManager.PlayServicePopup);
         }
     }
 }

@@ -252,6 +252,7 @@ namespace Modules.States.Menu
 
         private void MenuWindow_PlayServiceClicked()
         {
+            _uiManager.Show(_uiManager.PlayServicePopup);
         }
         //==================================================
 
