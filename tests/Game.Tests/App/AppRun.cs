@@ -38,12 +38,13 @@ namespace Game.Tests.App
             Until(() => UI.CurrentWindow == UI.MapWindow && UI.MapWindow.gameObject.activeSelf);
         }
 
-        // Menu → map → level 1 → Play: the round, up to the player's first turn.
-        public static Game.Tests.InGame.InGameHarness ToRound()
+        // Menu → map → level 1 (or the given level, unlocked first) → Play: the round, up to the player's first turn.
+        public static Game.Tests.InGame.InGameHarness ToRound(int level = 1)
         {
             Start();
+            Player.LastUnlockLevel = level;
             ToMap();
-            UI.MapWindow.MapLevelNodesPath.GetLevelOfNumber(1).OnClick();
+            UI.MapWindow.MapLevelNodesPath.GetLevelOfNumber(level).OnClick();
             UI.LevelTargetNormalPopup.OnButtonPlayClick();
             Until(() => UI.CurrentWindow == UI.InGameWindow && Context.GameController.GameProxy != null);
             var bootstrap = Context.GameController.GetComponentInChildren<Modules.Game.Core.Setup.GameBootstrap>(true);

@@ -218,5 +218,58 @@ namespace Game.Tests.App
             Assert.Equal(2, progress.numberOfActionTheNet);
             Assert.Equal(score, progress.numberScoreInALevel);
         }
+    
+        [Fact]
+        public void LoadingScreen_ShowsATip_TheNextLoadAnother()
+        {
+            AppRun.Start();
+            AppRun.ToMap();
+            var ui = AppRun.UI;
+            var tips = AppRun.Context.TipsModel;
+
+            ui.MapWindow.MapLevelNodesPath.GetLevelOfNumber(1).OnClick();
+            ui.LevelTargetNormalPopup.OnButtonPlayClick();
+            AppRun.Until(() => ui.CurrentWindow == ui.LoadingInGameWindow);
+            var first = tips.LastTip;
+            Assert.Contains(first, tips.Tips);
+
+            AppRun.Until(() => ui.CurrentWindow == ui.InGameWindow && AppRun.Shows(ui.InGameWindow));
+            ui.InGameWindow.OnButtonExitGameClick();
+            AppRun.Until(() => ui.CurrentWindow == ui.MapWindow && AppRun.Shows(ui.MapWindow));
+            ui.MapWindow.MapLevelNodesPath.GetLevelOfNumber(1).OnClick();
+            ui.LevelTargetNormalPopup.OnButtonPlayClick();
+            AppRun.Until(() => ui.CurrentWindow == ui.LoadingInGameWindow);
+            Assert.NotSame(first, tips.LastTip);
+        }
+
+        [Fact]
+        public void Tutorial_OfLevel2_HintThenAFreeNetThenUseIt()
+        {
+            var round = AppRun.ToRound(2);
+            var ui = AppRun.UI;
+            var temp = AppRun.Context.TempModel;
+            var player = AppRun.Player;
+            AppRun.Until(() => temp.TypeTutorial == m3core.v3.type.TypeTutorial.HINT);
+            Assert.True(temp.IsTutorialEnabled);
+
+            ui.InGameWindow.OnButtonTutorialSkipClick();
+            Assert.Equal(m3core.v3.type.TypeTutorial.POWER_UP_BUY, temp.TypeTutorial);
+            ui.InGameWindow.OnButtonPowerupNetClick();
+            Assert.True(AppRun.Shows(ui.BoosterPurchasePopup));
+            ui.BoosterPurchasePopup.OnButtonBuyClick();
+            Assert.Equal(0, player.AmountCoins);
+            int bought = player.AmountPowerupNet;
+            Assert.True(bought > 0);
+            Assert.Equal(m3core.v3.type.TypeTutorial.POWER_UP_ENABLE, temp.TypeTutorial);
+
+            AppRun.Until(() => AppRun.Shows(ui.ResultPurchasePopup), 120);
+            ui.ResultPurchasePopup.OnButtonContinueClick();
+            AppRun.Until(() => ui.CurrentWindowPopups.Count == 0, 120);
+            ui.InGameWindow.OnButtonPowerupNetClick();
+            Assert.False(temp.IsTutorialEnabled);
+            round.Tap(new m3core.v3.cmp.PVector2(3, 3));
+            AppRun.Until(() => round.Turn == 2 && round.IsPlayerTurn, 3000);
+            Assert.Equal(bought - 1, player.AmountPowerupNet);
+        }
     }
 }

@@ -47,6 +47,7 @@ namespace Modules.Game.Core.Mediator.Game
             _inputSelectionApprovingSuccessSignal.AddListener(InputSelectionApprovingSuccess);
             _inputProcessSuccessSignal.AddListener(InputProcessSuccess);
             _inputHandlingSuccessSignal.AddListener(InputHandlingSuccess);
+            _tutorialStepChangedSignal.AddListener(TutorialStepChanged);
         }
 
         public override void Release()
@@ -68,6 +69,7 @@ namespace Modules.Game.Core.Mediator.Game
             _inputSelectionApprovingSuccessSignal.RemoveListener(InputSelectionApprovingSuccess);
             _inputProcessSuccessSignal.RemoveListener(InputProcessSuccess);
             _inputHandlingSuccessSignal.RemoveListener(InputHandlingSuccess);
+            _tutorialStepChangedSignal.RemoveListener(TutorialStepChanged);
         }
 
         #region CASCADE
@@ -308,6 +310,22 @@ namespace Modules.Game.Core.Mediator.Game
             {
                 _deactivatePowerUpSignal.Dispatch();
                 _processMatchesSignal.Dispatch();
+            }
+        }
+
+        #endregion
+
+        #region TUTORIAL
+
+        /// <summary>
+        /// A step changed within the turn (a hint skipped, a booster bought or enabled): while the
+        /// tutorial goes on, its next step starts at once, as a new turn would start it.
+        /// </summary>
+        private void TutorialStepChanged(int turnNumber, bool needContinueTutorial, m3core.v3.game.cmp.SGTutorial tutorialStep)
+        {
+            if (needContinueTutorial)
+            {
+                _startTutorialStepSignal.Dispatch();
             }
         }
 
