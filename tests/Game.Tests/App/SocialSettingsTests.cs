@@ -38,6 +38,15 @@ namespace Game.Tests.App
             Assert.True(AppRun.Shows(ui.CreditsPopup));
             ui.CreditsPopup.OnButtonCloseClick();
             AppRun.Until(() => !AppRun.Shows(ui.CreditsPopup), 120);
+
+            // The round's own panel.
+            ui.MapWindow.MapLevelNodesPath.GetLevelOfNumber(1).OnClick();
+            ui.LevelTargetNormalPopup.OnButtonPlayClick();
+            AppRun.Until(() => ui.CurrentWindow == ui.InGameWindow && AppRun.Shows(ui.InGameWindow));
+            ui.InGamePanelSettings.OnButtonSettingsClick();
+            ui.InGamePanelSettings.OnButtonMusicClick();
+            ui.InGamePanelSettings.OnButtonSoundClick();
+            Assert.True(sound.GetMusicMute() && sound.GetSfxMute());
         }
 
         [Fact]
