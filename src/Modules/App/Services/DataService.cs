@@ -5,7 +5,6 @@ namespace Modules.App.Services
     using Common.Tools.Singleton;
     using Models;
     using Domain;
-    using Models.Extension;
     using SQLite;
     using SQLite.Wrap;
     using UnityEngine;
@@ -18,7 +17,6 @@ namespace Modules.App.Services
     using State.Types;
     using m3core.v3.type;
     using m3core.v3.api;
-    using m3core.v3.helper;
 
     using Facebook;
     using Locations;
@@ -1155,7 +1153,7 @@ namespace Modules.App.Services
         /// <summary>
         /// Updates the player coins, for logged player and local player.
         /// </summary>
-        public void UpdateCoins(Action OnSuccess, Action<int> OnFail = null)
+        public void UpdateCoins(Action OnSuccess = null, Action<int> OnFail = null)
         {
             _sqlDataService.UpdatePlayer(_playerModel.CurrentPlayer);
             if (NetworkService.IsConnect() && _playerModel.CurrentPlayer.IsLoggedFb)
@@ -1187,7 +1185,7 @@ namespace Modules.App.Services
         /// <summary>
         /// Updates the power ups, for logged player and local player.
         /// </summary>
-        public void UpdatePowerUps(Action OnSuccess, Action<int> OnFail = null)
+        public void UpdatePowerUps(Action OnSuccess = null, Action<int> OnFail = null)
         {
             _sqlDataService.UpdatePlayer(_playerModel.CurrentPlayer);
             if (NetworkService.IsConnect() && _playerModel.CurrentPlayer.IsLoggedFb)

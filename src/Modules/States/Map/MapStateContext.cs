@@ -1,4 +1,3 @@
-using Common.Api.Types;
 
 namespace Modules.States.Map
 {
@@ -15,6 +14,9 @@ namespace Modules.States.Map
         OpenningLocation = 3,
 
         ScrollBack = 4,
-        ScrollForward = 5
+        ScrollForward = 5,
+
+        LevelUnlocked = MoveToNextLevel,
+        LevelComplete = StayOnCurrentLevel
     }
 }

@@ -7,8 +7,6 @@ using System.Collections.Generic;
 using Common.Tools.Singleton;
 using m3core.v3.impl;
 using Newtonsoft.Json;
-using RGSDK;
-using RGSDK.Debug;
 using UnityEngine.SocialPlatforms;
 using Modules.App.Context;
 using RGPlugins.Utilities;
@@ -185,7 +183,7 @@ namespace Modules.App.Services.Network
             }, onFail));
         }
 
-        public void SetLevel(int levelID, System.Action onSuccess, System.Action<int> onFail = null)
+        public void SetLevel(int levelID, System.Action onSuccess = null, System.Action<int> onFail = null)
         {
             var url = string.Format("{0}/player/set-level", BaseServerURL);
             var request = new HTTP.Request("POST", url);
@@ -281,7 +279,7 @@ namespace Modules.App.Services.Network
             }, onFail));
         }
 
-        public void SetLevelScore(int levelID, int score, System.Action onSuccess, System.Action<int> onFail = null)
+        public void SetLevelScore(int levelID, int score, System.Action onSuccess = null, System.Action<int> onFail = null)
         {
             var url = string.Format("{0}/player/set-score", BaseServerURL);
             var request = new HTTP.Request("POST", url);
