@@ -15,8 +15,6 @@ namespace m3core.v3.lt
     using System.IO;
     using Random = System.Random;
 
-    using m3core.v3.match;
-    using m3core.v3.parse;
 
     public class LevelConstructor : MonoBehaviour
     {

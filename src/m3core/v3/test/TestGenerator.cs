@@ -4,14 +4,10 @@ using UnityEngine;
 using m3core.v3.game;
 using m3core.v3.impl;
 using m3core.v3.service;
-using m3core.v3.net.message;
 using m3core.v3.domain.request;
-using m3core.v3.service.impl;
 using m3core.v3.domain.response;
 using m3core.v3.game.cmp;
 using m3core.v3.game.thread;
-using m3core.v3.network.adapter;
-using SimpleJSON;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
