@@ -58,7 +58,7 @@ namespace m3core.v3.game.thread
             {
                 // Reached only when the thread has already ended, and the reference is cleared so
                 // the callback fires once per thread.
-                thread.Abort();
+                thread.Join();
                 thread = null;
                 
                 if(callbackFinThread != null)
@@ -97,7 +97,7 @@ namespace m3core.v3.game.thread
             // Only a finished thread is released here; a running one is left alone.
             if (thread != null && !thread.IsAlive)
             {
-                thread.Abort();
+                thread.Join();
                 thread = null;
             }
         }
