@@ -94,6 +94,9 @@ namespace m3core.v3.game
             // Restart must follow loading the level config, so the root memento captures the fresh
             // board.
             this.loop.restartGameLevel(true);
+            // As the game does at the start of a level, a board with no move is shuffled first.
+            if (this.loop.findStepMatches() == null)
+                this.loop.shufflingField();
 
             this.statistics = new List<GStatistic>();
 
