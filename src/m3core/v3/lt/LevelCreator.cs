@@ -344,8 +344,7 @@ namespace m3core.v3.lt {
 
         /// <summary>
         /// Writes five seed files named 1.txt to 5.txt, each from a freshly generated seed on its
-        /// own clone of the level; existing files with those names are overwritten. The path is
-        /// joined with a backslash.
+        /// own clone of the level; existing files with those names are overwritten.
         /// </summary>
         public void generateSID(string folder) {
             if (!Directory.Exists(folder)) {
@@ -357,7 +356,7 @@ namespace m3core.v3.lt {
                 sGeneratorField.generateSIDPrimaryField(tempConfig);
             
                 string result = tempConfig.seedConfig.serializeSIDConfig();
-                File.WriteAllText(folder + "\\" + (i + 1) + ".txt", result);
+                File.WriteAllText(Path.Combine(folder, (i + 1) + ".txt"), result);
             }
         }
 

@@ -1,0 +1,138 @@
+using System;
+using System.IO;
+using System.Linq;
+using Host;
+using m3core.v3.impl;
+using m3core.v3.lt;
+using m3core.v3.type;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests.Tools
+{
+    // The level editor from its scene's start, driven through its controls as the designer uses them.
+    public class LevelEditorTests : IDisposable
+    {
+        readonly string _dir = Directory.CreateTempSubdirectory("editor").FullName;
+
+        public void Dispose() => Directory.Delete(_dir, true);
+
+        static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+
+        static void Type(InputField field, string text)
+        {
+            field.text = text;
+            field.onEndEdit.Invoke(text);
+        }
+
+        static Toggle Tab(string name) => Find<LevelConstructor>().transform.Find("Tabs/" + name).GetComponent<Toggle>();
+
+        static LevelConstructor Start()
+        {
+            Engine.ThrowOnException = true;
+            Boot.Start("LevelEditor");
+            Engine.RunFrames(2);
+            return Find<LevelConstructor>();
+        }
+
+        // A 5 x 6 level: a hidden corner tile, a bomb on a cell, a floor of two layers, 15 moves,
+        // one balance step.
+        static LevelConfig MakeLevel(LevelConstructor editor)
+        {
+            editor.width.value = 5;
+            editor.height.value = 6;
+            editor.createLevel();
+
+            // The corner tile hidden; with Ctrl held, the entry tiles picked together and made
+            // inputs; with Space held, the bottom row clicked in as spawn points.
+            var mask = Find<LevelMaskMovement>();
+            var tiles = Find<TileConstructor>();
+            mask.tiles[0].editTile();
+            tiles.toggleHideTile.isOn = true;
+            tiles.multiSelection = true;
+            foreach (int t in new[] { 1, 2, 3, 4, 5, 6 })
+                mask.tiles[t].editTile();
+            tiles.toggleInputTile.isOn = true;
+            tiles.multiSelection = false;
+            mask.isActiveSelectPointSloughing = true;
+            for (int t = 24; t < 30; t++)
+                mask.actionSelectPointSloughing(mask.tiles[t]);
+            mask.isActiveSelectPointSloughing = false;
+
+            Tab("DesignTab").isOn = true;
+            var design = Find<DesignConstructor>();
+            var cell = design.grid[7];
+            GameObject.Find("JEWEL 2").GetComponent<Toggle>().isOn = true;
+            Find<ElementConstructor>().boosterBomb.isOn = true;
+            design.setElementSlot(cell);
+
+            Tab("FloorTab").isOn = true;
+            var floors = Find<SubstrateField>();
+            floors.configurationSubstrate(floors.list[7]);
+            var floor = Find<SubstrateConstructor>();
+            floor.numeric.incValue();
+            floor.numeric.incValue();
+            Type(floor.numeric.textValue, floor.numeric.textValue.text);
+
+            Tab("TargetTab").isOn = true;
+            var target = Find<TargetConstructor>();
+            target.toggleHS.isOn = true;
+            Type(target.inputHightScore, "1000");
+            Type(target.numberSteps, "15");
+            Type(target.scoreStar1, "500");
+
+            var balance = Find<BalanceController>();
+            balance.actionCreateConfig();
+            balance.actionAddedConfig();
+            return editor.levelCreator.levelConfig;
+        }
+
+        [Fact]
+        public void DesignerMakesSavesReopensTestPlaysAndSeedsALevel()
+        {
+            var editor = Start();
+            var level = MakeLevel(editor);
+            Assert.Equal(5, level.sizeField.i);
+            Assert.Equal(6, level.sizeField.j);
+            Assert.Equal(TypeTile.HIDE, level.maskMoveField[0].typeTile);
+            Assert.Equal(TypeTile.INPUT, level.maskMoveField[6].typeTile);
+            Assert.Equal(6, level.pointSoughing.Count);
+            Assert.Contains(level.levelDesign, e => e.position.i == 1 && e.position.j == 1 && e.power == TypePower.BOOSTER_BOMB_3x3);
+            Assert.Contains(level.substrateDesign, s => s.position.i == 1 && s.position.j == 1 && s.number == 2);
+            Assert.Equal(15, level.levelTarget.limitation.baseValue);
+            Assert.Equal(TypeTarget.HIGHT_SCORE, level.levelTarget.type);
+            Assert.Equal(1000, level.levelTarget.findSetting(TypeTrSetting.SCORE).needToCollected);
+            Assert.Equal(500, level.levelTarget.stars[0].numberPoints);
+
+            // Saved as the LevelConfig JSON the game loads, and opened again.
+            editor.pathLevelConfig.text = Path.Combine(_dir, "config.txt");
+            editor.saveLevel();
+            string saved = File.ReadAllText(editor.pathLevelConfig.text);
+            Assert.Single(LevelConfig.deserializeLevelConfig(saved).seedConfig.balancing);
+            editor.createLevel();
+            editor.loadLevel();
+            Assert.Equal(saved.Trim(), editor.levelCreator.serializeLevelConfig());
+            Assert.Equal(30, Find<LevelMaskMovement>().tiles.Count);
+
+            // Test-played through the game engine: the player panel counts the moves.
+            editor.levelCreator.testConfig();
+            Assert.True(Engine.RunUntil(() => editor.levelCreator.poolManager.IsPreloaded, 600));
+            editor.levelCreator.restartTest();
+            Engine.RunFrames(120);
+            Assert.True(editor.levelCreator.playerPanel.gameObject.activeSelf);
+            Assert.Equal("0 : 15", editor.levelCreator.playerPanel.steps.text);
+            Assert.Single(editor.levelCreator.playerPanel.settings);
+            editor.levelCreator.endTest();
+            Engine.RunFrames(2);
+            Assert.True(editor.levelCreator.mainPanel.activeSelf);
+
+            // Five seeds: a start field of the level's 29 shown tiles each.
+            editor.pathForSID.text = Path.Combine(_dir, "seeds");
+            editor.generateSID();
+            var seeds = Directory.GetFiles(editor.pathForSID.text).Select(f => SeedConfig.deserializeSIDConfig(File.ReadAllText(f))).ToList();
+            Assert.Equal(5, seeds.Count);
+            Assert.All(seeds, s => Assert.Equal(29, s.primaryField.Count));
+        }
+    }
+}
