@@ -21,6 +21,7 @@ namespace Game.Tests.Tools
 
         public void Dispose()
         {
+            Engine.ThrowOnException = false;
             Directory.SetCurrentDirectory(_cwd);
             Directory.Delete(_dir, true);
         }

@@ -5,8 +5,10 @@ using Xunit;
 namespace Game.Tests.Tools
 {
     // The loose effect scripts' preview scenes run their effects over frames.
-    public class EffectPreviewTests
+    public class EffectPreviewTests : System.IDisposable
     {
+        public void Dispose() => Engine.ThrowOnException = false;
+
         // The gems are hidden one after another, 0.1 s apart, each playing its crash particles.
         [Fact]
         public void LineBoosterCrashPreviewExplodesItsGemsInTurn()

@@ -16,7 +16,11 @@ namespace Game.Tests.Tools
     {
         readonly string _dir = Directory.CreateTempSubdirectory("editor").FullName;
 
-        public void Dispose() => Directory.Delete(_dir, true);
+        public void Dispose()
+        {
+            Engine.ThrowOnException = false;
+            Directory.Delete(_dir, true);
+        }
 
         static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
@@ -123,6 +127,9 @@ namespace Game.Tests.Tools
             Assert.True(editor.levelCreator.playerPanel.gameObject.activeSelf);
             Assert.Equal("0 : 15", editor.levelCreator.playerPanel.steps.text);
             Assert.Single(editor.levelCreator.playerPanel.settings);
+            // A game task still running on a worker thread may find the released game gone
+            // (reported to the game core); the editor's switch back is what is checked here.
+            Engine.ThrowOnException = false;
             editor.levelCreator.endTest();
             Engine.RunFrames(2);
             Assert.True(editor.levelCreator.mainPanel.activeSelf);

@@ -6,6 +6,7 @@ using Host;
 using m3core.v3.cmp;
 using m3core.v3.game;
 using m3core.v3.game.cmp;
+using m3core.v3.game.thread;
 using m3core.v3.impl;
 using m3core.v3.lt.view;
 using Newtonsoft.Json;
@@ -33,6 +34,7 @@ namespace Game.Tests.Tools
 
         public void Dispose()
         {
+            Engine.ThrowOnException = false;
             Directory.SetCurrentDirectory(_cwd);
             Directory.Delete(_dir, true);
         }
@@ -75,6 +77,29 @@ namespace Game.Tests.Tools
             }
             // The thread scene quits once its last seed is written.
             Assert.Equal(scene == "TestGenerator", Engine.QuitRequested);
+        }
+
+        // A branch's state pack, written by the generator, opens in the editor's state viewer and
+        // steps through the branch.
+        [Fact]
+        public void StatePackReplaysInTheEditorsStateViewer()
+        {
+            var job = new SeedGeneratorJob();
+            job.setConfig(new SGConfigItem { levelId = Level, limitation = 1, balance = new System.Collections.Generic.List<TuningStep> { Balance() }, strategyOfBot = new[] { "MATCH" } }, LoaderLevelDataFromResource.LoadLevel(Level, 0));
+            job.ThreadFunction();
+            string pack = File.ReadAllText(Directory.GetFiles(Directory.GetDirectories("states")[0])[0]);
+            int count = JsonConvert.DeserializeObject<LTMementoPack>(pack).list.Count;
+
+            Engine.ThrowOnException = true;
+            Boot.Start("LevelEditor");
+            Engine.RunFrames(2);
+            UnityEngine.Object.FindObjectOfType<LoadLevelStates>().actionLoadLevelStates(pack);
+            var viewer = UnityEngine.Object.FindObjectOfType<LTMementoController>();
+            Assert.Equal((count - 1).ToString(), viewer.txtNumberMemento.text);
+            Assert.Equal(49, UnityEngine.Object.FindObjectOfType<LTMementoView>().gridLayout.GetComponentsInChildren<CellView>().Length);
+            for (int i = 0; i < count + 1; i++)
+                viewer.actionNextMemento();
+            Assert.Equal((count - 1).ToString(), viewer.txtIndexMemento.text);
         }
 
         static string Board(CoreConfigurator configurator)
