@@ -69,7 +69,7 @@ namespace Host.Scenes
             SceneWiring.SetArraySize(typeof(m3core.v3.lt.SubstrateView), "sprites", 8);
             SceneWiring.SetArraySize(typeof(m3core.v3.lt.view.SubstrateView), "sprites", 8);
             SceneWiring.SetArraySize(typeof(TargetSettingView), "sprites", 16);
-            SceneWiring.SetArraySize(typeof(ComponentConstructor), "sprites", 16);
+            SceneWiring.SetArraySize(typeof(ComponentConstructor), "sprites", 7);
             SceneWiring.SetArraySize(typeof(GrabPanelController), "sprites", 16);
             SceneWiring.SetArraySize(typeof(ElementView), "jewel", 8);
             SceneWiring.SetArraySize(typeof(ElementView), "jewelBoosterHor", 8);

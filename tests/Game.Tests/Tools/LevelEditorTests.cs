@@ -141,5 +141,41 @@ namespace Game.Tests.Tools
             Assert.Equal(5, seeds.Count);
             Assert.All(seeds, s => Assert.Equal(29, s.primaryField.Count));
         }
+
+        // A project saved as the game's level folder (config and target) opens again with its
+        // balance steps in the panel, saves the same again, and the game's core plays it.
+        [Fact]
+        public void ProjectFolderOpensAgainUnchangedAndPlaysInTheCore()
+        {
+            var editor = Start();
+            MakeLevel(editor);
+            var balance = Find<BalanceController>();
+            balance.actionCreateConfig();
+            Type(balance.inptNumberStep, "5");
+            balance.actionAddedConfig();
+
+            string folder = Path.Combine(_dir, "lv77") + "/";
+            editor.pathLevelProject.text = folder;
+            editor.saveProject();
+            string config = File.ReadAllText(folder + "config.txt");
+
+            editor.createLevel();
+            editor.loadProject();
+            Engine.RunFrames(1);
+            Assert.Equal(2, balance.balanceItems.Count);
+            editor.saveProject();
+            Assert.Equal(config, File.ReadAllText(folder + "config.txt"));
+
+            LevelConfig level = LevelConfig.deserializeLevelConfig(config);
+            Assert.Equal(new[] { 0, 5 }, level.seedConfig.balancing.Select(b => b.numberStep));
+            Assert.Equal(Newtonsoft.Json.JsonConvert.SerializeObject(level.levelTarget), File.ReadAllText(folder + "target.txt").Trim());
+            var core = new m3core.v3.game.CoreConfigurator();
+            core.loadPointerToConfig("GameData/configPath");
+            core.loadLevelConfig(level, false);
+            core.loop.restartGameLevel(true);
+            Assert.Null(core.core.field.boxes[0, 0]?.element);
+            Assert.Equal(TypePower.BOOSTER_BOMB_3x3, core.core.field.boxes[1, 1].element.power);
+            Assert.Equal(2, core.core.field.boxes[1, 1].substrate.numberLayer);
+        }
     }
 }
