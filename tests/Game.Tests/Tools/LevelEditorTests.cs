@@ -1,7 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using HedgehogTeam.EasyTouch;
 using Host;
+using m3core.v3.cmp;
+using Modules.Game.Core.Context;
+using Modules.Game.Core.Data.Types.Enum.Game;
+using Modules.Game.Core.Setup;
 using m3core.v3.impl;
 using m3core.v3.lt;
 using m3core.v3.type;
@@ -28,6 +34,32 @@ namespace Game.Tests.Tools
         {
             field.text = text;
             field.onEndEdit.Invoke(text);
+        }
+
+        // The rules engine runs on worker threads: each frame leaves them a moment of real time.
+        static bool Run(Func<bool> condition, int frames = 3000)
+        {
+            for (int i = 0; i < frames && !condition(); i++)
+            {
+                Engine.Tick();
+                System.Threading.Thread.Sleep(1);
+            }
+            return condition();
+        }
+
+        static bool PlayerTurn(GameContext game) => game.ModelScope.GameStateModel.State == GameStateType.Started
+            && game.ModelScope.GameStateModel.Control == GameControlType.Player && game.ModelScope.TaskRegistryModel.RegisteredTasks.size == 1;
+
+        static void Swipe(GameContext game, PVector2 from, PVector2 to)
+        {
+            var camera = Find<Camera>();
+            Vector2 Screen(PVector2 c) => camera.WorldToScreenPoint(game.ModelScope.FieldModel.Stage.TransformPoint(game.ServiceScope.GridService.GetPosition(c)));
+            EasyTouch.FeedTouchStart(Screen(from));
+            Run(() => false, 1);
+            EasyTouch.FeedTouchMove(Screen(to));
+            Engine.Tick();
+            EasyTouch.FeedTouchUp(Screen(to));
+            Engine.Tick();
         }
 
         static Toggle Tab(string name) => Find<LevelConstructor>().transform.Find("Tabs/" + name).GetComponent<Toggle>();
@@ -123,13 +155,17 @@ namespace Game.Tests.Tools
             editor.levelCreator.testConfig();
             Assert.True(Engine.RunUntil(() => editor.levelCreator.poolManager.IsPreloaded, 600));
             editor.levelCreator.restartTest();
-            Engine.RunFrames(120);
+            var game = (GameContext)typeof(GameBootstrap).GetField("_gameContext", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor.levelCreator.gameBootstrap);
+            Assert.True(Run(() => PlayerTurn(game)));
             Assert.True(editor.levelCreator.playerPanel.gameObject.activeSelf);
             Assert.Equal("0 : 15", editor.levelCreator.playerPanel.steps.text);
+            // One swap, swiped on the board as the player does.
+            var step = game.ModelScope.HandlingModel.HandlingPossibleMatches.First();
+            var from = step.actionElements.parent.position;
+            Swipe(game, from, game.ServiceScope.CoreProviderService.GetElement(from, step.actionDirection).position);
+            Assert.True(Run(() => PlayerTurn(game)));
+            Assert.Equal("1 : 14", editor.levelCreator.playerPanel.steps.text);
             Assert.Single(editor.levelCreator.playerPanel.settings);
-            // A game task still running on a worker thread may find the released game gone
-            // (reported to the game core); the editor's switch back is what is checked here.
-            Engine.ThrowOnException = false;
             editor.levelCreator.endTest();
             Engine.RunFrames(2);
             Assert.True(editor.levelCreator.mainPanel.activeSelf);
