@@ -25,9 +25,9 @@ namespace Game.Tests.Tools
 
         public SeedGeneratorTests()
         {
-            // Level 1 with three moves, so that every branch the bot plays out is short.
+            // Level 1 with two moves, so that every branch the bot plays out is short.
             LevelConfig level = LoaderLevelDataFromResource.LoadLevel(1, 0);
-            level.levelTarget.limitation.baseValue = 3;
+            level.levelTarget.limitation.baseValue = 2;
             Resources.Register($"GameData/lv{Level}/config", new TextAsset(level.serializeLevelConfig()));
             Directory.SetCurrentDirectory(_dir);
         }
