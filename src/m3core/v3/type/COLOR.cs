@@ -1,10 +1,11 @@
 namespace m3core.v3.type
 {
     /// <summary>
-    /// Element colours as the configs number them (1 blue .. 6 yellow, 7 trogglehumpers).
+    /// Element colours as ints, for comparing with a goal component's colour; the same numbers as
+    /// TypeColor.
     /// </summary>
     public static class COLOR
     {
-        public const int PURPLE = 5;
+        public const int PURPLE = (int)TypeColor.COLOR_PURPLE;
     }
 }
