@@ -87,14 +87,17 @@ namespace Game.Tests.Tools
             var job = new SeedGeneratorJob();
             job.setConfig(new SGConfigItem { levelId = Level, limitation = 1, balance = new System.Collections.Generic.List<TuningStep> { Balance() }, strategyOfBot = new[] { "MATCH" } }, LoaderLevelDataFromResource.LoadLevel(Level, 0));
             job.ThreadFunction();
-            string pack = File.ReadAllText(Directory.GetFiles(Directory.GetDirectories("states")[0])[0]);
-            int count = JsonConvert.DeserializeObject<LTMementoPack>(pack).list.Count;
+            string seed = Path.GetFileName(Directory.GetDirectories("states")[0]);
+            int count = JsonConvert.DeserializeObject<LTMementoPack>(File.ReadAllText($"states/{seed}/1.txt")).list.Count;
 
             Engine.ThrowOnException = true;
             Boot.Start("LevelEditor");
             Engine.RunFrames(2);
-            UnityEngine.Object.FindObjectOfType<LoadLevelStates>().actionLoadLevelStates(pack);
             var viewer = UnityEngine.Object.FindObjectOfType<LTMementoController>();
+            viewer.inptPathToConfigs.text = Path.Combine(_dir, "states");
+            viewer.inptNumberSeed.text = seed;
+            viewer.inptNumberBranch.text = "1";
+            viewer.actionLoadConfig();
             Assert.Equal((count - 1).ToString(), viewer.txtNumberMemento.text);
             Assert.Equal(49, UnityEngine.Object.FindObjectOfType<LTMementoView>().gridLayout.GetComponentsInChildren<CellView>().Length);
             for (int i = 0; i < count + 1; i++)

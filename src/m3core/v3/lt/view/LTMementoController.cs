@@ -47,13 +47,12 @@ namespace m3core.v3.lt.view
 			char key = pathToConfigs[pathToConfigs.Length - 1];
 			if(key == '\\' || key == '/')
 			{
-				// Builds "<dir>\<seed>\<branch>.txt", e.g. seed 12, branch 3 gives "...\12\3.txt";
-				// the separator is always a backslash.
-				pathToConfigs += numberSeed + "\\" + numberBranch + ".txt";
+				// Builds "<dir>/<seed>/<branch>.txt", e.g. seed 12, branch 3 gives ".../12/3.txt".
+				pathToConfigs += numberSeed.ToString() + Path.DirectorySeparatorChar + numberBranch + ".txt";
 			}
 			else
 			{
-				pathToConfigs += "\\" + numberSeed + "\\" + numberBranch + ".txt";
+				pathToConfigs += Path.DirectorySeparatorChar + numberSeed.ToString() + Path.DirectorySeparatorChar + numberBranch + ".txt";
 			}
 
 			if(!File.Exists(pathToConfigs)) return;
