@@ -60,9 +60,9 @@ namespace Game.Tests.Tools
                 for (int j = 0; j < field.size.j; j++)
                     if (field.tiles[i, j] != null && field.tiles[i, j].typeTile != TypeTile.HIDE)
                         Assert.NotNull(field.boxes[i, j].element);
-            // The bomb pair the delete-matches probe swaps has gone off.
+            // The bomb pair the delete-matches probe swaps has gone off and scored.
             if (scene == typeof(TestServiceDeleteMatches))
-                Assert.NotEqual(TypePower.BOOSTER_BOMB_3x3, field.boxes[2, 4].element.power);
+                Assert.True(Field<m3core.v3.impl.Target>(UnityEngine.Object.FindObjectOfType(scene), "target").userScore.collected > 0);
         }
     }
 }
