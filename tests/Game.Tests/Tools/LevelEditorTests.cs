@@ -1,0 +1,217 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using HedgehogTeam.EasyTouch;
+using Host;
+using m3core.v3.cmp;
+using Modules.Game.Core.Context;
+using Modules.Game.Core.Data.Types.Enum.Game;
+using Modules.Game.Core.Setup;
+using m3core.v3.impl;
+using m3core.v3.lt;
+using m3core.v3.type;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests.Tools
+{
+    // The level editor from its scene's start, driven through its controls as the designer uses them.
+    public class LevelEditorTests : IDisposable
+    {
+        readonly string _dir = Directory.CreateTempSubdirectory("editor").FullName;
+
+        public void Dispose()
+        {
+            Engine.ThrowOnException = false;
+            Directory.Delete(_dir, true);
+        }
+
+        static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+
+        static void Type(InputField field, string text)
+        {
+            field.text = text;
+            field.onEndEdit.Invoke(text);
+        }
+
+        // The rules engine runs on worker threads: each frame leaves them a moment of real time.
+        static bool Run(Func<bool> condition, int frames = 3000)
+        {
+            for (int i = 0; i < frames && !condition(); i++)
+            {
+                Engine.Tick();
+                System.Threading.Thread.Sleep(1);
+            }
+            return condition();
+        }
+
+        static bool PlayerTurn(GameContext game) => game.ModelScope.GameStateModel.State == GameStateType.Started
+            && game.ModelScope.GameStateModel.Control == GameControlType.Player && game.ModelScope.TaskRegistryModel.RegisteredTasks.size == 1;
+
+        static void Swipe(GameContext game, PVector2 from, PVector2 to)
+        {
+            var camera = Find<Camera>();
+            Vector2 Screen(PVector2 c) => camera.WorldToScreenPoint(game.ModelScope.FieldModel.Stage.TransformPoint(game.ServiceScope.GridService.GetPosition(c)));
+            EasyTouch.FeedTouchStart(Screen(from));
+            Run(() => false, 1);
+            EasyTouch.FeedTouchMove(Screen(to));
+            Engine.Tick();
+            EasyTouch.FeedTouchUp(Screen(to));
+            Engine.Tick();
+        }
+
+        static Toggle Tab(string name) => Find<LevelConstructor>().transform.Find("Tabs/" + name).GetComponent<Toggle>();
+
+        static LevelConstructor Start()
+        {
+            Engine.ThrowOnException = true;
+            Boot.Start("LevelEditor");
+            Engine.RunFrames(2);
+            return Find<LevelConstructor>();
+        }
+
+        // A 5 x 6 level: a hidden corner tile, a bomb on a cell, a floor of two layers, 15 moves,
+        // one balance step.
+        static LevelConfig MakeLevel(LevelConstructor editor)
+        {
+            editor.width.value = 5;
+            editor.height.value = 6;
+            editor.createLevel();
+
+            // The corner tile hidden; with Ctrl held, the entry tiles picked together and made
+            // inputs; with Space held, the bottom row clicked in as spawn points.
+            var mask = Find<LevelMaskMovement>();
+            var tiles = Find<TileConstructor>();
+            mask.tiles[0].editTile();
+            tiles.toggleHideTile.isOn = true;
+            tiles.multiSelection = true;
+            foreach (int t in new[] { 1, 2, 3, 4, 5, 6 })
+                mask.tiles[t].editTile();
+            tiles.toggleInputTile.isOn = true;
+            tiles.multiSelection = false;
+            mask.isActiveSelectPointSloughing = true;
+            for (int t = 24; t < 30; t++)
+                mask.actionSelectPointSloughing(mask.tiles[t]);
+            mask.isActiveSelectPointSloughing = false;
+
+            Tab("DesignTab").isOn = true;
+            var design = Find<DesignConstructor>();
+            var cell = design.grid[7];
+            GameObject.Find("JEWEL 2").GetComponent<Toggle>().isOn = true;
+            Find<ElementConstructor>().boosterBomb.isOn = true;
+            design.setElementSlot(cell);
+
+            Tab("FloorTab").isOn = true;
+            var floors = Find<SubstrateField>();
+            floors.configurationSubstrate(floors.list[7]);
+            var floor = Find<SubstrateConstructor>();
+            floor.numeric.incValue();
+            floor.numeric.incValue();
+            Type(floor.numeric.textValue, floor.numeric.textValue.text);
+
+            Tab("TargetTab").isOn = true;
+            var target = Find<TargetConstructor>();
+            target.toggleHS.isOn = true;
+            Type(target.inputHightScore, "1000");
+            Type(target.numberSteps, "15");
+            Type(target.scoreStar1, "500");
+
+            var balance = Find<BalanceController>();
+            balance.actionCreateConfig();
+            balance.actionAddedConfig();
+            return editor.levelCreator.levelConfig;
+        }
+
+        [Fact]
+        public void DesignerMakesSavesReopensTestPlaysAndSeedsALevel()
+        {
+            var editor = Start();
+            var level = MakeLevel(editor);
+            Assert.Equal(5, level.sizeField.i);
+            Assert.Equal(6, level.sizeField.j);
+            Assert.Equal(TypeTile.HIDE, level.maskMoveField[0].typeTile);
+            Assert.Equal(TypeTile.INPUT, level.maskMoveField[6].typeTile);
+            Assert.Equal(6, level.pointSoughing.Count);
+            Assert.Contains(level.levelDesign, e => e.position.i == 1 && e.position.j == 1 && e.power == TypePower.BOOSTER_BOMB_3x3);
+            Assert.Contains(level.substrateDesign, s => s.position.i == 1 && s.position.j == 1 && s.number == 2);
+            Assert.Equal(15, level.levelTarget.limitation.baseValue);
+            Assert.Equal(TypeTarget.HIGHT_SCORE, level.levelTarget.type);
+            Assert.Equal(1000, level.levelTarget.findSetting(TypeTrSetting.SCORE).needToCollected);
+            Assert.Equal(500, level.levelTarget.stars[0].numberPoints);
+
+            // Saved as the LevelConfig JSON the game loads, and opened again.
+            editor.pathLevelConfig.text = Path.Combine(_dir, "config.txt");
+            editor.saveLevel();
+            string saved = File.ReadAllText(editor.pathLevelConfig.text);
+            Assert.Single(LevelConfig.deserializeLevelConfig(saved).seedConfig.balancing);
+            editor.createLevel();
+            editor.loadLevel();
+            Assert.Equal(saved.Trim(), editor.levelCreator.serializeLevelConfig());
+            Assert.Equal(30, Find<LevelMaskMovement>().tiles.Count);
+
+            // Test-played through the game engine: the player panel counts the moves.
+            editor.levelCreator.testConfig();
+            Assert.True(Engine.RunUntil(() => editor.levelCreator.poolManager.IsPreloaded, 600));
+            editor.levelCreator.restartTest();
+            var game = (GameContext)typeof(GameBootstrap).GetField("_gameContext", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor.levelCreator.gameBootstrap);
+            Assert.True(Run(() => PlayerTurn(game)));
+            Assert.True(editor.levelCreator.playerPanel.gameObject.activeSelf);
+            Assert.Equal("0 : 15", editor.levelCreator.playerPanel.steps.text);
+            // One swap, swiped on the board as the player does.
+            var step = game.ModelScope.HandlingModel.HandlingPossibleMatches.First();
+            var from = step.actionElements.parent.position;
+            Swipe(game, from, game.ServiceScope.CoreProviderService.GetElement(from, step.actionDirection).position);
+            Assert.True(Run(() => PlayerTurn(game)));
+            Assert.Equal("1 : 14", editor.levelCreator.playerPanel.steps.text);
+            Assert.Single(editor.levelCreator.playerPanel.settings);
+            editor.levelCreator.endTest();
+            Engine.RunFrames(2);
+            Assert.True(editor.levelCreator.mainPanel.activeSelf);
+
+            // Five seeds: a start field of the level's 29 shown tiles each.
+            editor.pathForSID.text = Path.Combine(_dir, "seeds");
+            editor.generateSID();
+            var seeds = Directory.GetFiles(editor.pathForSID.text).Select(f => SeedConfig.deserializeSIDConfig(File.ReadAllText(f))).ToList();
+            Assert.Equal(5, seeds.Count);
+            Assert.All(seeds, s => Assert.Equal(29, s.primaryField.Count));
+        }
+
+        // A project saved as the game's level folder (config and target) opens again with its
+        // balance steps in the panel, saves the same again, and the game's core plays it.
+        [Fact]
+        public void ProjectFolderOpensAgainUnchangedAndPlaysInTheCore()
+        {
+            var editor = Start();
+            MakeLevel(editor);
+            var balance = Find<BalanceController>();
+            balance.actionCreateConfig();
+            Type(balance.inptNumberStep, "5");
+            balance.actionAddedConfig();
+
+            string folder = Path.Combine(_dir, "lv77") + "/";
+            editor.pathLevelProject.text = folder;
+            editor.saveProject();
+            string config = File.ReadAllText(folder + "config.txt");
+
+            editor.createLevel();
+            editor.loadProject();
+            Engine.RunFrames(1);
+            Assert.Equal(2, balance.balanceItems.Count);
+            editor.saveProject();
+            Assert.Equal(config, File.ReadAllText(folder + "config.txt"));
+
+            LevelConfig level = LevelConfig.deserializeLevelConfig(config);
+            Assert.Equal(new[] { 0, 5 }, level.seedConfig.balancing.Select(b => b.numberStep));
+            Assert.Equal(Newtonsoft.Json.JsonConvert.SerializeObject(level.levelTarget), File.ReadAllText(folder + "target.txt").Trim());
+            var core = new m3core.v3.game.CoreConfigurator();
+            core.loadPointerToConfig("GameData/configPath");
+            core.loadLevelConfig(level, false);
+            core.loop.restartGameLevel(true);
+            Assert.Null(core.core.field.boxes[0, 0]?.element);
+            Assert.Equal(TypePower.BOOSTER_BOMB_3x3, core.core.field.boxes[1, 1].element.power);
+            Assert.Equal(2, core.core.field.boxes[1, 1].substrate.numberLayer);
+        }
+    }
+}
