@@ -38,7 +38,7 @@ namespace Game.Tests.App
             Until(() => UI.CurrentWindow == UI.MapWindow && UI.MapWindow.gameObject.activeSelf);
         }
 
-        // Menu → map → level 1 (or a later level, then the furthest unlocked) → Play: the round, up to the player's first turn.
+        // Menu → map → level 1 (or the given level, unlocked first) → Play: the round, up to the player's first turn.
         public static Game.Tests.InGame.InGameHarness ToRound(int level = 1)
         {
             Start();
