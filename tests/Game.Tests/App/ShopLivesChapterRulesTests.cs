@@ -205,9 +205,9 @@ namespace Game.Tests.App
             Assert.Equal(PopupInformationContext.NoInternet, AppRun.Context.TempModel.PopupFacebookStateContext);
         }
 
-        // While a chapter is locked, keys friends sent come to the inbox; accepting the third opens the next chapter.
+        // While a chapter is locked the player asks friends for keys; the keys they sent come to the inbox, and accepting the third opens the next chapter.
         [Fact]
-        public void Messages_AcceptingTheThirdKey_UnlocksTheChapter()
+        public void Messages_AskedKeys_AcceptingTheThird_UnlocksTheChapter()
         {
             var friends = new[] { "201", "202", "203" };
             foreach (var id in friends)
@@ -219,8 +219,14 @@ namespace Game.Tests.App
             Online();
             AtTheFirstChaptersLock(3 * 60 * 60 * 1000);
             var ui = AppRun.UI;
-            ui.UnlockLocationPopup.OnButtonCloseClick();
             LogInFacebook();
+            ui.UnlockLocationPopup.OnButtonAskFriendsClick();
+            Assert.True(AppRun.Shows(ui.AskFriendsPopup));
+            ui.AskFriendsPopup.GetComponentsInChildren<PanelFriendItem>(true).Single(i => i.transform.parent != ui.AskFriendsPopup.transform && i.GetPlayerID == "201").SetToggle(true);
+            ui.AskFriendsPopup.OnButtonSendClick();
+            AppRun.Until(() => Backend.BackendServer.FindGifts("key-gift", Me, "201").Count == 2, 300);
+            ui.AskFriendsPopup.OnButtonCloseClick();
+            ui.UnlockLocationPopup.OnButtonCloseClick();
 
             ui.MapWindow.OnButtonMailClick();
             var message = AppRun.Context.MessageModel.Messages.Single();
@@ -232,7 +238,8 @@ namespace Game.Tests.App
             Assert.Equal(4, AppRun.Player.LastUnlockLevel);
             Assert.Equal(0, AppRun.Player.AmountPhizzwizards);
             Assert.Equal(0, AppRun.Player.TimeToOpenNewLocation);
-            Assert.All(friends, id => Assert.Empty(Backend.BackendServer.FindGifts("key-gift", Me, id)));
+            Assert.Equal(new[] { false }, Backend.BackendServer.FindGifts("key-gift", Me, "201"));
+            Assert.Empty(Backend.BackendServer.FindGifts("key-gift", Me, "202"));
             ui.MessagesPopup.OnButtonCloseClick();
             ui.LocationUnlockedPopup.OnButtonContinueClick();
             AppRun.Until(() => AppRun.Context.JourneyModel.CurrentJourney.Type == JourneyType.London && AppRun.Shows(ui.MapWindow));
