@@ -263,6 +263,9 @@ namespace Game.Tests.App
 
             Assert.Equal(0, AppRun.Player.TimeToOpenNewLocation);
             Assert.False(AppRun.Shows(ui.UnlockLocationPopup));
+            // No popup is left open, so the map takes swipes again.
+            Assert.Empty(ui.CurrentWindowPopups);
+            Assert.False(AppRun.Context.InputManager.IsUIDetectionEnabled);
             Assert.True(AppRun.Context.GameLocationModel.Levels.Single(l => l.LevelNumber == 3).IsLevelCompleted);
         }
 

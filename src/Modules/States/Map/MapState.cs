@@ -582,7 +582,7 @@ namespace Modules.States.Map
             // Runs only when the level before the frontier belongs to this chapter, meaning the
             // lock that opened sits on the current map.
             if (!_journeyModel.CurrentJourney.HasLevel(_playerModel.CurrentPlayer.LastUnlockLevel - 1)) return;
-            _popupUnlockLocation.Hide();
+            _uiManager.Hide(_popupUnlockLocation);
 
             // Marks the chapter's final level as completed and no longer selected, so the rebuilt
             // nodes show it as passed.
