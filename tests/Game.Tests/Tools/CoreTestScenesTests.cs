@@ -48,6 +48,7 @@ namespace Game.Tests.Tools
         [Theory]
         [InlineData(typeof(TestServiceDeleteMatches), "logic")]
         [InlineData(typeof(TestServiceIntellij), "logic")]
+        [InlineData(typeof(TestServiceIntellijColors), "logic")]
         [InlineData(typeof(TestGameCore), "<logic>k__BackingField")]
         public void ServiceProbeRunsOnItsLevel(Type scene, string logicField)
         {
