@@ -32,9 +32,10 @@ namespace m3core.v3.type
         , POWER_UP_FROBSCOTTLE
         , POWER_UP_SNOZZCUMBER
         , POWER_UP_CASE
-        , POWER_UP_SWAP
         // names of an older version, still used by some callers
         , NONE = NO_POWER, DEF = NO_POWER
+        // no active power-up: the player swaps
+        , POWER_UP_SWAP = NO_POWER
         , BOOSTER_LINE_VERTICAL = BOOSTER_LINE_VER, BOOSTER_LINE_HORIZONTAL = BOOSTER_LINE_HOR
         , ADD1 = BOOSTER_LINE_VER, ADD2 = BOOSTER_LINE_HOR
     }

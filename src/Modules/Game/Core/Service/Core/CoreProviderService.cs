@@ -395,8 +395,8 @@ namespace Modules.Game.Core.Service.Core
         }
 
         /// <summary>
-        /// Maps the active power-up to an input mode; no active power-up means a swap, and any
-        /// power not listed here gives CoreInputType.None.
+        /// Maps the active power-up to an input mode (none is POWER_UP_SWAP); any power not listed here
+        /// gives CoreInputType.None.
         /// </summary>
         public CoreInputType GetCoreInputType()
         {
@@ -405,7 +405,7 @@ namespace Modules.Game.Core.Service.Core
             TypePower power = _powerUpModel.ActivePowerUp;
             switch (power)
             {
-                case TypePower.NO_POWER:
+                case TypePower.POWER_UP_SWAP:
                 {
                     result = CoreInputType.Swap;
 
