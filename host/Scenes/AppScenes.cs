@@ -101,7 +101,10 @@ namespace Host.Scenes
             clips.ClipEvents[FriendlyGiantAnimator.FrobscottleTrigger] = (1f, nameof(FriendlyGiantAnimator.EventFrobscottlePowerUpApply));
             clips.ClipEvents[FriendlyGiantAnimator.SnozzcumberTrigger] = (1f, nameof(FriendlyGiantAnimator.EventSnozzcumberPowerUpApply));
             AppWiring.Set(character, "_characterAnimator", animator);
-            AppWiring.Child<MapCameraController>(mapState);
+            // The map camera's drag speed and how far a drag may stretch past a chapter's ends, as the saved scene holds them.
+            var mapCamera = AppWiring.Child<MapCameraController>(mapState);
+            AppWiring.Set(mapCamera, "_moveSpeed", 1f);
+            AppWiring.Set(mapCamera, "_springOffset", 2f);
             var goalTrails = AppWiring.Child<GoalTrailSystem>(inGameState);
             AppWiring.Set(inGameState, "_goalTrailSystem", goalTrails.gameObject);
 
@@ -173,6 +176,9 @@ namespace Host.Scenes
             // Three key slots on a chapter's portal.
             SceneWiring.SetArraySize(typeof(Modules.UI.Controls.Map.Nodes.MapLevelPortalKeys), "_objectEmptyKeys", 3);
             SceneWiring.SetArraySize(typeof(Modules.UI.Controls.Map.Nodes.MapLevelPortalKeys), "_objectActiveKeys", 3);
+
+            // Five friend slots on a level node (MapLevelNodeFriends.MaxFriends).
+            SceneWiring.SetArraySize(typeof(Modules.UI.Controls.Map.Nodes.MapLevelNodeFriends), "_nodeFriends", 5);
 
             // Windows and popups hide themselves when they wake up (UIScreenView.Initialize).
             AppWiring.Fill(uiManager.gameObject);

@@ -36,6 +36,42 @@ namespace Game.Tests.App
         }
 
         [Fact]
+        public void Map_ASwipeScrollsTheCamera_TheSpringBringsItBackInsideTheChapter()
+        {
+            AppRun.Start();
+            AppRun.ToMap();
+            var camera = UnityEngine.Object.FindObjectOfType<Modules.Locations.LocationController>().Camera.transform;
+            float first = AppRun.UI.MapWindow.MapLevelNodesPath.GetFirstLevelNode().ZPosition;
+            Assert.Equal(first, camera.position.z, 2);
+
+            // The finger moves down the screen: the camera goes on along the path.
+            Swipe(1400, 600);
+            Assert.True(camera.position.z > first + 1f, "camera z " + camera.position.z);
+
+            // A long swipe back past the chapter's first node springs back to it.
+            Swipe(200, 1800);
+            Swipe(200, 1800);
+            AppRun.Seconds(3f);
+            Assert.Equal(first, camera.position.z, 2);
+        }
+
+        // The score the level target popup shows: the goal before the level, the player's score after it.
+        static string GoalScoreText() =>
+            AppRun.UI.LevelTargetNormalPopup.GetComponentInChildren<Modules.UI.Controls.Common.Popups.PanelGoalReScores>(true).GetComponentInChildren<UnityEngine.UI.Text>(true).text;
+
+        static void Swipe(float fromY, float toY)
+        {
+            HedgehogTeam.EasyTouch.EasyTouch.FeedTouchStart(new UnityEngine.Vector2(500, fromY));
+            for (int i = 1; i <= 10; i++)
+            {
+                HedgehogTeam.EasyTouch.EasyTouch.FeedTouchMove(new UnityEngine.Vector2(500, fromY + (toY - fromY) * i / 10));
+                AppRun.Seconds(0.02f);
+            }
+            HedgehogTeam.EasyTouch.EasyTouch.FeedTouchUp(new UnityEngine.Vector2(500, toY));
+            AppRun.Seconds(0.3f);
+        }
+
+        [Fact]
         public void ChooseLevel_LockedDoesNothing_NoLivesAsksForLives_ElsePlayLoadsTheRound()
         {
             AppRun.Start();
@@ -55,6 +91,7 @@ namespace Game.Tests.App
             nodes.GetLevelOfNumber(1).OnClick();
             Assert.True(AppRun.Shows(ui.LevelTargetNormalPopup));
             Assert.Equal(PopupLevelTargetContext.PreLevel, AppRun.Context.TempModel.PopupLevelTargetContext);
+            Assert.Equal("1000", GoalScoreText());
 
             ui.LevelTargetNormalPopup.OnButtonPlayClick();
             AppRun.Until(() => ui.CurrentWindow == ui.InGameWindow && AppRun.Shows(ui.InGameWindow));
@@ -75,6 +112,7 @@ namespace Game.Tests.App
             Assert.Equal(2, AppRun.Player.LastUnlockLevel);
             AppRun.Until(() => AppRun.Shows(ui.LevelTargetNormalPopup), 1200);
             Assert.Equal(PopupLevelTargetContext.LevelResultComplete, AppRun.Context.TempModel.PopupLevelTargetContext);
+            Assert.Equal(AppRun.Target.findSetting(m3core.v3.type.TypeTrSetting.SCORE).collected.ToString(), GoalScoreText());
 
             ui.LevelTargetNormalPopup.OnButtonNextClick();
             AppRun.Until(() => ui.CurrentWindow == ui.MapWindow && AppRun.Shows(ui.MapWindow));

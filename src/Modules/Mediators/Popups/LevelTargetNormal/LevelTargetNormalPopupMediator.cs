@@ -197,13 +197,10 @@ namespace Modules.Mediators.Popups.LevelTargetNormal
 
         private void SetupHighScoreTargetGoal(PopupLevelTargetContext contextType, List<TrSetting> targetSettings)
         {
-            // Before the level the score setting is looked up by USER_SCORE, and after it by
-            // NEED_TO_COLLECTED. Find returns null when no setting matches, and the field access
+            // Before and after the level the score setting is looked up by NEED_TO_COLLECTED (the
+            // level's SCORE setting). Find returns null when no setting matches, and the field access
             // that follows would then throw.
-            TypeTrSetting scoresSettingsType = contextType == PopupLevelTargetContext.PreLevel
-                ? TypeTrSetting.USER_SCORE
-                : TypeTrSetting.NEED_TO_COLLECTED;
-            TrSetting scoresSetting = targetSettings.Find(settings => settings.type == scoresSettingsType);
+            TrSetting scoresSetting = targetSettings.Find(settings => settings.type == TypeTrSetting.NEED_TO_COLLECTED);
 
             int score = 0;
             switch (contextType)
