@@ -100,7 +100,7 @@ namespace UnityEngine
             return v;
         }
 
-        static bool Size((Type type, string name) key, out int n)
+        public static bool Size((Type type, string name) key, out int n)
         {
             n = 0;
             if (key.type == null) return false;

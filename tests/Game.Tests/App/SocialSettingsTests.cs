@@ -169,6 +169,10 @@ namespace Game.Tests.App
             AppRun.Until(() => !AppRun.Shows(ui.InformationPopup));
             AppRun.ToMap();
             Assert.Contains(AppRun.Context.GameLocationModel.GetFriendsOnTheMapForLevel(2), f => f.Name == "Ann Friend");
+            // Level 2's node shows her in a slot of its own friends panel.
+            var slots = ui.MapWindow.MapLevelNodesPath.GetLevelOfNumber(2).GetComponentsInChildren<Modules.UI.Controls.Map.Nodes.MapLevelNodeFriend>(true);
+            Assert.Equal(5, slots.Length);
+            Assert.Single(slots, slot => slot.gameObject.activeSelf);
             AppRun.Player.LastUnlockLevel = 3;
             ui.MapWindow.MapLevelNodesPath.GetLevelOfNumber(1).OnClick();
             Assert.True(AppRun.Shows(ui.LevelTargetNormalPopup));
