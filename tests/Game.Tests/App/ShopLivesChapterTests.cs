@@ -129,7 +129,9 @@ namespace Game.Tests.App
             ui.MapWindow.OnButtonResourceLivesClick();
             ui.GetMoreLivesPopup.OnButtonAskFriendsClick();
             Assert.True(AppRun.Shows(ui.AskFriendsPopup));
-            ui.AskFriendsPopup.GetComponentsInChildren<PanelFriendItem>(true).Single(i => i.transform.parent != ui.AskFriendsPopup.transform && i.GetPlayerID == Friend).SetToggle(true);
+            // Friends only, not the player; "select all" asks them.
+            Assert.Equal(new[] { Friend }, ui.AskFriendsPopup.GetComponentsInChildren<PanelFriendItem>(true).Where(i => i.transform.parent != ui.AskFriendsPopup.transform).Select(i => i.GetPlayerID));
+            ui.AskFriendsPopup.OnToggleAllSelectClick(true);
             ui.AskFriendsPopup.OnButtonSendClick();
             AppRun.Until(() => Backend.BackendServer.FindGifts("life-gift", Me, Friend).Count == 1, 300);
 

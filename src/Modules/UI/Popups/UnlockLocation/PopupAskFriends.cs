@@ -48,6 +48,9 @@ namespace Modules.UI.Popups.UnlockLocation
 			var spriteProvider = MonoSingleton<AppContext>.Instance.SpriteProvider;
 			foreach (var friend in friends)
 			{
+				// The friends list also holds the player (for the leaderboards); only friends are asked.
+				if (friend.IsCurrent)
+					continue;
 				PanelFriendItem item = Instantiate(_panelFriendItem);
 				item.transform.SetParent(_panelContent);
 				item.transform.localScale = Vector3.one;
