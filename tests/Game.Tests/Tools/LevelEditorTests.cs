@@ -190,8 +190,9 @@ namespace Game.Tests.Tools
             Type(balance.inptNumberStep, "5");
             balance.actionAddedConfig();
 
-            string folder = Path.Combine(_dir, "lv77") + "/";
-            editor.pathLevelProject.text = folder;
+            // A folder given without a final separator.
+            editor.pathLevelProject.text = Path.Combine(_dir, "lv77");
+            string folder = editor.pathLevelProject.text + "/";
             editor.saveProject();
             string config = File.ReadAllText(folder + "config.txt");
 

@@ -65,8 +65,8 @@ namespace m3core.v3.lt
 
             string path = pathLevelProject.text;
 
-            // Adds a trailing backslash if there is none, so the file names below join to the
-            // folder. An empty path throws here.
+            // Adds the platform's separator if the path ends in none, so the file names below join
+            // to the folder. An empty path throws here.
             validPath(ref path);
 
             pathLevelConfig.text = path;
@@ -141,12 +141,12 @@ namespace m3core.v3.lt
 
 
         /// <summary>
-        /// A path ending in '/' or '\\' is left as it is; anything else gets "\\" added. An empty
-        /// string throws on the index.
+        /// A path ending in '/' or '\\' is left as it is; anything else gets the platform's separator
+        /// added. An empty string throws on the index.
         /// </summary>
         private void validPath(ref string path)
         {
-            if (path[path.Length - 1] != '\\' && path[path.Length - 1] != '/') path += "\\";
+            if (path[path.Length - 1] != '\\' && path[path.Length - 1] != '/') path += Path.DirectorySeparatorChar;
         }
 
         private void loadAndSaveSeed (int idx, int[] arr, string path)
