@@ -140,39 +140,6 @@ namespace Backend
             lock (Sync) { return Players.FirstOrDefault(p => p.FacebookId == facebookId); }
         }
 
-        public static void AddLevelConfig(int levelId, string configJson)
-        {
-            lock (Sync) { LevelConfigs[levelId] = configJson; }
-        }
-
-        public static void AddSeed(int levelId, int seedType, int seedId, string seedJson)
-        {
-            lock (Sync)
-            {
-                if (!Seeds.TryGetValue(levelId, out var byType))
-                {
-                    Seeds[levelId] = byType = new Dictionary<int, List<KeyValuePair<int, string>>>();
-                }
-                if (!byType.TryGetValue(seedType, out var list))
-                {
-                    byType[seedType] = list = new List<KeyValuePair<int, string>>();
-                }
-                list.Add(new KeyValuePair<int, string>(seedId, seedJson));
-            }
-        }
-
-        public static void AddComplexity(int levelId, int seedType, int complexityId)
-        {
-            lock (Sync)
-            {
-                if (!Complexity.TryGetValue(levelId, out var list))
-                {
-                    Complexity[levelId] = list = new List<int[]>();
-                }
-                list.Add(new[] { seedType, complexityId });
-            }
-        }
-
         public static int GetKarma(int seedId)
         {
             lock (Sync) { return Karma.TryGetValue(seedId, out var k) ? k : 0; }

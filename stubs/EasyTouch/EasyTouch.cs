@@ -1,4 +1,4 @@
-// Stand-in for EasyTouch (HedgehogTeam.EasyTouch): the touch device and its gesture events; the host or a test feeds touches in.
+// Stand-in for EasyTouch (HedgehogTeam.EasyTouch): the touch device and its gesture events; tests and drivers feed touches in.
 using UnityEngine;
 
 namespace HedgehogTeam.EasyTouch
@@ -45,7 +45,7 @@ namespace HedgehogTeam.EasyTouch
             get { return _currentFrame == Time.frameCount ? _current : NoGesture; }
         }
 
-        // ---- Stand-in only: the host or a test feeds the device. ----
+        // ---- Stand-in only: tests and drivers feed the device. ----
 
         /// <summary>A finger goes down at a screen position (pixels).</summary>
         public static void FeedTouchStart(Vector2 position)
@@ -111,18 +111,6 @@ namespace HedgehogTeam.EasyTouch
             for (int i = 1; i <= steps; i++)
                 FeedTouchMove(from + (to - from) * ((float)i / steps));
             FeedTouchUp(to);
-        }
-
-        /// <summary>Two fingers pinch by deltaPinch pixels this frame.</summary>
-        public static void FeedPinch(Vector2 position, float deltaPinch)
-        {
-            Raise(EvtType.On_Pinch, position, Vector2.zero, 2).deltaPinch = deltaPinch;
-        }
-
-        /// <summary>Two fingers twist by twistAngle degrees this frame.</summary>
-        public static void FeedTwist(Vector2 position, float twistAngle)
-        {
-            Raise(EvtType.On_Twist, position, Vector2.zero, 2).twistAngle = twistAngle;
         }
 
         private static Gesture Raise(EvtType type, Vector2 position, Vector2 deltaPosition, int touchCount)

@@ -13,7 +13,6 @@ namespace UnityEngine
         public bool isPlaying => _playing && (loop || clip == null || clip.length <= 0 || Time.time - _startedAt < clip.length);
         public void Play() { _playing = true; _startedAt = Time.time; }
         public void Stop() { _playing = false; timeSamples = 0; }
-        public void Pause() => _playing = false;
         public readonly System.Collections.Generic.List<AudioClip> OneShots = new System.Collections.Generic.List<AudioClip>();
         public void PlayOneShot(AudioClip clip) => OneShots.Add(clip);
     }

@@ -39,7 +39,6 @@ namespace UnityEngine
         }
         static string Str(object m) => m == null ? "Null" : m.ToString();
         public static void Log(object message) => Write(LogType.Log, Str(message));
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, Str(message));
         public static void LogError(object message) => Write(LogType.Error, Str(message));
         public static void LogException(Exception exception) => Write(LogType.Exception, exception.ToString());
@@ -48,7 +47,6 @@ namespace UnityEngine
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
     public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
     public enum SystemLanguage { Afrikaans = 0, Arabic = 1, Basque = 2, Belarusian = 3, Bulgarian = 4, Catalan = 5, Chinese = 6, Czech = 7, Danish = 8, Dutch = 9, English = 10, Estonian = 11, Faroese = 12, Finnish = 13, French = 14, German = 15, Greek = 16, Hebrew = 17, Icelandic = 19, Indonesian = 20, Italian = 21, Japanese = 22, Korean = 23, Latvian = 24, Lithuanian = 25, Norwegian = 26, Polish = 27, Portuguese = 28, Romanian = 29, Russian = 30, SerboCroatian = 31, Slovak = 32, Slovenian = 33, Spanish = 34, Swedish = 35, Thai = 36, Turkish = 37, Ukrainian = 38, Vietnamese = 39, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42, Hungarian = 18 }
 
@@ -66,9 +64,7 @@ namespace UnityEngine
         // The backend setting: without GAME_BACKEND_URL the game sees no network.
         public static NetworkReachability internetReachability =>
             string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_BACKEND_URL")) ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-        public static bool isEditor => false;
         public static bool isPlaying => true;
         public static int targetFrameRate { get; set; } = -1;
         public static string version { get; set; } = "1.0";
@@ -98,13 +94,13 @@ namespace UnityEngine
         public static void ReleaseKey(KeyCode k) { _held.Remove(k); _up[k] = Time.frameCount + 1; }
         public static bool GetKeyDown(KeyCode k) => _down.TryGetValue(k, out int f) && f == Time.frameCount;
         public static bool GetKeyUp(KeyCode k) => _up.TryGetValue(k, out int f) && f == Time.frameCount;
+        internal static void Reset() { _held.Clear(); _down.Clear(); _up.Clear(); }
         public static Vector3 acceleration { get; set; }
     }
 
     public static class Random
     {
         static System.Random _rng = new System.Random();
-        public static void InitState(int seed) => _rng = new System.Random(seed);
         public static int Range(int min, int max) => max <= min ? min : _rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)_rng.NextDouble() * (max - min);
         public static Vector3 onUnitSphere
@@ -170,14 +166,10 @@ namespace UnityEngine
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => _values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static void SetInt(string key, int value) => _values[key] = value;
-        public static float GetFloat(string key) => GetFloat(key, 0);
-        public static float GetFloat(string key, float defaultValue) => _values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static void SetFloat(string key, float value) => _values[key] = value;
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => _values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) => _values[key] = value;
         public static bool HasKey(string key) => _values.ContainsKey(key);
         public static void DeleteKey(string key) => _values.Remove(key);
-        public static void Save() { }
     }
 }

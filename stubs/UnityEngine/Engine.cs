@@ -28,7 +28,7 @@ namespace UnityEngine
         static readonly List<GameObject> _pendingActivation = new List<GameObject>();
         static int _buildDepth;
 
-        sealed class InvokeEntry { public MonoBehaviour Owner; public string Name; public double Time; public float Rate; public bool Cancelled; }
+        sealed class InvokeEntry { public MonoBehaviour Owner; public string Name; public double Time; public bool Cancelled; }
         enum Phase { Fixed, Update, EndOfFrame }
 
         // ---- frame loop ----
@@ -68,7 +68,7 @@ namespace UnityEngine
             _destroyQueue.Clear(); _delayedDestroys.Clear(); _pendingActivation.Clear(); _buildDepth = 0;
             while (_posted.TryDequeue(out _)) { }
             Exceptions.Clear(); QuitRequested = false;
-            Time.Reset();
+            Time.Reset(); Input.Reset();
             SceneManagement.SceneManager.Reset();
         }
 
@@ -329,8 +329,8 @@ namespace UnityEngine
         }
 
         // ---- Invoke ----
-        internal static void AddInvoke(MonoBehaviour owner, string name, float delay, float rate)
-            => _invokes.Add(new InvokeEntry { Owner = owner, Name = name, Time = Time.time + delay, Rate = rate });
+        internal static void AddInvoke(MonoBehaviour owner, string name, float delay)
+            => _invokes.Add(new InvokeEntry { Owner = owner, Name = name, Time = Time.time + delay });
         internal static void CancelInvokes(MonoBehaviour owner, string name)
         {
             foreach (var i in _invokes) if (i.Owner == (object)owner && (name == null || i.Name == name)) i.Cancelled = true;
@@ -342,7 +342,7 @@ namespace UnityEngine
             foreach (var i in _invokes.ToList())
             {
                 if (i.Cancelled || !i.Owner.IsAlive || Time.time < i.Time) continue;
-                if (i.Rate > 0) i.Time += i.Rate; else i.Cancelled = true;
+                i.Cancelled = true;
                 var m = FindMethod(i.Owner.GetType(), i.Name, 0);
                 if (m == null) { Debug.LogError("Trying to Invoke method: " + i.Owner.GetType().Name + "." + i.Name + " couldn't be called."); continue; }
                 Message(i.Owner, i.Name);

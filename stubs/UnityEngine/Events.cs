@@ -6,11 +6,7 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public abstract class UnityEventBase
-    {
-        public void RemoveAllListeners() => Clear();
-        protected abstract void Clear();
-    }
+    public abstract class UnityEventBase { }
 
     public class UnityEvent : UnityEventBase
     {
@@ -18,7 +14,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) => _listeners.Add(call);
         public void RemoveListener(UnityAction call) => _listeners.Remove(call);
         public void Invoke() { foreach (var l in _listeners.ToArray()) l(); }
-        protected override void Clear() => _listeners.Clear();
     }
 
     public class UnityEvent<T0> : UnityEventBase
@@ -27,6 +22,5 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) => _listeners.Add(call);
         public void RemoveListener(UnityAction<T0> call) => _listeners.Remove(call);
         public void Invoke(T0 arg0) { foreach (var l in _listeners.ToArray()) l(arg0); }
-        protected override void Clear() => _listeners.Clear();
     }
 }

@@ -115,7 +115,6 @@ namespace UnityEngine
             get => _enabled;
             set { if (_enabled == value) return; _enabled = value; if (IsAlive && _gameObject != null) Engine.Refresh(this); }
         }
-        public bool isActiveAndEnabled => IsAlive && _enabled && _gameObject != null && _gameObject.activeInHierarchy;
     }
 
     public class Transform : Component, IEnumerable
@@ -153,13 +152,6 @@ namespace UnityEngine
         }
         static float Div(float a, float b) => b == 0 ? a : a / b;
 
-        public int GetSiblingIndex() => _parent != null ? _parent._children.IndexOf(this) : 0;
-        public void SetSiblingIndex(int index)
-        {
-            if (_parent == null) return;
-            var list = _parent._children; list.Remove(this);
-            list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
-        }
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (t == p) return true; return false; }
         public Transform Find(string n)
         {
@@ -177,7 +169,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
         public Quaternion localRotation { get => _localRotation; set => _localRotation = value; }
         public Vector3 localScale { get => _localScale; set => _localScale = value; }
-        public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => _localRotation = Quaternion.Euler(value); }
         public Vector3 position
         {
             get => _parent == null ? _localPosition : _parent.TransformPoint(_localPosition);
@@ -230,13 +221,6 @@ namespace UnityEngine
             if (relativeTo == Space.Self) _localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
             else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
         }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            var q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-        public void LookAt(Vector3 target) { var d = target - position; if (d.sqrMagnitude > 0) rotation = FromTo(Vector3.forward, d); }
     }
 }
 
@@ -249,11 +233,5 @@ namespace UnityEngine
         // Anchors are taken as the parent's pivot: the anchored position is the local position.
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            var r = rect;
-            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin)); corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax)); corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
-        }
     }
 }

@@ -22,8 +22,7 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c._methodName == methodName);
         public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
 
-        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
+        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
         public void CancelInvoke() => Engine.CancelInvokes(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvokes(this, methodName);
         public bool IsInvoking() => Engine.IsInvoking(this, null);
@@ -63,27 +62,6 @@ namespace UnityEngine
         public object Current => null;
         public bool MoveNext() => keepWaiting;
         public virtual void Reset() { }
-    }
-
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly double _until;
-        public WaitForSecondsRealtime(float time) { _until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < _until;
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> _predicate;
-        public WaitUntil(Func<bool> predicate) { _predicate = predicate; }
-        public override bool keepWaiting => !_predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> _predicate;
-        public WaitWhile(Func<bool> predicate) { _predicate = predicate; }
-        public override bool keepWaiting => _predicate();
     }
 
     public class AsyncOperation : YieldInstruction

@@ -13,9 +13,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(int h) { handle = h; }
         SceneManager.SceneData Data => SceneManager.Data(handle);
         public string name => Data?.Name;
-        public bool isLoaded => Data != null && Data.Loaded;
-        public int buildIndex => Data?.BuildIndex ?? -1;
-        public bool IsValid() => Data != null;
         public GameObject[] GetRootGameObjects() { int h = handle; return Engine.AllGameObjects().Where(g => g._scene == h && g._transform._parent == null).ToArray(); }
         public static bool operator ==(Scene a, Scene b) => a.handle == b.handle;
         public static bool operator !=(Scene a, Scene b) => a.handle != b.handle;
@@ -26,10 +23,9 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        internal sealed class SceneData { public int Handle; public string Name; public bool Loaded; public int BuildIndex; }
+        internal sealed class SceneData { public int Handle; public string Name; }
 
         static readonly Dictionary<string, Action<Scene>> _builders = new Dictionary<string, Action<Scene>>();
-        static readonly List<string> _buildOrder = new List<string>();
         static readonly List<SceneData> _scenes = new List<SceneData>();
         static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> _pending = new List<(string, LoadSceneMode, AsyncOperation)>();
         static readonly List<AsyncOperation> _pendingUnloads = new List<AsyncOperation>();
@@ -40,12 +36,8 @@ namespace UnityEngine.SceneManagement
         // Objects it creates get Awake/OnEnable after it returns, as a loaded scene's objects do.
         public static void RegisterBuilder(string name, Action<Scene> build)
         {
-            if (!_builders.ContainsKey(name)) _buildOrder.Add(name);
             _builders[name] = build;
         }
-
-        public static Scene GetActiveScene() => new Scene(ActiveHandle());
-        public static Scene GetSceneByName(string name) => new Scene(_scenes.LastOrDefault(s => s.Name == name)?.Handle ?? 0);
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
         public static void LoadScene(string sceneName, LoadSceneMode mode) => Load(sceneName, mode);
@@ -65,13 +57,13 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation UnloadSceneAsync(Scene scene) => UnloadAsync(UnloadScene(scene));
         static AsyncOperation UnloadAsync(bool ok) { if (!ok) return null; var op = new AsyncOperation(); _pendingUnloads.Add(op); return op; }
 
-        internal static SceneData Data(int handle) => handle == DontDestroyHandle ? new SceneData { Handle = handle, Name = "DontDestroyOnLoad", Loaded = true, BuildIndex = -1 } : _scenes.FirstOrDefault(s => s.Handle == handle);
+        internal static SceneData Data(int handle) => handle == DontDestroyHandle ? new SceneData { Handle = handle, Name = "DontDestroyOnLoad" } : _scenes.FirstOrDefault(s => s.Handle == handle);
         internal static Scene GetSceneByHandle(int handle) => new Scene(handle);
         static int ActiveHandle()
         {
             if (_active == 0 || Data(_active) == null)
             {
-                if (_scenes.Count == 0) _scenes.Add(new SceneData { Handle = _nextHandle++, Name = "Untitled", Loaded = true, BuildIndex = -1 });
+                if (_scenes.Count == 0) _scenes.Add(new SceneData { Handle = _nextHandle++, Name = "Untitled" });
                 _active = _scenes[0].Handle;
             }
             return _active;
@@ -89,7 +81,7 @@ namespace UnityEngine.SceneManagement
         {
             if (!_builders.TryGetValue(name, out var build)) { NotInBuild(name); return false; }
             if (mode == LoadSceneMode.Single) foreach (var s in _scenes.ToList()) Unload(s);
-            var data = new SceneData { Handle = _nextHandle++, Name = name, Loaded = true, BuildIndex = _buildOrder.IndexOf(name) };
+            var data = new SceneData { Handle = _nextHandle++, Name = name };
             _scenes.Add(data);
             if (mode == LoadSceneMode.Single) _active = data.Handle;
             int prev = _building;
@@ -108,7 +100,6 @@ namespace UnityEngine.SceneManagement
         {
             if (data == null) return false;
             foreach (var root in new Scene(data.Handle).GetRootGameObjects()) Engine.DestroyNow(root);
-            data.Loaded = false;
             _scenes.Remove(data);
             if (_active == data.Handle) _active = _scenes.Count > 0 ? _scenes[0].Handle : 0;
             return true;

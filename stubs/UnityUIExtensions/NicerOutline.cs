@@ -4,6 +4,5 @@ namespace UnityEngine.UI.Extensions
     public class NicerOutline : EventSystems.UIBehaviour
     {
         public Color effectColor { get; set; } = new Color(0, 0, 0, 0.5f);
-        public Vector2 effectDistance { get; set; } = new Vector2(1, -1);
     }
 }

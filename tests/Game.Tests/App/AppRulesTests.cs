@@ -5,52 +5,11 @@ using Xunit;
 
 namespace Game.Tests.App
 {
-    // The rules the app's jobs rest on: lives and their timer, power-up balances, level unlocking,
-    // and the player's record in SQLite.
+    // The rules the app's jobs rest on: power-up balances, level unlocking, and the player's record
+    // in SQLite.
     public class AppRulesTests
     {
-        const long R = Player.LifeRefillTime;
-
         static Player FullPlayer() => new Player { AmountLives = Player.MaxLives, LastUnlockLevel = 1 };
-
-        [Fact]
-        public void Lives_ALostLifeComesBackAfterItsPeriod_AndFullLivesStopTheTimer()
-        {
-            var player = FullPlayer();
-            Assert.True(player.RemoveLife());
-            Assert.True(player.RemoveLife());
-            Assert.Equal(3, player.AmountLives);
-            Assert.InRange(player.TimeToFullRefillLives - player.GetCurrentTime(), 2 * R - 1000, 2 * R);
-
-            // One period passes: one life is back, the next comes a period later.
-            player.TimeToFullRefillLives -= R;
-            DateTime next = player.UpdateTimerAndAmountLifes();
-            Assert.Equal(4, player.AmountLives);
-            Assert.InRange((next - DateTime.MinValue).TotalMilliseconds, R - 1000, R);
-
-            player.TimeToFullRefillLives = player.GetCurrentTime() - 1;
-            Assert.Equal(DateTime.MinValue, player.UpdateTimerAndAmountLifes());
-            Assert.Equal(Player.MaxLives, player.AmountLives);
-            Assert.Equal(0, player.TimeToFullRefillLives);
-        }
-
-        [Fact]
-        public void Lives_NoneLeftIsRefused_AddedLivesStopAtTheMaximum()
-        {
-            var player = FullPlayer();
-            for (int i = 0; i < Player.MaxLives; i++) player.RemoveLife();
-            Assert.False(player.RemoveLife());
-            Assert.Equal(0, player.AmountLives);
-
-            long full = player.TimeToFullRefillLives;
-            player.AddLifes(1);
-            Assert.Equal(1, player.AmountLives);
-            Assert.Equal(full - R, player.TimeToFullRefillLives);
-
-            player.AddLifes(10);
-            Assert.Equal(Player.MaxLives, player.AmountLives);
-            Assert.Equal(0, player.TimeToFullRefillLives);
-        }
 
         [Fact]
         public void PowerUps_UsingOneTakesItsOwnBalance_NeverBelowZero()

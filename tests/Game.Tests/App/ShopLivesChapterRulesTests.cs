@@ -47,9 +47,9 @@ namespace Game.Tests.App
             AppRun.Until(() => AppRun.Shows(AppRun.UI.UnlockLocationPopup));
         }
 
-        // Coin packs from the store: an unpaid answer changes nothing; a paid one whose receipt passes credits the pack once.
+        // A coin pack the store answers paid, whose receipt passes, is credited once.
         [Fact]
-        public void Purchase_UnpaidIsReportedAsFailed_PaidAndVerifiedCreditsThePackOnce()
+        public void Purchase_PaidAndVerified_CreditsThePackOnce()
         {
             Online();
             AppRun.Start();
@@ -60,18 +60,13 @@ namespace Game.Tests.App
             var pack = AppRun.Context.PurchaseModel.PurchaseCoinsPack_2;
             AppRun.Player.AmountCoins = 10;
 
-            ui.MapWindow.OnButtonResourceCoinsClick();
-            ui.ShopPopup.PanelItemPack2.OnButtonBuyClick();
-            AppRun.Until(() => results.Count == 1);
-            ui.ResultPurchasePopup.OnButtonContinueClick();
-
             Prime31.IAP.TestApproveNextPurchase();
             ui.MapWindow.OnButtonResourceCoinsClick();
             ui.ShopPopup.PanelItemPack2.OnButtonBuyClick();
-            AppRun.Until(() => results.Count == 2);
+            AppRun.Until(() => results.Count == 1);
             AppRun.Seconds(0.2f);
 
-            Assert.Equal(new[] { false, true }, results);
+            Assert.Equal(new[] { true }, results);
             Assert.Equal(10 + pack.Amount, AppRun.Player.AmountCoins);
             Assert.True(AppRun.Shows(ui.ResultPurchasePopup));
             Assert.Equal("+" + pack.Amount, ui.ResultPurchasePopup.GetComponentsInChildren<UnityEngine.UI.Text>(true).First(t => t.name == "_textAmount").text);

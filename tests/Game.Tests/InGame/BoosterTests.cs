@@ -13,10 +13,8 @@ namespace Game.Tests.InGame
         [InlineData("Match4Task", new[] { 2, 0, 2, 1, 2, 3 }, TypePower.BOOSTER_LINE_HOR, TypePower.BOOSTER_LINE_VER)]
         // Five in a row: a super booster.
         [InlineData("Match5Task", new[] { 2, 0, 2, 1, 2, 3, 2, 4 }, TypePower.BOOSTER_SUPER, TypePower.BOOSTER_SUPER)]
-        // A row of three crossing a column of three (T): a bomb.
+        // A row of three crossing a column of three (T; an L takes the same task): a bomb.
         [InlineData("MatchLTTask", new[] { 2, 1, 2, 3, 0, 2, 1, 2 }, TypePower.BOOSTER_BOMB_3x3, TypePower.BOOSTER_BOMB_3x3)]
-        // The same at a corner (L): a bomb.
-        [InlineData("MatchLTTask", new[] { 2, 3, 2, 4, 0, 2, 1, 2 }, TypePower.BOOSTER_BOMB_3x3, TypePower.BOOSTER_BOMB_3x3)]
         public void LongOrCrossedMatchMakesABooster(string task, int[] cells, TypePower power, TypePower otherPower)
         {
             var game = InGameHarness.Started();

@@ -84,8 +84,8 @@ namespace m3core.v3.impl.booster {
                             element.number = bTile.number;
                             container.Add (box);
                         }
-                        // With WEAK balance a removable element that stops boosters also ends the
-                        // spread along this path, even when it was already busy.
+                        // With the power balance kept (BALANCE) a removable element that stops boosters
+                        // also ends the spread along this path, even when it was already busy.
                         if (typeBalance == TypeBalancePower.BALANCE && element.property.stopsBooster) {
                             return;
                         }
