@@ -16,6 +16,16 @@ namespace Host
             start();
         }
 
+        // Starts the backend stand-in on this machine (GAME_BACKEND_URL then points the game at it) and puts
+        // the shipped levels (GameData/lv<N>/config) in its admin store, as the studio's server holds them.
+        public static string StartBackend()
+        {
+            string url = Backend.BackendServer.Start();
+            for (int n = 1; Resources.Load("GameData/lv" + n + "/config", typeof(TextAsset)) is TextAsset level; n++)
+                Backend.BackendServer.AddAdminLevel(n, level.text);
+            return url;
+        }
+
         // Runs the frame loop until Application.Quit, or for the given number of frames (as fast as it can).
         // With no frame count the frames are paced to the engine's frame step in real time.
         public static void Run(int? frames = null)

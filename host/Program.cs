@@ -15,8 +15,7 @@ namespace Host
             {
                 if (args[i] == "--frames" && i + 1 < args.Length) frames = int.Parse(args[++i], CultureInfo.InvariantCulture);
                 else if (args[i] == "--cheats") Scenes.AppScenes.IsCheatsEnabled = true;
-                // The backend stand-in on this machine; GAME_BACKEND_URL then points the game at it.
-                else if (args[i] == "--backend") Console.WriteLine("backend stand-in at " + Backend.BackendServer.Start());
+                else if (args[i] == "--backend") Console.WriteLine("backend stand-in at " + Boot.StartBackend());
                 else if (mode == null) mode = args[i];
                 else { Console.Error.WriteLine("unknown argument: " + args[i]); return 2; }
             }

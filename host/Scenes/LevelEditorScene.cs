@@ -2,13 +2,16 @@
 // scene held it: the editor's panels and controls with the control events the scene wired to them,
 // the tile, slot and list-item prefabs the panels instantiate, and the in-game engine under
 // GameController that the editor test-plays through. The state viewer (LTMementoController, fed by
-// LoadLevelStates) sits beside it. No art: sprites are blank placeholders.
+// LoadLevelStates) sits beside it, and the seed generator's bot the editor runs a level on. No art:
+// sprites are blank placeholders.
 using System;
 using System.Linq;
 using Common.Managers.Input;
 using Common.Managers.Pool.Impl;
+using m3core.v3.game.thread;
 using m3core.v3.lt;
 using m3core.v3.lt.view;
+using m3core.v3.test;
 using m3core.v3.type;
 using Modules.App.Services.Game;
 using Modules.Game.Core.Data.Objects.Settings;
@@ -110,6 +113,9 @@ namespace Host.Scenes
             statesView.gridLayout = statesView.gameObject.AddComponent<GridLayoutGroup>();
             Add<LoadLevelStates>(root).controller = states;
             var sides = Add<SidePanelManager>(root);
+            // The seed generator's bot that the editor runs the level on, as the generator scene holds it, not started by itself.
+            var generator = Add<TestGeneratoNT>(root);
+            generator.stackCoroutine = generator.gameObject.AddComponent<StackCoroutine>();
 
             // Controls of one type that a panel holds several of (the wiring below would hand each
             // field the scene's one instance).
@@ -171,6 +177,8 @@ namespace Host.Scenes
             foreach (var n in new[] { substrateConstructor.numeric, elementConstructor.numberLayer_1, elementConstructor.numberLayer_2 })
                 n.maxValue = 3;
             player.gameObject.SetActive(false);
+            // State packs are on, so the state viewer opens the generator's branches.
+            creator.isCreatemementoPack.isOn = true;
             sides.panels.AddRange(new[] { mask.gameObject, design.gameObject, substrates.gameObject, target.gameObject, tutorial.gameObject });
             Controls(constructor, mask, tileConstructor, design, elementConstructor, substrates, substrateConstructor, balance, target);
 

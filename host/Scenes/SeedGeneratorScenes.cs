@@ -2,7 +2,8 @@
 // in code as the Unity scenes held them: the test component beside its queue of seed runs (a thread
 // per seed, or a coroutine per seed). Both read config.txt (an SGConfigItem) from the working folder
 // and write lv<id>/seeds/<n>.txt, lv<id>/statistics/<n>.txt, trace_log_*.txt and states/<n>/ there;
-// the thread one quits when the last seed is written.
+// the thread one quits when the last seed is written. In its network mode (--backend) it takes the level
+// from the admin server and uploads what it makes there instead.
 using m3core.v3.game.thread;
 using m3core.v3.test;
 using UnityEngine;
@@ -23,6 +24,9 @@ namespace Host.Scenes
                 var stack = go.AddComponent<StackThread>();
                 var test = go.AddComponent<TestGenerator>();
                 test.stackThread = stack;
+                // With the backend stand-in running (--backend) the network mode is ticked: the level
+                // comes from the admin server, and seeds, statistics and states go to it.
+                test.usingApiNetwork = Backend.BackendServer.BaseUrl != null;
                 SceneWiring.Fill(go);
             });
             SceneManager.RegisterBuilder(Coroutine, scene =>

@@ -30,6 +30,18 @@ namespace Backend
         public string Name;
     }
 
+    /// <summary>A seed on the admin server, with the statistics and state packs its generator run sent.</summary>
+    public class AdminSeed
+    {
+        public int Id;
+        public int LevelId;
+        public int Type;
+        public int GeneratorId;
+        public string Seed;
+        public string Statistic;
+        public List<string> States = new List<string>();
+    }
+
     /// <summary>
     /// Start() serves the backend on a free port of 127.0.0.1, sets GAME_BACKEND_URL for this process
     /// and returns the base URL. Tests may fill the Facebook users, players and level data directly.
@@ -59,6 +71,10 @@ namespace Backend
         private static readonly SortedDictionary<int, Dictionary<int, List<KeyValuePair<int, string>>>> Seeds = new SortedDictionary<int, Dictionary<int, List<KeyValuePair<int, string>>>>();
         private static readonly SortedDictionary<int, List<int[]>> Complexity = new SortedDictionary<int, List<int[]>>();
         private static readonly Dictionary<int, int> Karma = new Dictionary<int, int>();
+        // The admin server (/api/): level records (record id, level id, config text), seeds, removed generator servers.
+        private static readonly List<(int Id, int LevelId, string Config)> AdminLevels = new List<(int, int, string)>();
+        private static readonly List<AdminSeed> AdminSeeds = new List<AdminSeed>();
+        private static readonly List<int> RemovedServerIds = new List<int>();
         private static int _lastGiftId;
 
         public static string BaseUrl { get; private set; }
@@ -105,6 +121,9 @@ namespace Backend
                 Seeds.Clear();
                 Complexity.Clear();
                 Karma.Clear();
+                AdminLevels.Clear();
+                AdminSeeds.Clear();
+                RemovedServerIds.Clear();
             }
         }
 
@@ -143,6 +162,28 @@ namespace Backend
         public static int GetKarma(int seedId)
         {
             lock (Sync) { return Karma.TryGetValue(seedId, out var k) ? k : 0; }
+        }
+
+        /// <summary>A level config the admin server holds, as the editor uploads it; returns its record id.</summary>
+        public static int AddAdminLevel(int levelId, string config)
+        {
+            lock (Sync)
+            {
+                AdminLevels.Add((AdminLevels.Count + 1, levelId, config));
+                return AdminLevels.Count;
+            }
+        }
+
+        /// <summary>The seeds of a level on the admin server, oldest first.</summary>
+        public static List<AdminSeed> FindAdminSeeds(int levelId)
+        {
+            lock (Sync) { return AdminSeeds.Where(s => s.LevelId == levelId).ToList(); }
+        }
+
+        /// <summary>The generator servers whose entry was removed.</summary>
+        public static List<int> RemovedServers
+        {
+            get { lock (Sync) { return new List<int>(RemovedServerIds); } }
         }
 
         /// <summary>A gift ("life-gift" or "key-gift") one Facebook user's game sent another; answered once the receiver's game sent it back.</summary>
@@ -233,6 +274,11 @@ namespace Backend
                 string newToken = Guid.NewGuid().ToString("N");
                 Tokens[newToken] = player;
                 return JsonSerializer.Serialize(new { id = player.Id, access_token = newToken });
+            }
+
+            if (parts[0] == "api")
+            {
+                return Admin(method, parts, text, json, ref status);
             }
 
             if (token == null || !Tokens.TryGetValue(token, out var me))
@@ -350,6 +396,63 @@ namespace Backend
             }
             status = 404;
             return JsonSerializer.Serialize(new { error = "no such path: " + method + " " + path });
+        }
+
+        /// <summary>
+        /// The admin server's paths (the level designer's NetworkService). Its Authorization header is
+        /// taken as sent. A level or seed it doesn't hold answers 404.
+        /// </summary>
+        private static string Admin(string method, string[] parts, string text, JsonElement json, ref int status)
+        {
+            int id = parts.Length > 2 ? int.Parse(parts[2]) : 0;
+            if (method == "POST" && parts[1] == "seed-statistic")
+            {
+                id = json.GetProperty("seed_id").GetInt32();
+            }
+            var seed = AdminSeeds.FirstOrDefault(s => s.Id == id);
+            switch (method + " " + parts[1])
+            {
+                case "POST level-config":
+                    return JsonSerializer.Serialize(json.EnumerateArray().Select(l => AddAdminLevel(l.GetProperty("level_id").GetInt32(), l.GetProperty("config").GetString())).ToList());
+                case "GET level-config":
+                {
+                    var level = AdminLevels.LastOrDefault(l => l.LevelId == id);
+                    if (level.Config == null)
+                    {
+                        break;
+                    }
+                    return JsonSerializer.Serialize(new Dictionary<string, object> { { "id", level.Id }, { "level_id", level.LevelId }, { "config", JsonDocument.Parse(level.Config).RootElement } });
+                }
+                case "PUT level-config":
+                {
+                    int index = AdminLevels.FindIndex(l => l.Id == id);
+                    if (index < 0)
+                    {
+                        break;
+                    }
+                    AdminLevels[index] = (id, json.GetProperty("level_id").GetInt32(), json.GetProperty("config").GetString());
+                    return "{}";
+                }
+                case "POST load-seed":
+                    return JsonSerializer.Serialize(json.EnumerateArray().Select(s =>
+                    {
+                        AdminSeeds.Add(new AdminSeed { Id = AdminSeeds.Count + 1, LevelId = s.GetProperty("level_id").GetInt32(), Type = s.GetProperty("type").GetInt32(), GeneratorId = s.GetProperty("seed_generator_id").GetInt32(), Seed = s.GetProperty("seed").GetString() });
+                        return AdminSeeds.Count;
+                    }).ToList());
+                case "GET seed" when seed != null:
+                    return JsonSerializer.Serialize(new Dictionary<string, object> { { "id", seed.Id }, { "type", seed.Type }, { "level_id", seed.LevelId }, { "seed", JsonDocument.Parse(seed.Seed).RootElement } });
+                case "POST seed-statistic" when seed != null:
+                    seed.Statistic = text;
+                    return "{}";
+                case "PUT seed-state" when seed != null:
+                    seed.States.Add(text);
+                    return "{}";
+                case "DELETE server":
+                    RemovedServerIds.Add(id);
+                    return "{}";
+            }
+            status = 404;
+            return JsonSerializer.Serialize(new { error = "not held: " + method + " " + string.Join("/", parts) });
         }
 
         /// <summary>

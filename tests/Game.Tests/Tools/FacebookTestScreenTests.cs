@@ -19,7 +19,7 @@ namespace Game.Tests.Tools
         }
 
         [Fact]
-        public void Login_ShowsTheServersData_ItsRowsAndSetters_ChangeThePlayersDataThere()
+        public void Login_ShowsTheServersData_ItsRowsAndSetters_ChangeThePlayersDataThere_ShareAndInviteReachFacebook()
         {
             Backend.BackendServer.Start();
             Backend.BackendServer.AddPlayer(Me, 4).Coins = 250;
@@ -39,6 +39,13 @@ namespace Game.Tests.Tools
             // The asked life is sent back from its row.
             screen.SendLive(screen.AskLivePanel.GetChild(1));
             App.AppRun.Until(() => Backend.BackendServer.FindGifts("life-gift", "200", Me).SequenceEqual(new[] { true }));
+
+            // Share and Invite reach Facebook.
+            int shared = Facebook.Unity.FB.SharedLinks.Count, invites = Facebook.Unity.FB.SentInvites.Count;
+            screen.Share();
+            screen.Invite();
+            Assert.Equal(shared + 1, Facebook.Unity.FB.SharedLinks.Count);
+            Assert.Equal(invites + 1, Facebook.Unity.FB.SentInvites.Count);
         }
     }
 }

@@ -25,6 +25,7 @@ namespace Game.Tests.Tools
         public void Dispose()
         {
             Engine.ThrowOnException = false;
+            Backend.BackendServer.Stop();
             Directory.Delete(_dir, true);
         }
 
@@ -176,6 +177,65 @@ namespace Game.Tests.Tools
             var seeds = Directory.GetFiles(editor.pathForSID.text).Select(f => SeedConfig.deserializeSIDConfig(File.ReadAllText(f))).ToList();
             Assert.Equal(5, seeds.Count);
             Assert.All(seeds, s => Assert.Equal(29, s.primaryField.Count));
+        }
+
+        // The editor's server buttons against the admin server stand-in, which holds the shipped
+        // levels 1 to 15 as the host puts them there.
+        [Fact]
+        public void ServerButtons_LevelUpLoadAndUpdate_SeedUpGetAndTest_SeedsOfServerLevels()
+        {
+            Boot.StartBackend();
+            var editor = Start();
+            MakeLevel(editor);
+            editor.fieldLevelID.text = "40";
+            editor.uploadLevelConfigToServer();
+            Assert.True(Run(() => editor.statusLabel.text == "status : Success\nID Level = 16"));
+
+            // Loaded back with its record id, changed and updated, loaded again with the change.
+            editor.createLevel();
+            editor.loadLevelConfigFromServer();
+            Assert.True(Run(() => editor.statusLabel.text == "status : Success!"));
+            Assert.Equal("16", editor.fieldID.text);
+            Assert.Equal(TypeTile.HIDE, editor.levelCreator.levelConfig.maskMoveField[0].typeTile);
+            Type(Find<TargetConstructor>().numberSteps, "20");
+            editor.updateLevelConfigServer();
+            Assert.True(Run(() => editor.statusLabel.text == "status : Success!"));
+            editor.createLevel();
+            editor.loadLevelConfigFromServer();
+            Assert.True(Run(() => editor.statusLabel.text == "status : Success!"));
+            Assert.Equal(20, editor.levelCreator.levelConfig.levelTarget.limitation.baseValue);
+
+            // The seed of a test play uploaded, got back by its id and test-played again.
+            editor.levelCreator.testConfig();
+            Assert.True(Engine.RunUntil(() => editor.levelCreator.poolManager.IsPreloaded, 600));
+            editor.levelCreator.restartTest();
+            Assert.True(Run(() => editor.levelCreator.playerPanel.steps.text == "0 : 20"));
+            editor.levelCreator.endTest();
+            string field = Newtonsoft.Json.JsonConvert.SerializeObject(editor.levelCreator.runtimeConfig.seedConfig.primaryField);
+            editor.uploadSeedConfigToServer();
+            Assert.True(Run(() => editor.statusLabel.text == "status : Success\nSeed Level = 1"));
+            editor.seedIdOnServer.text = "1";
+            editor.levelCreator.runtimeConfig = null;
+            editor.testSeedFromServer();
+            Assert.True(Run(() => editor.statusGetSeed.text == "get seed 1\n complete"));
+            Assert.Equal(field, Newtonsoft.Json.JsonConvert.SerializeObject(editor.levelCreator.runtimeConfig.seedConfig.primaryField));
+            Assert.True(editor.levelCreator.playerPanel.gameObject.activeSelf);
+            editor.levelCreator.endTest();
+
+            // The seeds of server levels 1 and 2 saved to a folder as <level id>.txt.
+            editor.levelIdForSeed.text = "1,2";
+            editor.pathForSeedDResults.text = _dir;
+            editor.saveSeedConfigToFolder();
+            Assert.True(Run(() => File.Exists(Path.Combine(_dir, "2.txt"))));
+            Assert.Equal(m3core.v3.game.LoaderLevelDataFromResource.LoadLevel(1, 0).seedConfig.serializeSIDConfig(), File.ReadAllText(Path.Combine(_dir, "1.txt")).Trim());
+
+            // Seeds generated for server levels 1 to 30: the server holds 1 to 15.
+            editor.uploadLevelsFromServer();
+            Assert.True(Run(() => editor.statusLabel.text == "status : Success!", 20000));
+            for (int level = 1; level <= 30; level++)
+                Assert.Equal(level <= 15 ? 1 : 0, Backend.BackendServer.FindAdminSeeds(level).Count);
+            var seed = SeedConfig.deserializeSIDConfig(Backend.BackendServer.FindAdminSeeds(3)[0].Seed);
+            Assert.Equal(m3core.v3.game.LoaderLevelDataFromResource.LoadLevel(3, 0).sizeField.i * m3core.v3.game.LoaderLevelDataFromResource.LoadLevel(3, 0).sizeField.j, seed.primaryField.Count);
         }
 
         // A project saved as the game's level folder (config and target) opens again with its

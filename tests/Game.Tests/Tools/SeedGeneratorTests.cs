@@ -35,9 +35,23 @@ namespace Game.Tests.Tools
         public void Dispose()
         {
             Engine.ThrowOnException = false;
+            Backend.BackendServer.Stop();
             Directory.SetCurrentDirectory(_cwd);
             Directory.Delete(_dir, true);
         }
+
+        static void RunUntil(Func<bool> condition)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!condition() && clock.Elapsed < TimeSpan.FromSeconds(60))
+            {
+                Engine.Tick();
+                System.Threading.Thread.Sleep(1);
+            }
+            Assert.True(condition());
+        }
+
+        static void WriteConfig() => File.WriteAllText("config.txt", JsonConvert.SerializeObject(new SGConfigItem { levelId = Level, numberSeeds = 2, limitation = 1, balance = new System.Collections.Generic.List<TuningStep> { Balance() }, strategyOfBot = new[] { "COMBO", "MATCH" } }));
 
         static TuningStep Balance() => new TuningStep { colourBalance = new[] { 10, 10, 10, 10, 10, 0, 0 } };
 
@@ -79,6 +93,65 @@ namespace Game.Tests.Tools
             Assert.Equal(scene == "TestGenerator", Engine.QuitRequested);
         }
 
+        // With the backend stand-in, the generator takes the level from the admin server and sends each
+        // seed there with its statistics and its state packs, then removes its server entry and quits.
+        [Fact]
+        public void NetworkMode_TakesTheLevelFromTheServer_SendsSeedsStatisticsAndStates_RemovesItsServer()
+        {
+            Boot.StartBackend();
+            Backend.BackendServer.AddAdminLevel(Level, ((TextAsset)Resources.Load($"GameData/lv{Level}/config", typeof(TextAsset))).text);
+            WriteConfig();
+            File.WriteAllText("server_id.txt", "7");
+
+            Engine.ThrowOnException = true;
+            Boot.Start("TestGenerator");
+            RunUntil(() => Engine.QuitRequested);
+
+            var seeds = Backend.BackendServer.FindAdminSeeds(Level);
+            Assert.Equal(2, seeds.Count);
+            foreach (var seed in seeds)
+            {
+                Assert.Equal(49, SeedConfig.deserializeSIDConfig(seed.Seed).primaryField.Count);
+                var statistic = JsonConvert.DeserializeObject<m3core.v3.domain.request.RequestSeedStatistic>(seed.Statistic);
+                Assert.Equal(seed.Id, statistic.seed_id);
+                Assert.Equal(statistic.run_count, seed.States.Count);
+                Assert.Equal(7, JsonConvert.DeserializeObject<LTMementoPack>(seed.States[0]).list[0].sizeField.i);
+            }
+            Assert.Equal(new[] { 7 }, Backend.BackendServer.RemovedServers);
+            Assert.False(Directory.Exists($"lv{Level}"));
+        }
+
+        // The folder a generator run writes (lv<id>/ with seeds/ and statistics/) is uploaded from the
+        // editor: each seed, then its statistics under the seed's new id.
+        [Fact]
+        public void EditorUploadsTheSeedsAndStatisticsOfAGeneratorRunsFolder()
+        {
+            WriteConfig();
+            Engine.ThrowOnException = true;
+            Boot.Start("TestGeneratoNT");
+            RunUntil(() => File.Exists($"lv{Level}/statistics/2.txt"));
+
+            Boot.StartBackend();
+            Boot.Start("LevelEditor");
+            Engine.RunFrames(2);
+            var editor = UnityEngine.Object.FindObjectOfType<m3core.v3.lt.LevelConstructor>();
+            editor.levelIdForSeed.text = Level.ToString();
+            editor.pathForSeedDResults.text = Path.Combine(_dir, $"lv{Level}");
+            editor.loadLevelSIDResult();
+            RunUntil(() => editor.statusSeedUpload.text == "upload complete 1");
+
+            var seeds = Backend.BackendServer.FindAdminSeeds(Level);
+            Assert.Equal(2, seeds.Count);
+            for (int n = 1; n <= 2; n++)
+            {
+                Assert.Equal(File.ReadAllText($"lv{Level}/seeds/{n}.txt"), seeds[n - 1].Seed);
+                string runs = File.ReadAllText($"lv{Level}/statistics/{n}.txt").Split('\n').First(l => l.StartsWith("Number Runs")).Split('=')[1];
+                var statistic = JsonConvert.DeserializeObject<m3core.v3.domain.request.RequestSeedStatistic>(seeds[n - 1].Statistic);
+                Assert.Equal(int.Parse(runs), statistic.run_count);
+                Assert.Equal(seeds[n - 1].Id, statistic.seed_id);
+            }
+        }
+
         // A branch's state pack, written by the generator, opens in the editor's state viewer and
         // steps through the branch.
         [Fact]
@@ -103,6 +176,36 @@ namespace Game.Tests.Tools
             for (int i = 0; i < count + 1; i++)
                 viewer.actionNextMemento();
             Assert.Equal((count - 1).ToString(), viewer.txtIndexMemento.text);
+        }
+
+        // The editor runs the generator's bot on the level it edits: each branch is a state pack that
+        // the state viewer opens; stopped, the run ends before it writes its seed.
+        [Fact]
+        public void EditorsGeneratorTest_WritesStatePacksTheViewerOpens_StopEndsTheRun()
+        {
+            Engine.ThrowOnException = true;
+            Boot.Start("LevelEditor");
+            Engine.RunFrames(2);
+            var creator = UnityEngine.Object.FindObjectOfType<m3core.v3.lt.LevelCreator>();
+            creator.setLevelConfig(LoaderLevelDataFromResource.LoadLevel(Level, 0));
+            creator.balancController.actionCreateConfig();
+            creator.balancController.actionAddedConfig();
+
+            creator.startTestConfigInGenerator();
+            var clock = Stopwatch.StartNew();
+            while (!Directory.Exists("states") || Directory.GetFiles(Directory.GetDirectories("states")[0]).Length < 2)
+            {
+                Assert.True(clock.Elapsed < TimeSpan.FromSeconds(60));
+                Engine.Tick();
+            }
+            creator.stopTestInGenerator();
+            string[] packs = Directory.GetFiles(Directory.GetDirectories("states")[0]);
+            Engine.RunFrames(300);
+            Assert.Equal(packs.Length, Directory.GetFiles(Directory.GetDirectories("states")[0]).Length);
+            Assert.False(File.Exists("lv0/seeds/1.txt"));
+
+            UnityEngine.Object.FindObjectOfType<LoadLevelStates>().actionLoadLevelStates(File.ReadAllText(packs[0]));
+            Assert.Equal(49, UnityEngine.Object.FindObjectOfType<LTMementoView>().gridLayout.GetComponentsInChildren<CellView>().Length);
         }
 
         static string Board(CoreConfigurator configurator)

@@ -151,6 +151,14 @@ namespace m3core.v3.lt
 
         private void loadAndSaveSeed (int idx, int[] arr, string path)
         {
+            if (idx >= arr.Length) return;
+
+            // A level the server lacks is skipped.
+            network.RequestGetLevelConfig(arr[idx], (response) =>
+            {
+                saveFile(Path.Combine(path, arr[idx] + ".txt"), response.config.seedConfig.serializeSIDConfig());
+                loadAndSaveSeed(idx + 1, arr, path);
+            }, () => loadAndSaveSeed(idx + 1, arr, path));
         }
 
 
@@ -163,11 +171,11 @@ namespace m3core.v3.lt
 
             if (path[path.Length - 1] == '\\') path = path.Substring(0, path.Length - 1);
 
-            // Expects the folders seeds\ and statistics\ holding 1.txt, 2.txt and so on in
+            // Expects the folders seeds and statistics holding 1.txt, 2.txt and so on in
             // matching pairs. Reading stops at the first number that is missing from either
             // folder.
-            string pathSeed = path + "\\seeds\\";
-            string pathStatistic = path + "\\statistics\\";
+            string pathSeed = Path.Combine(path, "seeds") + Path.DirectorySeparatorChar;
+            string pathStatistic = Path.Combine(path, "statistics") + Path.DirectorySeparatorChar;
 
 
             if (! Directory.Exists(pathSeed) || !Directory.Exists(pathStatistic)) return;
@@ -230,6 +238,34 @@ namespace m3core.v3.lt
 
         private void loadlevelConfigAndGenerateSeed (int beginId, int endId)
         {
+            if (beginId > endId)
+            {
+                statusLabel.text = "status : Success!";
+                return;
+            }
+
+            statusLabel.text = "status : Try Load Level ID " + beginId;
+
+            // A level the server lacks goes on to the next.
+            System.Action next = () => loadlevelConfigAndGenerateSeed(beginId + 1, endId);
+
+            network.RequestGetLevelConfig(beginId, (response) =>
+            {
+                LevelConfig tempConfig = response.config.clone();
+                levelCreator.sGeneratorField.generateSIDPrimaryField(tempConfig);
+
+                RequestSeed seed = new RequestSeed();
+                seed.type = TypeSid.A;
+                seed.level_id = beginId;
+                seed.seed = tempConfig.seedConfig.serializeSIDConfig();
+
+                network.RequestUploadSeed(new RequestSeed[] { seed }, (array) => {
+
+                    statusLabel.text = "status : Success\nSeed Level " + beginId + " = " + array[0];
+                    next();
+
+                }, next);
+            }, next);
         }
 
 

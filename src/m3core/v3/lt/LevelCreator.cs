@@ -64,6 +64,8 @@ namespace m3core.v3.lt {
 
         public GameObject[] buttons;
 
+        public m3core.v3.test.TestGeneratoNT testGenerator;
+
         /// <summary>
         /// Order matters: the configurator must load its config before the loop, services and field
         /// generator are taken from it and before the game controller is set up with it.
@@ -241,12 +243,17 @@ namespace m3core.v3.lt {
             testLevelConfig(null, null);
         }
 
+        /// <summary>
+        /// Runs the seed generator's bot on a copy of the edited level, its balance applied; with
+        /// isCreatemementoPack on, each branch is written as a state pack for the state viewer.
+        /// </summary>
         public void startTestConfigInGenerator() {
-            
+            balancController.applyBalanceConfig();
+            testGenerator.startTestLevelConfig(levelConfig.clone(), isCreatemementoPack.isOn);
         }
 
         public void stopTestInGenerator() {
-
+            testGenerator.stopTestLevelConfig();
         }
 
         /**

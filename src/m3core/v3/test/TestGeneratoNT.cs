@@ -58,6 +58,8 @@ namespace m3core.v3.test
             config.levelId = 0;
             config.numberSeeds = 1;
             config.balance = levelConfig.seedConfig.balancing;
+            // No preference rule: the bot plays the moves nearest the entry tiles.
+            config.strategyOfBot = new string[0];
             
             settingSeedGenerator();
 
@@ -70,7 +72,8 @@ namespace m3core.v3.test
 
         public void stopTestLevelConfig()
         {
-            StopCoroutine(stackCoroutine.currentCoroutine);
+            // The run is a coroutine of the stack, so the stack stops it.
+            stackCoroutine.StopCoroutine(stackCoroutine.currentCoroutine);
         }
 
         public LevelConfig loadLevelById(int id)

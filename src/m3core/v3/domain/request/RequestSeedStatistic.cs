@@ -39,12 +39,12 @@ namespace m3core.v3.domain.request {
         }
 
         /// <summary>
-        /// Parses a text report split on '-'; pieces of one character or less are dropped and the
-        /// next four are kept.
+        /// Parses a text report split on its "----" lines (the values hold minus signs); pieces of
+        /// one character or less are dropped and the next four are kept.
         /// </summary>
         public static RequestSeedStatistic convertToRequestObject(string value) {
             RequestSeedStatistic requestSeed = new RequestSeedStatistic();
-            string[] data = value.Split('-');
+            string[] data = value.Split(new string[] { "----" }, System.StringSplitOptions.None);
 
             // More than four long pieces overflow this array and throw.
             string[] temp = new string[4];

@@ -133,11 +133,12 @@ namespace Modules.App.Services.Facebook.Test
 
         public void Share()
         {
+            _facebookService.ShareLink();
         }
 
         public void Invite()
         {
-
+            _facebookService.SendMobileRequest();
         }
 
         public void ShowUI()
