@@ -40,16 +40,7 @@ namespace Game.Tests.Tools
             Directory.Delete(_dir, true);
         }
 
-        static void RunUntil(Func<bool> condition)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!condition() && clock.Elapsed < TimeSpan.FromSeconds(60))
-            {
-                Engine.Tick();
-                System.Threading.Thread.Sleep(1);
-            }
-            Assert.True(condition());
-        }
+        static void RunUntil(Func<bool> condition) => App.AppRun.Until(condition, 60000);
 
         static void WriteConfig() => File.WriteAllText("config.txt", JsonConvert.SerializeObject(new SGConfigItem { levelId = Level, numberSeeds = 2, limitation = 1, balance = new System.Collections.Generic.List<TuningStep> { Balance() }, strategyOfBot = new[] { "COMBO", "MATCH" } }));
 
@@ -192,12 +183,7 @@ namespace Game.Tests.Tools
             creator.balancController.actionAddedConfig();
 
             creator.startTestConfigInGenerator();
-            var clock = Stopwatch.StartNew();
-            while (!Directory.Exists("states") || Directory.GetFiles(Directory.GetDirectories("states")[0]).Length < 2)
-            {
-                Assert.True(clock.Elapsed < TimeSpan.FromSeconds(60));
-                Engine.Tick();
-            }
+            RunUntil(() => Directory.Exists("states") && Directory.GetFiles(Directory.GetDirectories("states")[0]).Length >= 2);
             creator.stopTestInGenerator();
             string[] packs = Directory.GetFiles(Directory.GetDirectories("states")[0]);
             Engine.RunFrames(300);
