@@ -6,6 +6,7 @@ using HedgehogTeam.EasyTouch;
 using Host;
 using m3core.v3.cmp;
 using Modules.Game.Core.Context;
+using Modules.Game.Core.Data.Types.Const.Assets;
 using Modules.Game.Core.Data.Types.Enum.Game;
 using Modules.Game.Core.Setup;
 using m3core.v3.impl;
@@ -155,6 +156,9 @@ namespace Game.Tests.Tools
             // Test-played through the game engine: the player panel counts the moves.
             editor.levelCreator.testConfig();
             Assert.True(Engine.RunUntil(() => editor.levelCreator.poolManager.IsPreloaded, 600));
+            // The two-layer floor breaks at one layer left and then at none: both effects are pooled.
+            var pools = editor.levelCreator.poolManager;
+            pools.Despawn(Assert.IsType<Transform>(pools.Spawn(PrefabLibrary.Base1Crash, null, true)));
             editor.levelCreator.restartTest();
             var game = (GameContext)typeof(GameBootstrap).GetField("_gameContext", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor.levelCreator.gameBootstrap);
             Assert.True(Run(() => PlayerTurn(game)));

@@ -1,8 +1,8 @@
 namespace m3core.v3.cmp
 {
     /// <summary>
-    /// What a level holds, counted for the view's pools. numberSubstrate and numberSand are by
-    /// layers (index 0 = one layer); numberPlague is [PLAGUE_BASE, PLAGUE].
+    /// What a level holds, counted for the view's pools. numberSubstrate and numberSand count the
+    /// breaks at each layer left (index 0 = the last layer); numberPlague is [PLAGUE_BASE, PLAGUE].
     /// </summary>
     public class LevelDescription
     {

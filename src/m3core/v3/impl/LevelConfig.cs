@@ -214,9 +214,10 @@ namespace m3core.v3.impl
             }
             foreach (SubstrateConfig config in substrateDesign)
             {
-                if (config.number > 0)
+                // a floor of n layers breaks once at each layer left, n-1 down to 0
+                for (int layer = 0; layer < System.Math.Min(config.number, 3); layer++)
                 {
-                    description.numberSubstrate[System.Math.Min(config.number, 3) - 1]++;
+                    description.numberSubstrate[layer]++;
                 }
             }
             List<ElementConfig> elements = new List<ElementConfig>(levelDesign);
@@ -264,9 +265,9 @@ namespace m3core.v3.impl
                     description.numberPlague[1]++;
                     break;
                 case TypeElement.FREEZE:
-                    if (property.numberLayer > 0)
+                    for (int layer = 0; layer < System.Math.Min(property.numberLayer, 3); layer++)
                     {
-                        description.numberSand[System.Math.Min(property.numberLayer, 3) - 1]++;
+                        description.numberSand[layer]++;
                     }
                     break;
             }
