@@ -71,7 +71,13 @@ namespace DG.Tweening
         public static Tweener DOFade(this AudioSource target, float endValue, float duration)
         {
             float start = 0f;
-            return new Tweener(duration, () => start = target.volume, p => target.volume = start + (endValue - start) * p);
+            return new Tweener(duration, () => start = target.volume, p => target.volume = start + (endValue - start) * p) { target = target };
+        }
+
+        /// <summary>Kills the playing tweens of the target; with complete, each first jumps to its end.</summary>
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return TweenManager.Kill(target, complete);
         }
 
         public static Tweener DOFade(this Material target, float endValue, float duration)

@@ -27,6 +27,8 @@ namespace DG.Tweening
         internal bool isComplete;
         internal bool isKilled;
         internal Sequence owner;
+        // What a shortcut tweens, for DOKill.
+        internal object target;
 
         // Time since the tween began to play, delay included.
         private float _position;
@@ -227,6 +229,14 @@ namespace DG.Tweening
         internal static void Remove(Tween tween)
         {
             Active.Remove(tween);
+        }
+
+        internal static int Kill(object target, bool complete)
+        {
+            var tweens = Active.FindAll(tween => tween.target == target);
+            foreach (var tween in tweens)
+                tween.Kill(complete);
+            return tweens.Count;
         }
 
         internal static void Update(float deltaTime)

@@ -23,9 +23,14 @@ namespace Game.Tests.App
             var ui = AppRun.UI;
             var sound = AppRun.Context.SoundManager;
             var panel = ui.MapPanelSettings;
+            sound.AddSound("music", new AudioClip());
+            sound.PlayMusic("music");
+            AppRun.Seconds(0.5f);
 
+            // Muted half way through the music's fade-in, it stays muted.
             panel.OnButtonSettingsClick();
             panel.OnButtonMusicClick();
+            AppRun.Seconds(1.5f);
             Assert.True(sound.GetMusicMute());
             Assert.False(sound.GetSfxMute());
             panel.OnButtonSoundClick();

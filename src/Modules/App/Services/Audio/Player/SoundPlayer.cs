@@ -139,6 +139,7 @@ namespace Modules.App.Services.Audio.Player
         /// </summary>
         public void SetPlayerMute(bool isMute)
         {
+            _audioSource.DOKill();
             _audioSource.volume = isMute ? 0 : 1;
         }
 
