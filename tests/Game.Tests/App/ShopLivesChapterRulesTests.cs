@@ -232,6 +232,8 @@ namespace Game.Tests.App
 
             Assert.Equal(4, AppRun.Player.LastUnlockLevel);
             Assert.Equal(0, AppRun.Player.AmountPhizzwizards);
+            AppRun.Seconds(0.5f);
+            Assert.Equal(0, Backend.BackendServer.FindPlayer(Me).Phizzwizards);
             Assert.Equal(0, AppRun.Player.TimeToOpenNewLocation);
             Assert.Equal(new[] { false }, Backend.BackendServer.FindGifts("key-gift", Me, "201"));
             Assert.Empty(Backend.BackendServer.FindGifts("key-gift", Me, "202"));

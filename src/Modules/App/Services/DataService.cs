@@ -1281,7 +1281,7 @@ namespace Modules.App.Services
                 _networkService.SetLevel(_playerModel.CurrentPlayer.LastUnlockLevel);
                 _rgAnalyticsService.TrackUnlockChapter(Models.Types.Const.RgAnalyticsEvents.UnlockChapterPizzwizards, _playerModel.CurrentPlayer.TimeToOpenNewLocation, 0);
             }
-            _networkService.SetPhizzwizard(numberPhizzwizard);
+            _networkService.SetPhizzwizard(_playerModel.CurrentPlayer.AmountPhizzwizards);
             _sqlDataService.UpdatePlayer(_playerModel.CurrentPlayer);
         }
 
