@@ -198,6 +198,12 @@ namespace Game.Tests.App
             Assert.Single(AppRun.Context.MessageModel.Messages);
             Assert.True(AppRun.Shows(ui.InformationPopup));
             Assert.Equal(PopupInformationContext.NoInternet, AppRun.Context.TempModel.PopupFacebookStateContext);
+
+            // Offline a request reports its failure once.
+            var fails = new List<int>();
+            AppRun.Context.NetworkService.SetCoins(1, null, fails.Add);
+            AppRun.Seconds(0.5f);
+            Assert.Equal(new[] { 0 }, fails);
         }
 
         // While a chapter is locked the player asks friends for keys; the keys they sent come to the inbox, and accepting the third opens the next chapter.

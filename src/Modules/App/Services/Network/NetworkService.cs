@@ -121,10 +121,12 @@ namespace Modules.App.Services.Network
 
         public void SetFacebookID(string id, System.Action<ResponseSetFB> onSuccess, System.Action<int> onFail = null)
         {
-            // onFail(0) is raised when offline, yet execution continues into the login or request
-            // below.
+            // onFail(0) is raised when offline, and nothing further is attempted.
             if (!IsConnect())
+            {
                 if (onFail != null) onFail(0);
+                return;
+            }
             // If not yet logged in, logs in first and sends the fb id only after a token is
             // stored, so the access-token header is set.
             if (!IsLogged) Login(() => { SetFacebookIDRequest(id, onSuccess, onFail); }, onFail);
@@ -683,6 +685,7 @@ namespace Modules.App.Services.Network
             if (!IsConnect())
             {
                 if (onFail != null) onFail(0);
+                yield break;
             }
 
             // Waits here until the HTTP library finishes sending and receiving. The exception and
