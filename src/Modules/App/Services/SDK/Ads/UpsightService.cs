@@ -96,8 +96,9 @@ namespace Modules.App.Services.SDK.Ads
 
 		public void TrackInAppPurchaseAndroid(string productID, int count, string price, string currency, int respCode, string inAppPurchaseData, string inAppSignature)
 		{
-			// Double.Parse uses the current culture and throws on null or malformed price strings.
-			double value = Double.Parse(price);
+			// Double.TryParse uses the current culture and leaves value at zero on null or malformed price strings.
+			double value;
+			Double.TryParse(price, out value);
 		}
 
 		public void TrackEvent(string eventName, Dictionary<string, object> eventParams)
