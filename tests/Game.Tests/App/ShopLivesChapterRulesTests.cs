@@ -169,6 +169,8 @@ namespace Game.Tests.App
             Assert.Equal(2, delays.Count);
             Assert.InRange(delays[0], Player.LifeRefillTime - 5000, Player.LifeRefillTime);
             Assert.InRange(delays[1], 2 * Player.LifeRefillTime - 5000, 2 * Player.LifeRefillTime);
+            // Each push's URL, image and message forms share an id of their own.
+            Assert.Equal(new[] { 3, 3 }, RGPushNotification.ScheduledNotifications.Skip(pushes).GroupBy(n => n.Id).Select(g => g.Count()));
         }
 
         // A friend's asks sent one by one: the sent one leaves the inbox; offline, nothing is sent and a notice shows.

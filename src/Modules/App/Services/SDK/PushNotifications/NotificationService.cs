@@ -71,16 +71,15 @@ namespace Modules.App.Services.SDK.PushNotifications
 
         public void SendNotification(string message, long timeMessage, string url = "", string img = ImgName, string dataImg = "", string dataUrl = "", string dataMessage = "")
         {
-            // Only this call takes a new id; the next two reuse _messageId, which is now one
-            // higher, so the URL notification gets a different id from the image and message
-            // notifications.
-            RGPushNotification.ScheduleLocalNoti_URL(message, url, dataUrl, MessageId, timeMessage);
-            RGPushNotification.ScheduleLocalNoti_Image(message, img, dataImg, _messageId, timeMessage);
-            RGPushNotification.ScheduleLocalNoti_Message(message, dataMessage, _messageId, timeMessage);
+            // One new id for this call: the URL, image and message notifications share it, and
+            // the next call takes the one after it.
+            int id = MessageId;
+            RGPushNotification.ScheduleLocalNoti_URL(message, url, dataUrl, id, timeMessage);
+            RGPushNotification.ScheduleLocalNoti_Image(message, img, dataImg, id, timeMessage);
+            RGPushNotification.ScheduleLocalNoti_Message(message, dataMessage, id, timeMessage);
             
-            // CancelNotification with no argument cancels this id, which covers the image and
-            // message notifications but not the URL one.
-            _lastId = _messageId;
+            // CancelNotification with no argument cancels this id, which covers all three.
+            _lastId = id;
             RGPushNotification.GetPendingPushData();
         }
         
