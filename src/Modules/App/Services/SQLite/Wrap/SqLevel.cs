@@ -26,11 +26,12 @@ namespace Modules.App.Services.SQLite.Wrap
             this.levelId = levelConfig.numberLevel;
             // The full level config is kept as JSON and rebuilt by deserialize.
             config = JsonConvert.SerializeObject(levelConfig);
+            data = System.Text.Encoding.UTF8.GetBytes(config);
         }
 
         public LevelConfig deserialize()
         {
-            return JsonConvert.DeserializeObject<LevelConfig>( config );
+            return JsonConvert.DeserializeObject<LevelConfig>( config ?? System.Text.Encoding.UTF8.GetString(data) );
         }
 
         
