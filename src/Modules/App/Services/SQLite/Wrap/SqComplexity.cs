@@ -13,7 +13,7 @@ namespace Modules.App.Services.SQLite.Wrap
         public int levelId { get; set; }
         public Byte[] data { get; set; }
 
-        public string complexity;
+        public string complexity { get; set; }
 
         public SqComplexity() { }
         

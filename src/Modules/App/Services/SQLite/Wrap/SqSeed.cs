@@ -14,9 +14,9 @@ namespace Modules.App.Services.SQLite.Wrap
 
 		public byte[] data { get; set; }
 
-        public int type;
-        public int levelId;
-        public string config;
+        public int type { get; set; }
+        public int levelId { get; set; }
+        public string config { get; set; }
 
         public SqSeed()
         {

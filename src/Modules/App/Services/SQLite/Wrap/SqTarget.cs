@@ -14,9 +14,9 @@ namespace Modules.App.Services.SQLite.Wrap
 
 		public string config { get; set; }
 
-        public int scoreForOneStar;
-        public int scoreForTwoStar;
-        public int scoreForThreeStar;
+        public int scoreForOneStar { get; set; }
+        public int scoreForTwoStar { get; set; }
+        public int scoreForThreeStar { get; set; }
 
         public SqTarget()
         {
