@@ -76,12 +76,11 @@ namespace Modules
 
                 public string GetRandomFakeName(int index)
                 {
-                    // Indexes past the end are wrapped modulo Length-1, not Length. For example,
-                    // with 5 names, index 7 becomes 7 % 4 = 3, so the last name is never reached
-                    // by wrapping. With a single name this divides by zero.
+                    // Indexes past the end are wrapped modulo Length. For example, with 5 names,
+                    // index 7 becomes 7 % 5 = 2.
                     if (index > FakeNames.Length - 1)
                     {
-                        index = index % (FakeNames.Length - 1);
+                        index = index % FakeNames.Length;
                     }
                     return FakeNames[index];
                 }
