@@ -20,9 +20,8 @@ namespace Modules.Game.Core.Controller.Command.Impl.Tutorial
                 return;
 
             m3core.v3.game.cmp.SGTutorial[] tutorialSteps = _coreProviderService.GetTutorialSteps();
-            // Clamped to the step count itself, not count minus one; with 3 steps a request of 5
-            // becomes 3.
-            step = Mathf.Clamp(step, 0, tutorialSteps.Length);
+            // Clamped to the last valid step index; with 3 steps a request of 5 becomes 2.
+            step = Mathf.Clamp(step, 0, Mathf.Max(0, tutorialSteps.Length - 1));
 
             _coreProviderService.SetTutorialMode(true);
 
