@@ -62,6 +62,11 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.Base
             _packageScoresType = PackageScoresHandlingType.None;
             _packageTimeline = _animationProviderService.GetTimeline();
             
+            _needHandleSubstrateActionsCount = 0;
+            _needHandleElementActionsCount = 0;
+            _needHandleImpactActionsCount = 0;
+            _needHandleChainActionsCount = 0;
+            
             // Impact actions are counted per impact item rather than per unit, because each item
             // reports back on its own through ElementActionHandled.
             for (int i = 0, length = _packageUnits.Count; i < length; i++)
