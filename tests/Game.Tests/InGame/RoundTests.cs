@@ -1,3 +1,4 @@
+using System.Linq;
 using m3core.v3.cmp;
 using m3core.v3.type;
 using Modules.Game.Core.Data.Types.Enum.Game;
@@ -27,8 +28,15 @@ namespace Game.Tests.InGame
             Assert.Equal(1, game.Turn);
             Assert.Equal(moves, game.Moves);
 
+            // One actor still waits to go back to its pool when the game is released.
+            var registered = game.Context.ModelScope.ActorRegistryModel.RegisteredActors;
+            var waiting = registered.buffer.Take(registered.size).First(actor => actor.Marker == 1);
+            game.Context.ServiceScope.ActorManagerService.Remove(waiting);
             game.Click("releaseGame");
             game.RunSeconds(0.5f);
+            // Each actor went back to its pool, once.
+            Assert.False(waiting.gameObject.activeSelf);
+            Assert.DoesNotContain(UnityEngine.Debug.Lines, line => line.Contains("was not spawned by a pool"));
             Assert.Equal(GameStateType.None, game.State);
             Assert.Null(game.Context.ModelScope.CoreModel.CoreLoop);
         }

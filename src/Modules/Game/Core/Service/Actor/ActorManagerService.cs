@@ -148,10 +148,22 @@ namespace Modules.Game.Core.Service.Actor
                 return;
             }
 
+            // Actors already waiting for removal go back to the pool first when removal is immediate.
+            if (immediate)
+            {
+                UnregisterPendingActors(_actorRegistryModel.PendingUnregisterActors.size);
+            }
+
             // The count is read once before the loop; this list is walked directly, not copied.
+            // Only live actors (marker 1) are removed; released ones and children already removed
+            // with their parent are skipped.
             for (int i = 0, count = foundActors.size; i < count; i++)
             {
                 var actor = foundActors[i];
+                if (actor == null || actor.Marker != 1)
+                {
+                    continue;
+                }
                 Remove(actor, immediate);
             }
         }
