@@ -286,10 +286,10 @@ namespace Modules.Game.Core.Service.Animation
                     break;
                 default:
                     // Non-booster elements get no effect, so the timeline holds only the time 0
-                    // callback. The view made above stays inactive here, and only the booster
-                    // branches turn it on.
+                    // callback. The view made above is turned on at that same moment.
                     timeline.InsertCallback(0f, animation =>
                     {
+                        elementView.SetActive(true);
                         actionCallback?.Invoke(packageUnit);
                     });
                     break;
