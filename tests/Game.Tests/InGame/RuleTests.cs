@@ -65,6 +65,16 @@ namespace Game.Tests.InGame
             log.Clear();
             heartbeat.Update();
             Assert.Equal(new[] { "b", "c" }, log);
+
+            // Registered twice before a beat: updated once. Unregistered before its beat: never.
+            var d = new Beat("d", log);
+            heartbeat.Register(d);
+            heartbeat.Register(d);
+            heartbeat.Register(a);
+            heartbeat.Unregister(a);
+            log.Clear();
+            heartbeat.Update();
+            Assert.Equal(new[] { "b", "c", "d" }, log);
         }
 
         [Fact]

@@ -38,7 +38,8 @@ namespace Modules.Game.Core.Service.Heartbeat
             BetterList<IUpdatableEntity> pendingRemoveEntities = _heartbeatRegistryModel.PendingRemoveEntities;
             // Skips the add only when the entity is already registered and no removal is queued. A
             // re-register after Unregister is queued, and the add is applied before the remove.
-            if (registeredEntities.Contains(entity) && !pendingRemoveEntities.Contains(entity))
+            if (pendingAddEntities.Contains(entity) ||
+                (registeredEntities.Contains(entity) && !pendingRemoveEntities.Contains(entity)))
             {
                 return;
             }
@@ -50,8 +51,15 @@ namespace Modules.Game.Core.Service.Heartbeat
         {
             BetterList<IUpdatableEntity> registeredEntities = _heartbeatRegistryModel.RegisteredEntities;
             BetterList<IUpdatableEntity> pendingRemoveEntities = _heartbeatRegistryModel.PendingRemoveEntities;
-            // Ignores entities that are not registered yet, so an entity still waiting in the add
-            // queue cannot be cancelled here.
+            BetterList<IUpdatableEntity> pendingAddEntities = _heartbeatRegistryModel.PendingAddEntities;
+            // An entity still waiting in the add queue is cancelled there; otherwise entities that
+            // are not registered are ignored.
+            if (pendingAddEntities.Contains(entity))
+            {
+                pendingAddEntities.Remove(entity);
+                return;
+            }
+
             if (!registeredEntities.Contains(entity) || pendingRemoveEntities.Contains(entity))
             {
                 return;
@@ -101,8 +109,7 @@ namespace Modules.Game.Core.Service.Heartbeat
             for (int i = 0, count = pendingAddEntities.size; i < count; i++)
             {
                 IUpdatableEntity entity = pendingAddBuffer[i];
-                // Not checked for duplicates, so two Register calls in the same frame add the
-                // entity twice.
+                // Not checked for duplicates here; Register keeps the add queue free of them.
                 registeredEntities.Add(entity);
             }
 
