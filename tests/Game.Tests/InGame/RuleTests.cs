@@ -109,6 +109,21 @@ namespace Game.Tests.InGame
             Assert.Equal(TaskState.Running, permanent.State);
             Assert.NotEqual(TaskState.Running, other.State);
             Assert.DoesNotContain(other, completed);
+
+            // Started in the frame of a StopAll: stopped too, unless permanent.
+            var late = new CountTask(context);
+            late.SetDelay(0.1f);
+            var latePermanent = new CountTask(context);
+            latePermanent.SetDelay(0.1f);
+            latePermanent.SetPermanent(true);
+            late.SetId(tasks.GetId());
+            latePermanent.SetId(tasks.GetId());
+            tasks.Start(late);
+            tasks.Start(latePermanent);
+            tasks.StopAll(false);
+            for (int i = 0; i < 15; i++) { Engine.Tick(); context.ServiceScope.HeartbeatService.Update(); }
+            Assert.Equal(1, latePermanent.Runs);
+            Assert.Equal(TaskState.Stopped, late.State);
         }
 
         [Fact]

@@ -138,6 +138,13 @@ namespace Modules.Game.Core.Service.Animation
                 Stop(buffer[i]);
             }
 
+            // Animations started but not yet registered are stopped the same way.
+            BetterList<AnimationBase> pendingAddAnimations = _animationRegistryModel.PendingAddAnimations;
+            for (int i = 0, length = pendingAddAnimations.size; i < length; i++)
+            {
+                Stop(pendingAddAnimations.buffer[i]);
+            }
+
             // Сброс регистра анимаций
             _animationRegistryModel.Reset();
         }

@@ -77,10 +77,20 @@ namespace Modules.Game.Core.Service.Task
                 this.Stop(task);
             }
 
-            // Tasks started but not yet registered are dropped before flushing, so they never join
-            // the registry.
+            // Tasks started but not yet registered are stopped the same way before flushing, so only
+            // the ones kept running join the registry.
             var pendingAddTasks = this._taskRegistryModel.PendingAddTasks;
-            pendingAddTasks.Clear();
+            var pendingAddTaskItems = pendingAddTasks.buffer;
+
+            for (var i = 0; i < pendingAddTasks.size; ++i)
+            {
+                var task = pendingAddTaskItems[i];
+
+                if (task.IsPermanent && !includePermanent)
+                    continue;
+
+                this.Stop(task);
+            }
 
             this.UpdatePendingTasks();
         }
