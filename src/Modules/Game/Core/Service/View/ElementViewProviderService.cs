@@ -42,17 +42,23 @@ namespace Modules.Game.Core.Service.View {
             switch (property.type) {
                 case TypeElement.JEWEL:
                 case TypeElement.TROGGLEHUMPERS:
+                    RemoveViewBottomRow(view, false);
+                    RemoveViewHindranceBlocker(view, false);
                     SetViewGem(view, element.color, element.power, property);
                     break;
                 case TypeElement.GRAB:
                 case TypeElement.GRAB_1:
                 case TypeElement.GRAB_2:
                 case TypeElement.GRAB_3:
+                    RemoveViewGem(view, false);
+                    RemoveViewHindranceBlocker(view, false);
                     SetViewBottomRow(view, element.color, element.power, property);
                     break;
                 case TypeElement.STONE:
                 case TypeElement.PLAGUE:
                 case TypeElement.STOPPER:
+                    RemoveViewGem(view, false);
+                    RemoveViewBottomRow(view, false);
                     SetViewHindranceBlocker(view, element.color, element.power, property);
                     break;
             }
