@@ -306,10 +306,11 @@ namespace Modules.Mediators.Popups.LevelTargetNormal
                 numberPlayer++;
             }
 
-            // If several showings each set the flag, this handler is subscribed more than once.
-            // Deactivation removes only one subscription.
+            // Taken off first, so several showings that each set the flag subscribe the handler
+            // once, and Deactivation's one removal ends it.
             if (_connectToEvent)
             {
+                _avatarsLoaderService.EventLoadingComplete -= UpdateAvatarsFriends;
                 _avatarsLoaderService.EventLoadingComplete += UpdateAvatarsFriends;
             }
         }

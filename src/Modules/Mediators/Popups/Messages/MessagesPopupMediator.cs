@@ -242,6 +242,7 @@ namespace Modules.Mediators.Popups.Messages
 
                 messageItem.OnSendRequetsClicked -= _popupMessages.OnSendRequestClick;
                 _messagesPanels.Remove(messageItem);
+                _messagesFroUpdateAvatas.Remove(messageItem);
                 MonoBehaviour.Destroy(messageItem.gameObject);
                                          
                 _popupMessages.OnSendRequestComplete(message);
@@ -310,6 +311,7 @@ namespace Modules.Mediators.Popups.Messages
             // Subscribing after the loop adds the handler once per call, not once per panel.
             if (_connectToEvent)
             {
+                _avatarsLoaderService.EventLoadingComplete -= UpdateMessagesPanels;
                 _avatarsLoaderService.EventLoadingComplete += UpdateMessagesPanels;
             }
 
@@ -371,6 +373,11 @@ namespace Modules.Mediators.Popups.Messages
             {
                 messagePanel.OnSendRequetsClicked -= _popupMessages.OnSendRequestClick;
                 MonoBehaviour.Destroy(messagePanel.gameObject);
+            }
+
+            if (_messagesFroUpdateAvatas != null)
+            {
+                _messagesFroUpdateAvatas.Clear();
             }
 
             _messagesPanels = null;
