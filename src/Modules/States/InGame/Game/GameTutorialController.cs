@@ -212,9 +212,12 @@ namespace Modules.States.InGame.Game
 
         private void Game_PowerUpDeactivationSuccess(TypePower typePower)
         {
-            // Any deactivation moves the step forward, whatever power-up it was and even when no
-            // tutorial is running.
-            _gameController.ChangeTutorialStep();
+            // Only deactivating the power-up that the current step expects, while a tutorial is
+            // running, moves the step forward.
+            if (_tempModel.IsTutorialEnabled && typePower == _tempModel.TutorialPowerup)
+            {
+                _gameController.ChangeTutorialStep();
+            }
         }
 
         //==============================================================================================================
