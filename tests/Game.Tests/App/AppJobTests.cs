@@ -110,6 +110,7 @@ namespace Game.Tests.App
             AppRun.PlayAMove(round);
             AppRun.Until(() => AppRun.Shows(ui.LevelCelebrationPopup), 3000);
             Assert.Equal(2, AppRun.Player.LastUnlockLevel);
+            Assert.Equal(Modules.States.Map.MapStateContext.LevelUnlocked, AppRun.Context.TempModel.MapStateContext);
             AppRun.Until(() => AppRun.Shows(ui.LevelTargetNormalPopup), 1200);
             Assert.Equal(PopupLevelTargetContext.LevelResultComplete, AppRun.Context.TempModel.PopupLevelTargetContext);
             Assert.Equal(AppRun.Target.findSetting(m3core.v3.type.TypeTrSetting.SCORE).collected.ToString(), GoalScoreText());

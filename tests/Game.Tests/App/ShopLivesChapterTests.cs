@@ -175,6 +175,8 @@ namespace Game.Tests.App
             AppRun.Until(() => AppRun.Shows(ui.LevelTargetNormalPopup), 4000);
             Assert.Equal(3, AppRun.Player.LastUnlockLevel);
             Assert.NotEqual(0, AppRun.Player.TimeToOpenNewLocation);
+            // Nothing was unlocked, so the map stays on the level.
+            Assert.Equal(Modules.States.Map.MapStateContext.LevelComplete, AppRun.Context.TempModel.MapStateContext);
 
             ui.LevelTargetNormalPopup.OnButtonNextClick();
             AppRun.Until(() => AppRun.Shows(ui.UnlockLocationPopup));

@@ -474,15 +474,16 @@ namespace Modules.States.InGame
 			{
 				_soundManager.PlaySfx(AppSounds.WinLevel);
 
-				// If LastUnlockLevel differs from the played level, this completion unlocked a new
-				// level. This is read before SetLevelComplete, whose effect on LastUnlockLevel is
-				// not shown here.
-				_tempModel.MapStateContext = _currentPlayer.LastUnlockLevel != _tempModel.LevelNumber
-					? MapStateContext.LevelUnlocked
-					: MapStateContext.LevelComplete;
+				int lastUnlockLevel = _currentPlayer.LastUnlockLevel;
 
 				_dataService.HookLife(false);
 				_dataService.SetLevelComplete(_tempModel.LevelNumber, target);
+
+				// If SetLevelComplete raised LastUnlockLevel, this completion unlocked a new level;
+				// a replay or a chapter's locked last level leaves it as it was.
+				_tempModel.MapStateContext = _currentPlayer.LastUnlockLevel != lastUnlockLevel
+					? MapStateContext.LevelUnlocked
+					: MapStateContext.LevelComplete;
 
 				var journeyCurrent = _journeyModel.CurrentJourney;
 				// A location change is wanted only when the newly unlocked level lies outside the
