@@ -87,6 +87,16 @@ namespace Game.Tests.RulesEngine
             Assert.Equal(LevelState.STILL_PLAYING, loop.isLevelComplete);
         }
 
+        // A move limit's part of the progress grows with the moves used, from none to all of it.
+        [Fact]
+        public void MoveLimit_ProgressIsItsPartTimesTheMovesUsed()
+        {
+            var limit = new TrLimitation { baseValue = 20, currentValue = 20 };
+            Assert.Equal(0, limit.calculateProgress(0.5), 6);
+            limit.currentValue = 10;
+            Assert.Equal(0.25, limit.calculateProgress(0.5), 6);
+        }
+
         // The shape built by one swap of (2,2) down to (3,2), and the booster it leaves there.
         [Theory]
         [InlineData(new[] { 3, 0, 3, 1 }, TypeMatchShape.MASK_MATCH3, TypePower.NO_POWER)]

@@ -112,10 +112,10 @@ namespace m3core.v3.cmp
             {
                 return 0;
             }
-            // Simplifies to procent times (1 - currentValue), which does not depend on baseValue
-            // apart from the division; baseValue 0 divides by zero and gives NaN.
+            // Gives procent times the collected share (baseValue - currentValue) / baseValue;
+            // baseValue 0 divides by zero and gives NaN.
             double dc = procent / baseValue;
-            return dc * baseValue - procent * currentValue;
+            return dc * baseValue - dc * currentValue;
         }
 
         // Клонирует объект лимита целиком
