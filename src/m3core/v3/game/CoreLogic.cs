@@ -944,7 +944,7 @@ namespace m3core.v3.game
         public void activateTutoralMode()
         {
             // With no configs, tutorial mode is switched off.
-            if (tutorialConfigs == null)
+            if (tutorialConfigs == null || tutorialConfigs.Count == 0)
             {
                 isTutorialMode = false;
                 return;
@@ -1203,7 +1203,7 @@ namespace m3core.v3.game
 
             currentConfig = null;
             // An index past the last step ends tutorial mode by leaving currentConfig null.
-            if (idx <= tutorialConfigs.Count - 1)
+            if (idx >= 0 && idx <= tutorialConfigs.Count - 1)
             {
                 currentConfig = tutorialConfigs[idx];
                 _isTutorialMode = true;
