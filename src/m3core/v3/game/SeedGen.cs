@@ -236,6 +236,7 @@ namespace m3core.v3.game
                 // Detaching the parent before pooling keeps a recycled memento from still pointing
                 // into the live tree.
                 memento.parent = null;
+                this.cacheChainReaction.Remove(memento);
                 this.pool.Enqueue(memento);
                 memento = null;
 
