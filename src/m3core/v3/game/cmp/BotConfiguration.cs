@@ -62,7 +62,7 @@ namespace m3core.v3.game.cmp {
                             break;
                         }
                     }           
-                    if ( isFound ) break;
+                    if ( isFound ) return step;
                 }
                 for ( int i = 0; i < tiles.Count; i ++ ) {
                     if ( tiles [ i ] == null ) continue;      
