@@ -150,9 +150,13 @@ namespace m3core.v3.game.cmp
             for (int i = 0; i < result.Count; i++)
             {
                 SGStepMatch step = new SGStepMatch(result[i]);
-                // posB is the cell the moved element swaps into. This path has no fallback for a
-                // null neighbour, unlike updateMemento.
+                // posB is the cell the moved element swaps into. When no neighbour exists in the
+                // move direction, the opposite direction is tried, as in updateMemento.
                 GElement eB = core.getGElementByDirection(step.posA, result[i].actionDirection);
+                if (eB == null)
+                {
+                    eB = core.getGElementByDirection(step.posA, core.field.reverDirectionForRectField(result[i].actionDirection));
+                }
                 step.posB = eB.position;
                 // -1 means no child memento has been made for this move yet.
                 step.mementoID = -1;
@@ -330,6 +334,7 @@ namespace m3core.v3.game.cmp
             this.lastBalancingStep = core.sIntellij._lastBalancingStep;
             this.changeResetBlock = core.sIntellij.changeResetBlock;
             this.indexResult = core.sIntellij.sColorize.idxResult;
+            this.lastResultColors = null;
             if (core.sIntellij.sColorize.lastResult != null)
             {
                 this.lastResultColors =
@@ -404,8 +409,8 @@ namespace m3core.v3.game.cmp
                 steps[i] = step;
             }
 
-            // When the core has no shapes, cacheMShape keeps its earlier value from the last
-            // update.
+            // When the core has no shapes, cacheMShape is left null.
+            cacheMShape = null;
             if (core.sDeletionMatches.shapeContainers != null && core.sDeletionMatches.shapeContainers.Count > 0)
             {
                 cacheMShape = new List<SGShapeContainer>();
