@@ -71,7 +71,7 @@ namespace m3core.v3.game.cmp
             var data = string.Empty;
             for (var i = 0; i < statistic.dynamic.Count; i++)
             {
-                data += statistic.dynamic[i].ToString("0.000") + ",";
+                data += statistic.dynamic[i].ToString("0.000", System.Globalization.CultureInfo.InvariantCulture) + ",";
             }
             array.Add(data);
         }

@@ -109,7 +109,7 @@ namespace m3core.v3.game.cmp
             for ( var i=0; i < statistic.dynamic.Count; i ++)
             {
                 var data = statistic.dynamic[i].progress;
-                array[idx] += data.ToString("0.000") + ",";
+                array[idx] += data.ToString("0.000", System.Globalization.CultureInfo.InvariantCulture) + ",";
             }
         }
 
