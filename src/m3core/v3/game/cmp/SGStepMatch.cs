@@ -64,7 +64,7 @@ namespace m3core.v3.game.cmp
         /// </summary>
         public int CompareTo(SGStepMatch other)
         {
-            return (int)(other.progress - this.progress);
+            return other.progress.CompareTo(this.progress);
         }
     }
 }
