@@ -402,7 +402,7 @@ namespace m3core.v3.game.cmp {
                 abilities = core.sDeletionMatches.getBoosterByType(type);
                 pos = stepMatch.elements[1].parent.position;
             }
-            else if (isHaveBooster && !isSuperBooster && !isClusterBooster) {
+            else if (isHaveBooster && (power == TypePower.BOOSTER_LINE_HOR || power == TypePower.BOOSTER_LINE_VER || power == TypePower.BOOSTER_BOMB_3x3 || !isSuperBooster && !isClusterBooster)) {
                 abilities = core.sDeletionMatches.getBoosterByType(power);
             }
             if(abilities == null) {
@@ -497,7 +497,7 @@ namespace m3core.v3.game.cmp {
 
         /// <summary>
         /// Builds the list of cells that count for the RECIPE_SPECIAL goal, starting from every
-        /// cell with a non-grab element.
+        /// cell with a grab element.
         /// </summary>
         private void findPositionUnderTherBooster(CoreLogic core) {
             if (core.target.type != TypeTarget.RECIPE_SPECIAL) {
@@ -507,7 +507,7 @@ namespace m3core.v3.game.cmp {
             for(int i=0;i< core.field.size.i; i++) {
                 for(int j = 0; j < core.field.size.j; j++) {
                     IBox box = core.field.boxes[i, j];
-                    if(box.element == null || box.element.property.grab) {
+                    if(box.element == null || !box.element.property.grab) {
                         continue;
                     }
                     tiles.Add(core.field.tiles[i, j]);
