@@ -32,9 +32,13 @@ namespace m3core.v3.game.thread
         public void setConfig(SGConfigItem config, LevelConfig levelConfig)
         {
             // значит остановились - конец рассчета
-            if (config == null && callbackFinStackThread != null)
+            if (config == null)
             {
-                callbackFinStackThread();
+                if (callbackFinStackThread != null)
+                {
+                    callbackFinStackThread();
+                }
+                return;
             }
             // ***
 
