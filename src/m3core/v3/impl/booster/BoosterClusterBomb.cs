@@ -51,7 +51,8 @@ namespace m3core.v3.impl.booster
             if (additionalElement == null)
             {
                 // Only a cached partner is used for the preview; no random partner is picked here.
-                findElementsInCacheAddition(centerElement);
+                // The cache entry is read but kept, so activation can still take it.
+                findElementsInCacheAddition(centerElement, true);
             }
 
             if (additionalElement == null)
@@ -249,9 +250,9 @@ namespace m3core.v3.impl.booster
             cacheAdditionElements = new List<AdditionItem>();
             clusters.Sort(delegate(ClusterColor x, ClusterColor y)
             {
-                // Ascending order here, unlike activation, which sorts descending; for a selection
-                // preview this sets which clusters are recorded in the cache.
-                return x.elements.Count - y.elements.Count;
+                // Descending order, as in activation; for a selection preview this sets which
+                // clusters are recorded in the cache.
+                return (x.elements.Count - y.elements.Count) * -1;
             });
 
             int count = DEF_NUM_CLUSTE;
@@ -263,6 +264,7 @@ namespace m3core.v3.impl.booster
                 clusters[i].colorizeSelect();
                 if (count <= 0)
                 {
+                    clusters[i].center.busy = false;
                     continue;
                 }
                 count--;
@@ -383,6 +385,7 @@ private void combomSuperCluster(List<IBox> elements)
         if (count <= 0)
         {
             clusters[i].colorizeCenter();
+            clusters[i].center.busy = false;
             continue;
         }
 
@@ -686,10 +689,10 @@ private IElement searchJewel(IElement center)
 }
 
         /// <summary>
-        /// Takes and removes the cached partner for this centre's position. When the cache is all
-        /// nulls it is dropped, so future lookups skip the loop.
+        /// Takes the cached partner for this centre's position and, unless keep is set, removes it.
+        /// When the cache is all nulls it is dropped, so future lookups skip the loop.
         /// </summary>
-        private bool findElementsInCacheAddition(IElement center)
+        private bool findElementsInCacheAddition(IElement center, bool keep = false)
         {
             if (cacheAdditionElements != null)
             {
@@ -699,7 +702,7 @@ private IElement searchJewel(IElement center)
                     {
                         additionalElement = cacheAdditionElements[i].additionElements;
                         additionPosition = cacheAdditionElements[i].additionPosition;
-                        cacheAdditionElements[i] = null;
+                        if (!keep) cacheAdditionElements[i] = null;
                         break;
                     }
                 }
