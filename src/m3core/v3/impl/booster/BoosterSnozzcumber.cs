@@ -219,8 +219,8 @@ namespace m3core.v3.impl.booster {
         }
         
         private void setElementsByTarget (List<IBox> canChangeTarget, List<PVector2> posGrab, List<IBox> elements, ITarget target, IField field) {
-            // For RECIPE_SPECIAL the grab positions are all added without checking the free-slot
-            // count, so this step can push the list past 7.
+            // For RECIPE_SPECIAL the grab positions are added in order while free slots remain,
+            // skipping boxes that cannot be removed.
             int numberElement = NUMBER_REMOVE_ELEMENT - elements.Count;
             if (numberElement <= 0) {
                 return;
@@ -257,11 +257,15 @@ namespace m3core.v3.impl.booster {
                     return;
                 }
                 for (int i = 0; i < posGrab.Count; i++) {
+                    if (numberElement <= 0) {
+                        break;
+                    }
                     IBox box = field.getBox (posGrab [i]);
-                    if (box.element == null) {
+                    if (!isValidElements (box)) {
                         continue;    
                     }
                     elements.Add (box);
+                    numberElement--;
                 }
                 break;
             }
