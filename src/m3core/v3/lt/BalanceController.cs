@@ -122,7 +122,7 @@ namespace m3core.v3.lt
                 }
 
                 // Shows the first stored step once the list has been rebuilt.
-                this.setConfig(this.seedConfig.balancing[0]);
+                this.setConfig(this.balanceItems[0].item);
                 this.actionViewConfig();
             }
         }
@@ -257,10 +257,10 @@ namespace m3core.v3.lt
                 {
                     for (j = 0; j < this.balanceItems.Count; ++j)
                     {
-                        if (this.balanceItems[i] != null && this.balanceItems[i].item.numberStep == numberstep)
+                        if (this.balanceItems[j] != null && this.balanceItems[j].item.numberStep == numberstep)
                         {
-                            GameObject.Destroy(this.balanceItems[i].gameObject);
-                            this.balanceItems[i] = null;
+                            GameObject.Destroy(this.balanceItems[j].gameObject);
+                            this.balanceItems[j] = null;
                         }
                     }
                 }
