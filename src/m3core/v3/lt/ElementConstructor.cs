@@ -286,6 +286,7 @@ namespace m3core.v3.lt
                 {
                     presetChange(false);
                     presetElement.gameObject.SetActive(true);
+                    presetElement.isOn = elementSlot.preset;
 
                     elementSlot.properties[1].type = TypeElement.NO_TYPE;
                     numberLayer_2.gameObject.SetActive(false);
@@ -321,6 +322,7 @@ namespace m3core.v3.lt
                 {
                     presetChange(false);
                     presetElement.gameObject.SetActive(true);
+                    presetElement.isOn = elementSlot.preset;
 
                     elementSlot.properties[1].type = TypeElement.NO_TYPE;
                     numberLayer_2.gameObject.SetActive(false);
