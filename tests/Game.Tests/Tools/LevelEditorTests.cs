@@ -266,6 +266,11 @@ namespace Game.Tests.Tools
             Assert.Equal(2, balance.balanceItems.Count);
             editor.saveProject();
             Assert.Equal(config, File.ReadAllText(folder + "config.txt"));
+            // The opened project's level file is the one Save level writes, with an edit of the
+            // balance step the panel shows.
+            Type(balance.inptNumberMatches, "7");
+            editor.saveLevel();
+            Assert.Equal(7, LevelConfig.deserializeLevelConfig(File.ReadAllText(folder + "config.txt")).seedConfig.balancing[0].numberMatches);
 
             LevelConfig level = LevelConfig.deserializeLevelConfig(config);
             Assert.Equal(new[] { 0, 5 }, level.seedConfig.balancing.Select(b => b.numberStep));

@@ -69,7 +69,7 @@ namespace m3core.v3.lt
             // to the folder. An empty path throws here.
             validPath(ref path);
 
-            pathLevelConfig.text = path;
+            pathLevelConfig.text = path + "config.txt";
 
             path += "config.txt";
 
@@ -451,7 +451,17 @@ namespace m3core.v3.lt
                             send = true;
                         };
 
-                        uploadStatisticForSeed(newRequest, a);
+                        network.RequestUploadSeedStatistic(newRequest, a, () =>
+                        {
+
+                            Debug.Log("Fail");
+
+                            if (callback != null) callback(-idx);
+
+                            idx++;
+
+                            send = true;
+                        });
 
                     };
 
