@@ -97,6 +97,8 @@ namespace m3core.v3.lt {
         /// before changeTypeTarget.
         /// </summary>
         private Dictionary<TypeTarget, List<TrSetting>> backupTargetConfig;
+        // The level target the backups were made for.
+        private Target backupTarget;
 
         /// <summary>
         /// Guard that makes toggle and input callbacks ignore changes while this class sets the UI
@@ -360,7 +362,7 @@ namespace m3core.v3.lt {
           
 
             private void settingStars() {
-                // A level with no stars gets three zero thresholds. Loading such a level also
+                // A level with no stars gets three zero thresholds. Loading another level also
                 // clears the backups, so a new level does not inherit settings of earlier goal
                 // types.
                 if (target.stars.Count == 0) {
@@ -371,8 +373,9 @@ namespace m3core.v3.lt {
                     backupTargetConfig = new Dictionary<TypeTarget, List<TrSetting>>();
                 }
                 else {
-                 if(backupTargetConfig == null) backupTargetConfig = new Dictionary<TypeTarget, List<TrSetting>>();
+                 if(backupTargetConfig == null || backupTarget != target) backupTargetConfig = new Dictionary<TypeTarget, List<TrSetting>>();
                }
+                backupTarget = target;
             
 
                 // Assumes at least three stars; a level with one or two throws here.
