@@ -123,8 +123,8 @@ namespace m3core.v3.lt {
            updateLabelPosition();
            updateSettingTile();
            updateSettingArrows();
-           // Opens on link 0, but lastLinkIdx keeps its earlier value until updateLinkConfig(int)
-           // runs.
+           // Opens on link 0.
+           lastLinkIdx = 0;
            updateLinkConfig(tileConfig.linksConfig[0]);
 
            markChangeStateLinks = true;
