@@ -155,7 +155,7 @@ namespace m3core.v3.lt.view
                 memento.elements = new List<GElement>();
                 for (int i = 0; i < elements.Count; i++)
                 {
-                    memento.elements.Add(elements[i].Clone());
+                    memento.elements.Add(elements[i] == null ? null : elements[i].Clone());
                 }
             }
             if (substrate != null)
@@ -163,7 +163,7 @@ namespace m3core.v3.lt.view
                 memento.substrate = new List<GSubstrate>();
                 for (int i = 0; i < substrate.Count; i++)
                 {
-                    memento.substrate.Add(substrate[i].Clone());
+                    memento.substrate.Add(substrate[i] == null ? null : substrate[i].Clone());
                 }
             }
             if (targetConfig != null)
