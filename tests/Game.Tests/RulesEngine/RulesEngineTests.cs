@@ -194,5 +194,16 @@ namespace Game.Tests.RulesEngine
             Assert.Equal(colours, core.field.getColorsState().OrderBy(x => x).ToList());
             Assert.Equal(LevelState.STILL_PLAYING, core.levelState);
         }
+
+        // A power-up used on a booster keeps that piece as its package's cursor.
+        [Fact]
+        public void PowerUpOnABooster_KeepsItAsTheCursor()
+        {
+            CoreLogic core = StartLevel1().core;
+            core.field.boxes[3, 3].element.power = TypePower.BOOSTER_BOMB_3x3;
+            core.buildPowerUpActionPackage(TypePower.POWER_UP_NET, P(3, 3));
+            var package = (Package)core.sDeletionMatches.activation()[0];
+            Assert.Equal(TypePower.BOOSTER_BOMB_3x3, package.cursorsUnits.Single().element.power);
+        }
     }
 }

@@ -108,8 +108,8 @@ namespace m3core.v3.service {
 					buff[0].packageIndex = 0;
 					buff[0].packageState = PackageState.ACTIVE;
 					for (int i=1; i<buff.Count; i++) {
-						buff[0].packageIndex = indexPassivePackage;
-						buff[0].packageState = PackageState.PASSIVE;
+						buff[i].packageIndex = indexPassivePackage;
+						buff[i].packageState = PackageState.PASSIVE;
 						indexPassivePackage++;
 					}
 				}
@@ -368,7 +368,7 @@ namespace m3core.v3.service {
 				type = TypeCursorUnit.CURSOR_POWER_UP,
 				packageUnit = package_.findUnitByPosition(position)
 			};
-			if (cursorUnit.packageUnit != null && cursorUnit.element != null) {
+			if (cursorUnit.packageUnit != null && cursorUnit.packageUnit.element != null) {
 				cursorUnit.element = cursorUnit.packageUnit.element;
 				if (cursorUnit.packageUnit.element.power != TypePower.NONE) {
 					cursorUnit.packageUnit.numberPoints = getNumberPointForElement(package_, cursorUnit.packageUnit);
