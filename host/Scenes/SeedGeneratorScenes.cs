@@ -2,7 +2,7 @@
 // in code as the Unity scenes held them: the test component beside its queue of seed runs (a thread
 // per seed, or a coroutine per seed). Both read config.txt (an SGConfigItem) from the working folder
 // and write lv<id>/seeds/<n>.txt, lv<id>/statistics/<n>.txt, trace_log_*.txt and states/<n>/ there;
-// the thread one quits when the last seed is written. In its network mode (--backend) it takes the level
+// each quits when the last seed is written. In its network mode (--backend) it takes the level
 // from the admin server and uploads what it makes there instead.
 using m3core.v3.game.thread;
 using m3core.v3.test;

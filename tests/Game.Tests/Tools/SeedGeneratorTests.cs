@@ -80,8 +80,8 @@ namespace Game.Tests.Tools
                 Assert.Equal(7, pack.list[0].sizeField.i);
                 Assert.True(File.Exists($"trace_log_{n}[1].txt"));
             }
-            // The thread scene quits once its last seed is written.
-            Assert.Equal(scene == "TestGenerator", Engine.QuitRequested);
+            // Both scenes quit once their last seed is written.
+            Assert.True(Engine.QuitRequested);
         }
 
         // With the backend stand-in, the generator takes the level from the admin server and sends each

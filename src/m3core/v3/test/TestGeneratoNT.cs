@@ -123,6 +123,7 @@ namespace m3core.v3.test
             stackCoroutine.callbackFinStackCoroutine = () =>
             {
                 Debug.Log("FIN");
+                if (action != null) action();
             };
         }
 
