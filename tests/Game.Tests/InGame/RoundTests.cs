@@ -1,6 +1,7 @@
 using System.Linq;
 using m3core.v3.cmp;
 using m3core.v3.type;
+using Modules.Game.Core.Data.Types.Const.Actor;
 using Modules.Game.Core.Data.Types.Enum.Game;
 using Xunit;
 
@@ -30,7 +31,7 @@ namespace Game.Tests.InGame
 
             // One actor still waits to go back to its pool when the game is released.
             var registered = game.Context.ModelScope.ActorRegistryModel.RegisteredActors;
-            var waiting = registered.buffer.Take(registered.size).First(actor => actor.Marker == 1);
+            var waiting = registered.buffer.Take(registered.size).First(actor => actor.Marker == ActorMarkers.Registered);
             game.Context.ServiceScope.ActorManagerService.Remove(waiting);
             game.Click("releaseGame");
             game.RunSeconds(0.5f);

@@ -1,3 +1,4 @@
+using Modules.Game.Core.Data.Types.Const.Entity;
 using System;
 using System.Collections.Generic;
 using Common.Tools.Collections.List;
@@ -38,7 +39,7 @@ namespace Modules.Game.Core.Service.Actor
             }
             // A pooled object may carry state from earlier use, so label and local transform are
             // reset before registration.
-            actor.SetLabel(0);
+            actor.SetLabel(EntityLabels.None);
             actor.ResetLocal();
 
             var registeredActors = _actorRegistryModel.RegisteredActors;
@@ -50,16 +51,16 @@ namespace Modules.Game.Core.Service.Actor
             if (existingActor == null || existingActor.Timestamp != actor.Timestamp)
             {
                 actor.SetId(GetId());
-                actor.SetMarker(1);
+                actor.SetMarker(ActorMarkers.Registered);
                 actor.SetTimestamp(DateTimeUtils.GetCurrentMilliseconds());
                 registeredActors.Add(actor);
                 registryIndex.Add(actor.Id, actor);
             }
-            else if (existingActor.Marker != 1)
+            else if (existingActor.Marker != ActorMarkers.Registered)
             {
                 // Same id and timestamp means the pool handed back an already registered actor, so
                 // it is only marked live again.
-                existingActor.SetMarker(1);
+                existingActor.SetMarker(ActorMarkers.Registered);
             }
             else
             {
@@ -160,7 +161,7 @@ namespace Modules.Game.Core.Service.Actor
             for (int i = 0, count = foundActors.size; i < count; i++)
             {
                 var actor = foundActors[i];
-                if (actor == null || actor.Marker != 1)
+                if (actor == null || actor.Marker != ActorMarkers.Registered)
                 {
                     continue;
                 }
@@ -178,7 +179,7 @@ namespace Modules.Game.Core.Service.Actor
                 var actor = actors[i];
                 // Only actors with marker 1 count as found; pending or released actors are
                 // skipped.
-                if (actor.Id == id && actor.Marker == 1)
+                if (actor.Id == id && actor.Marker == ActorMarkers.Registered)
                 {
                     result = actor;
                     break;
@@ -195,7 +196,7 @@ namespace Modules.Game.Core.Service.Actor
             for (int i = 0, count = registeredActors.size; i < count; i++)
             {
                 var actor = actors[i];
-                if (actor.Label == label && actor.Marker == 1)
+                if (actor.Label == label && actor.Marker == ActorMarkers.Registered)
                 {
                     result = actor;
                     break;
@@ -216,7 +217,7 @@ namespace Modules.Game.Core.Service.Actor
             for (int i = 0, count = registeredActors.size; i < count; i++)
             {
                 var actor = actors[i];
-                if (actor.Label == label && actor.Marker == 1)
+                if (actor.Label == label && actor.Marker == ActorMarkers.Registered)
                 {
                     if (result == null)
                     {
@@ -262,12 +263,12 @@ namespace Modules.Game.Core.Service.Actor
             {
                 // Immediate removal returns the actor to the pool now; otherwise it is queued,
                 // marked 2, for the per-frame drain in Update.
-                actor.SetMarker(3);
+                actor.SetMarker(ActorMarkers.Unregistered);
                 _actorFactoryService.Release(actor);
             }
             else
             {
-                actor.SetMarker(2);
+                actor.SetMarker(ActorMarkers.PendingUnregister);
                 var pendingToUnregister = _actorRegistryModel.PendingUnregisterActors;
                 pendingToUnregister.Add(actor);
             }
