@@ -172,7 +172,7 @@ namespace Modules.Game.Core.Service.Animation
             animation.SetId(_animationManagerService.GetId());
             // Label 201 lets StopByLabel and StopByLabelAndTargetId stop all fill bounce
             // animations at once; no other builder here sets a label.
-            animation.SetLabel(201);
+            animation.SetLabel(AnimationLabelTypes.PLACE);
             // The total duration comes from its own config value and is not derived from the up
             // and down times passed below.
             animation.SetDuration(AnimationConfigs.FillBounceDuration);

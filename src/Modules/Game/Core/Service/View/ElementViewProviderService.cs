@@ -1,4 +1,5 @@
 using Modules.Game.Core.Context;
+using Modules.Game.Core.Data.Types.Const.Entity;
 using Modules.Game.Core.Data.Types.Const.Layer;
 using Modules.Game.Core.Service.Base;
 using Modules.Game.Core.View.Actor.Base.Sprites;
@@ -24,7 +25,7 @@ namespace Modules.Game.Core.Service.View {
             var view = _actorProviderService.GetElementView();
             // The label 2 must match the label GetView looks up bindings under, or views made here
             // are never found again.
-            view.SetLabel(2);
+            view.SetLabel(EntityLabels.ElementActor);
             if (autoBinding) {
                 // Links the element id to this view's id so GetView can find it later; with
                 // autoBinding off the caller must bind it, or GetView returns null.
@@ -211,7 +212,7 @@ namespace Modules.Game.Core.Service.View {
             int viewId;
             // The lookup key 2 must be the label CreateView puts on views. Returns null if there
             // is no binding or if the bound id no longer points to an ElementView.
-            bool hasBinding = _bindingService.TryGetBindingByFirst(2, elementId, out viewId);
+            bool hasBinding = _bindingService.TryGetBindingByFirst(EntityLabels.ElementActor, elementId, out viewId);
             if (hasBinding) {
                 view = _actorManagerService.FindFirstById(viewId) as ElementView;
             }

@@ -6,6 +6,7 @@ using m3core.v3.type;
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Data.Objects.Grid.Base;
 using Modules.Game.Core.Data.Objects.Grid.Types;
+using Modules.Game.Core.Data.Types.Const.Entity;
 using Modules.Game.Core.Data.Types.Const.Layer;
 using Modules.Game.Core.Data.Types.Enum.Highlight;
 using Modules.Game.Core.Service.Base;
@@ -53,7 +54,7 @@ namespace Modules.Game.Core.Service.View
 
             // Label 1 marks tile views, and the binding lookups in GetView and GetTile use the
             // same value, so these must stay equal.
-            view.SetLabel( 1 );
+            view.SetLabel( EntityLabels.TileActor );
 
             if ( isWithCell == true )
             {
@@ -329,7 +330,7 @@ namespace Modules.Game.Core.Service.View
 
             Int32 viewId;
 
-            Boolean isFound = _bindingService.TryGetBindingByFirst( 1, tile.id, out viewId );
+            Boolean isFound = _bindingService.TryGetBindingByFirst( EntityLabels.TileActor, tile.id, out viewId );
             if ( isFound == true )
             {
                 view = _actorManagerService.FindFirstById( viewId ) as TileView;
@@ -351,7 +352,7 @@ namespace Modules.Game.Core.Service.View
 
             Int32 tileId;
 
-            Boolean isFound = _bindingService.TryGetBindingBySecond( 1, view.Id, out tileId );
+            Boolean isFound = _bindingService.TryGetBindingBySecond( EntityLabels.TileActor, view.Id, out tileId );
             if ( isFound == true )
             {
                 tile = _coreProviderService.GetTile( _gameCacheModel.Tiles, tileId );

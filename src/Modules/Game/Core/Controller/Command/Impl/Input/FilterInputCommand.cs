@@ -1,6 +1,7 @@
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Controller.Command.Base;
 using Modules.Game.Core.Data.Objects.Grid.Types;
+using Modules.Game.Core.Data.Types.Const.Entity;
 using Modules.Game.Core.Data.Types.Const.Input;
 using Modules.Game.Core.Data.Types.Enum.Game;
 using Modules.Game.Core.Data.Types.Enum.Input;
@@ -55,7 +56,7 @@ namespace Modules.Game.Core.Controller.Command.Impl.Input
             }
             
             // Only actors with label 1 take input here; the actor is then treated as a tile view.
-            if (currentActor == null || currentActor.Label != 1)
+            if (currentActor == null || currentActor.Label != EntityLabels.TileActor)
             {
                 return;
             }

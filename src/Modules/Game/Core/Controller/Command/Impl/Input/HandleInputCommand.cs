@@ -1,6 +1,7 @@
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Controller.Command.Base;
 using Modules.Game.Core.Controller.Task.Base;
+using Modules.Game.Core.Data.Types.Const.Entity;
 using Modules.Game.Core.Data.Types.Enum.Game;
 using Modules.Game.Core.Data.Types.Enum.Input;
 
@@ -38,7 +39,7 @@ namespace Modules.Game.Core.Controller.Command.Impl.Input
                     var containsInputCoords = HintContainsInputCoords(inputCoords);
                     if (containsInputCoords)
                     {
-                        _animationManagerService.StopByLabel(203);
+                        _animationManagerService.StopByLabel(EntityLabels.HintAnimation);
                     }
 
                     // Results other than CORRECT and IDLING start no task.

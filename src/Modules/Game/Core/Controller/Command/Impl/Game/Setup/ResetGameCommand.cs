@@ -1,6 +1,7 @@
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Controller.Command.Base;
 using Modules.Game.Core.Data.Types.Const.Actor;
+using Modules.Game.Core.Data.Types.Const.Entity;
 using Modules.Game.Core.Data.Types.Enum.Game;
 
 namespace Modules.Game.Core.Controller.Command.Impl.Game.Setup
@@ -45,7 +46,7 @@ namespace Modules.Game.Core.Controller.Command.Impl.Game.Setup
             _taskManagerService.StopAll(false);
             _animationManagerService.StopAll();
             // Only actors with label 2 are removed; the others stay for the next start.
-            _actorManagerService.RemoveByLabel(2, true);
+            _actorManagerService.RemoveByLabel(EntityLabels.ElementActor, true);
             
             _gameStateModel.Reset();
             _gameProgressModel.Reset();

@@ -1,3 +1,4 @@
+using Modules.Game.Core.Data.Types.Const.Entity;
 using System.Collections.Generic;
 using m3core.v3.cmp;
 using Modules.Game.Core.Context;
@@ -40,7 +41,7 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Hint
             
             List<m3core.v3.api.IElement> currentElements = stepPossibleMatch.elements;
             AnimationTimeline hintMatchTimeline = _animationProviderService.GetTimeline();
-            hintMatchTimeline.SetLabel(203);
+            hintMatchTimeline.SetLabel(EntityLabels.HintAnimation);
             for (int i = 0, length = currentElements.Count; i < length; i++)
             {
                 m3core.v3.api.IElement element = currentElements[i];

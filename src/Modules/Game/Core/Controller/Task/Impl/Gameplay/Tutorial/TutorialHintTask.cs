@@ -3,6 +3,7 @@ using Modules.Game.Core.Context;
 using Modules.Game.Core.Controller.Visual.Impl.Animations.Fade;
 using Modules.Game.Core.Controller.Visual.Impl.Animations.Move;
 using Modules.Game.Core.Controller.Visual.Base.Timeline;
+using Modules.Game.Core.Data.Types.Const.Entity;
 using Modules.Game.Core.Data.Types.Const.Layer;
 using Modules.Game.Core.Service.Heartbeat;
 using Modules.Game.Core.View.Actor.Effects.Tutorial;
@@ -90,7 +91,7 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Tutorial
             }
 
             AnimationTimeline timeline = _animationProviderService.GetTimeline();
-            timeline.SetLabel(202);
+            timeline.SetLabel(EntityLabels.TutorialPointerAnimation);
 
             FadeAnimation fadeInAnimation = _animationProviderService.GetTutorialHintFadeInAnimation(tutorialPointer);
             FadeAnimation fadeOutAnimation = _animationProviderService.GetTutorialHintFadeOutAnimation(tutorialPointer);
