@@ -58,10 +58,9 @@ namespace Modules.UI.Controls.InGame.Panels
 			this._isAnimateScore = false;
 			this._phaseTimer = 0f;
 			this._waveSwitch = 0;
-			// Five slots form a ring of overlapping pulses; Update and SetScores also use the
-			// literal 5, so change them together.
-			this._waveTimers = new float[5];
-			for (int i = 0; i < 5; i++)
+			// Five slots form a ring of overlapping pulses.
+			this._waveTimers = new float[_waves];
+			for (int i = 0; i < _waves; i++)
 			{
 				this._waveTimers[i] = 0f;
 			}
@@ -87,13 +86,11 @@ namespace Modules.UI.Controls.InGame.Panels
 			}
 			this._isAnimateScore = true;
 			this._phaseTimer = 1f;
-			float[] waveTimers = this._waveTimers;
-			int waveSwitch = this._waveSwitch;
 			// Writes the current slot, then advances the ring index, wrapping after 5, so rapid
 			// score changes stack up to five waves.
-			this._waveSwitch = waveSwitch + 1;
-			waveTimers[waveSwitch] = 1f;
-			if (this._waveSwitch >= 5)
+			this._waveTimers[this._waveSwitch] = 1f;
+			this._waveSwitch++;
+			if (this._waveSwitch >= _waves)
 			{
 				this._waveSwitch = 0;
 			}
@@ -160,11 +157,11 @@ namespace Modules.UI.Controls.InGame.Panels
 			}
 			if (!this._starsLimitsSuccess)
 			{
-				int num = this._currentScore - this._currentStarLimitMinScores;
-				int num2 = this._currentStarLimitMaxScores - this._currentStarLimitMinScores;
+				int scoreInRange = this._currentScore - this._currentStarLimitMinScores;
+				int rangeWidth = this._currentStarLimitMaxScores - this._currentStarLimitMinScores;
 				// Example: range 1000–2500 with score 1750 gives ratio 0.5. Range width must not
 				// be zero.
-				this._currentStarLimitScoresRatio = (float)num / (float)num2;
+				this._currentStarLimitScoresRatio = (float)scoreInRange / (float)rangeWidth;
 				this.UpdateProgress();
 			}
 			else
@@ -187,9 +184,9 @@ namespace Modules.UI.Controls.InGame.Panels
 			// _starProgressIntervals needs at least as many entries as there are stars.
 			this._currentStarLimitMinScores = this._currentStarLimitMaxScores;
 			this._currentStarLimitMaxScores = this._starsLimits[this._currentStarIndex].numberPoints;
-			StarProgressInterval val = this._starProgressIntervals[this._currentStarIndex];
-			this._currentStarMinProgress = val.Min;
-			this._currentStarMaxProgress = val.Max;
+			StarProgressInterval interval = this._starProgressIntervals[this._currentStarIndex];
+			this._currentStarMinProgress = interval.Min;
+			this._currentStarMaxProgress = interval.Max;
 		}
 
 		private void Update()
@@ -198,41 +195,41 @@ namespace Modules.UI.Controls.InGame.Panels
 			{
 				// The animation stops only once every wave timer and the phase timer have reached
 				// zero.
-				bool flag = true;
-				for (int i = 0; i < 5; i++)
+				bool isFinished = true;
+				for (int i = 0; i < _waves; i++)
 				{
-					this._waveTimers[i] -= Time.deltaTime * 0.8f;
+					this._waveTimers[i] -= Time.deltaTime * WavesSpeed;
 					if (this._waveTimers[i] < 0f)
 					{
 						this._waveTimers[i] = 0f;
 					}
 					else
 					{
-						flag = false;
+						isFinished = false;
 					}
 				}
-				this._phaseTimer -= Time.deltaTime * 4f;
+				this._phaseTimer -= Time.deltaTime * AnimationSpeed;
 				if (this._phaseTimer < 0f)
 				{
 					this._phaseTimer = 0f;
 				}
 				else
 				{
-					flag = false;
+					isFinished = false;
 				}
-				float num = 0f;
-				for (int j = 0; j < 5; j++)
+				float wavesStrength = 0f;
+				for (int j = 0; j < _waves; j++)
 				{
 					// Squaring favours recent, strong waves over old, weak ones.
-					num += this._waveTimers[j] * this._waveTimers[j];
+					wavesStrength += this._waveTimers[j] * this._waveTimers[j];
 				}
 				// The sine of a phase going from 1 to 0 rises and falls once, so the scale always
 				// returns to its default, 1 plus at most the averaged wave strength.
-				float d = 1f + Mathf.Sin(this._phaseTimer * 3.14159274f) * (num / 5f);
+				float scale = 1f + Mathf.Sin(this._phaseTimer * Mathf.PI) * (wavesStrength / _waves);
 				// Multiplies the scale taken in Start, so any scale set in the prefab is kept; z
 				// is left unscaled.
-				this._lblScores.rectTransform.localScale = Vector3.Scale(this._defaultScale, new Vector3(d, d, 1f));
-				if (flag)
+				this._lblScores.rectTransform.localScale = Vector3.Scale(this._defaultScale, new Vector3(scale, scale, 1f));
+				if (isFinished)
 				{
 					this._isAnimateScore = false;
 				}
