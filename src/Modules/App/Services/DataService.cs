@@ -106,7 +106,7 @@ namespace Modules.App.Services
             {
                 if (OnFail != null)
                 {
-                    OnFail(0);
+                    OnFail(ResponseStatus.NOT_CONNECTION);
                 }
                 return;
             }
@@ -126,14 +126,14 @@ namespace Modules.App.Services
                 {
                     if (OnFail != null)
                     {
-                        OnFail(2);
+                        OnFail(ResponseStatus.FB_CONNECTION_FAIL);
                     }
                 }
                 else if (fbResponse.Cancelled)
                 {
                     if (OnFail != null)
                     {
-                        OnFail(3);
+                        OnFail(ResponseStatus.FB_CANCEL);
                     }
                 }
             });
@@ -427,7 +427,7 @@ namespace Modules.App.Services
             {
                 if (OnFail != null)
                 {
-                    OnFail(4);
+                    OnFail(ResponseStatus.FB_USER_NOT_CONNECTED);
                 }
                 return;
             }
@@ -436,7 +436,7 @@ namespace Modules.App.Services
             {
                 if (OnFail != null)
                 {
-                    OnFail(400);
+                    OnFail(ResponseStatus.BAD_REQUEST);
                 }
                 return;
             }
@@ -455,7 +455,7 @@ namespace Modules.App.Services
             {
                 if (OnFail != null)
                 {
-                    OnFail(4);
+                    OnFail(ResponseStatus.FB_USER_NOT_CONNECTED);
                 }
                 return;
             }
@@ -463,7 +463,7 @@ namespace Modules.App.Services
             {
                 if (OnFail != null)
                 {
-                    OnFail(400);
+                    OnFail(ResponseStatus.BAD_REQUEST);
                 }
                 return;
             }
@@ -554,7 +554,7 @@ namespace Modules.App.Services
             {
                 if (OnFail != null)
                 {
-                    OnFail(4);
+                    OnFail(ResponseStatus.FB_USER_NOT_CONNECTED);
                 }
                 return;
             }
@@ -673,7 +673,7 @@ namespace Modules.App.Services
                 default:
                     if (OnFail != null)
                     {
-                        OnFail(400);
+                        OnFail(ResponseStatus.BAD_REQUEST);
                     }
                     break;
             }
@@ -691,7 +691,7 @@ namespace Modules.App.Services
             {
                 if (OnFail != null)
                 {
-                    OnFail(400);
+                    OnFail(ResponseStatus.BAD_REQUEST);
                 }
                 return;
             }
@@ -727,7 +727,7 @@ namespace Modules.App.Services
             {
                 if (OnFail != null)
                 {
-                    OnFail(400);
+                    OnFail(ResponseStatus.BAD_REQUEST);
                 }
                 return;
             }
@@ -1351,7 +1351,7 @@ namespace Modules.App.Services
             },
             (int errorCode) =>
             {
-                if (errorCode == 0)
+                if (errorCode == ResponseStatus.NOT_CONNECTION)
                 {
                     OnComplete(_loadedFriendsScore);
                     return;
@@ -1404,7 +1404,7 @@ namespace Modules.App.Services
                     {
                         if (OnFail != null)
                         {
-                            OnFail(2);
+                            OnFail(ResponseStatus.FB_CONNECTION_FAIL);
                         }
 
                     }

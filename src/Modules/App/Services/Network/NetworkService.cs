@@ -124,7 +124,7 @@ namespace Modules.App.Services.Network
             // onFail(0) is raised when offline, and nothing further is attempted.
             if (!IsConnect())
             {
-                if (onFail != null) onFail(0);
+                if (onFail != null) onFail(ResponseStatus.NOT_CONNECTION);
                 return;
             }
             // If not yet logged in, logs in first and sends the fb id only after a token is
@@ -684,7 +684,7 @@ namespace Modules.App.Services.Network
         {
             if (!IsConnect())
             {
-                if (onFail != null) onFail(0);
+                if (onFail != null) onFail(ResponseStatus.NOT_CONNECTION);
                 yield break;
             }
 
@@ -695,13 +695,13 @@ namespace Modules.App.Services.Network
             // statuses, which are never 0 or 1.
             if (request.exception != null)
             {
-                if (onFail != null) onFail(1);
+                if (onFail != null) onFail(ResponseStatus.RESPONSE_EXCEPTION);
                 yield break;
             }
             var response = request.response;
             // Only exactly 200 is success. The raw status is passed to onFail so callers can react
             // to values such as 401.
-            if (response.status != 200)
+            if (response.status != ResponseStatus.RESPONSE_SUCCESS)
             {
                 if (onFail != null) onFail(response.status);
                 yield break;
