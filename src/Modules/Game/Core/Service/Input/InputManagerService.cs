@@ -138,7 +138,7 @@ namespace Modules.Game.Core.Service.Input
             var currentPosition = (Vector2)inputCamera.ScreenToWorldPoint(screenPosition);
 
             // 计算起始位置
-            var startPosition = (Vector2)this._inputModel.StartPosition;
+            var startPosition = this._inputModel.StartPosition;
 
             // 计算移动方向
             var swipeDirection = currentPosition - startPosition;
@@ -206,9 +206,9 @@ namespace Modules.Game.Core.Service.Input
             var rayStartPosition = (Vector2)screenRay.origin;
             var rayDirection = (Vector2)screenRay.direction;
 
-            // Layer mask -5 has every bit set except bit 2, so that one layer is excluded from hit
+            // The default mask has every bit set except bit 2, so that one layer is excluded from hit
             // testing.
-            Physics2D.RaycastNonAlloc(rayStartPosition, rayDirection, raycastResults, float.PositiveInfinity, -5);
+            Physics2D.RaycastNonAlloc(rayStartPosition, rayDirection, raycastResults, float.PositiveInfinity, Physics2D.DefaultRaycastLayers);
 
             var raycastResult = raycastResults[0];
             var raycastTransform = raycastResult.transform;

@@ -138,7 +138,7 @@ namespace Modules.Game.Core.Service.View
             {
                 view.SetCell( cell );
 
-                AddToView( view, cell, (Single)SortingLayers.TileCell );
+                AddToView( view, cell, SortingLayers.TileCell );
             }
         }
 
@@ -158,7 +158,7 @@ namespace Modules.Game.Core.Service.View
             {
                 view.SetBase( tileBase );
 
-                AddToView( view, tileBase, (Single)SortingLayers.TileBase );
+                AddToView( view, tileBase, SortingLayers.TileBase );
             }
         }
 
@@ -172,7 +172,7 @@ namespace Modules.Game.Core.Service.View
             {
                 view.SetHighlight( highlight );
 
-                AddToView( view, highlight, (Single)SortingLayers.TileHighlight );
+                AddToView( view, highlight, SortingLayers.TileHighlight );
             }
         }
 
@@ -186,7 +186,7 @@ namespace Modules.Game.Core.Service.View
             {
                 view.SetPortal( portal );
 
-                AddToView( view, portal, (Single)SortingLayers.TilePortal );
+                AddToView( view, portal, SortingLayers.TilePortal );
 
                 GridBase grid = _fieldModel.Grid;
                 Vector2 tileHalfSize = grid.TileHalfSize;
@@ -228,7 +228,7 @@ namespace Modules.Game.Core.Service.View
             {
                 view.SetBottomArrow( bottomArrow );
 
-                AddToView( view, bottomArrow, (Single)SortingLayers.TileBottomArrow );
+                AddToView( view, bottomArrow, SortingLayers.TileBottomArrow );
 
                 GridBase grid = _fieldModel.Grid;
 

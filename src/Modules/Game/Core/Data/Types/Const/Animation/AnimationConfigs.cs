@@ -122,7 +122,7 @@ namespace Modules.Game.Core.Data.Types.Const.Animation
         /// <summary>
         /// The Vector2 is widened to a Vector3 with z set to 0, so only x and y carry tiling.
         /// </summary>
-        public static readonly Vector3 MatchHintShineStartTiling = (Vector2)new Vector2(0.5f, 0.5f);
+        public static readonly Vector3 MatchHintShineStartTiling = new Vector2(0.5f, 0.5f);
 
         public static readonly Vector2 MatchHintShineStartOffset = new Vector2(0.85f, 0.15f);
 
