@@ -443,10 +443,7 @@ namespace m3core.v3.game
         }
         private bool isHavePosition (PVector2 pos, StepMatch step) {
             for (int i = 0; i < step.elements.Count; i++) {
-                PVector2 pos1 = step.elements[i].parent.position;
-                // The cast to object makes Equals compare by value instead of using an overload
-                // that PVector2 may define.
-                if (pos.Equals((object)pos1))
+                if (pos.Equals(step.elements[i].parent.position))
                     return true;
             }
             return false;

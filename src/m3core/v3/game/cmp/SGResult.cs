@@ -118,8 +118,7 @@ namespace m3core.v3.game.cmp
             float res = 0;
             foreach (float e in arr)
             {
-                float item = (float)e;
-                res += item;
+                res += e;
             }
 
             return res / arr.Length;
