@@ -115,7 +115,7 @@ namespace m3core.v3.impl.booster
             if (numberRect == 0 || points.Count == 0) return numberRect;
             // One call adds at most three rectangles. It stops early once none of its candidates
             // is free of the busy flag.
-            for (var j = 0; j < 3; j++)
+            for (var j = 0; j < DEF_NUM_RECK; j++)
             {
                 if (numberRect > 0 && countNumberUnBusy(points, field)> 0)
                 {
@@ -141,7 +141,7 @@ namespace m3core.v3.impl.booster
         private int findAreaWithElements(int numberRect, List<IBox> elements, List<IBox> result, IField field)
         {
             if (numberRect == 0 || elements.Count == 0) return numberRect;
-            for (var j = 0; j < 3; j++)
+            for (var j = 0; j < DEF_NUM_RECK; j++)
             {
                 if (numberRect > 0 && countNumberUnBusy(elements) > 0)
                 {
@@ -160,7 +160,7 @@ namespace m3core.v3.impl.booster
         {
             // Rectangles are tagged in the order they are found: with three to start, numberRect
             // counts down 3, 2, 1, so the tags are 0, 1 and 2.
-            var num = Math.Abs(3 - numberRect);
+            var num = Math.Abs(DEF_NUM_RECK - numberRect);
             for (var i = 0; i < area.Count; i++)
             {
                 if (area[i].element != null)

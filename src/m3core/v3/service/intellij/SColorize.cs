@@ -551,7 +551,7 @@ namespace m3core.v3.service.intellij
             {
                 if (colorsInvolved[i] || !palette.isActiveColor(i+1)) continue;
 
-                limitValue = (int) (tuningStep.colourBalance[i] * 0.5);
+                limitValue = (int) (tuningStep.colourBalance[i] * PERCENT_HALF_LIMIT);
                 if (colors[i, 1] <= limitValue)
                 {
                     one[d] = colors[i, 0];
