@@ -83,18 +83,8 @@ namespace Modules.Game.Core.Model.Settings
         /// settings before input settings, unlike the VO's field order.
         /// </summary>
         public void Initialize(InitializeGameVO payload) {
-            InitializeGameVO vo = payload;
-
-            DebugSettings      df = vo.DebugSettings;
-            InputSettings      ic = vo.InputSettings;
-            PoolSettings       ps = vo.PoolSettings;
-            AssetLibrarySettings al = vo.AssetLibrarySettings;
-            CoreSettings       cs = vo.CoreSettings;
-            HintsSettings      hs = vo.HintsSettings;
-            HintsSettings      ts = vo.TutorialHintsSettings;
-            FieldSettings      fs = vo.FieldSettings;
-
-            Initialize(df, ps, ic, al, hs, ts, cs, fs);
+            Initialize(payload.DebugSettings, payload.PoolSettings, payload.InputSettings, payload.AssetLibrarySettings,
+                payload.HintsSettings, payload.TutorialHintsSettings, payload.CoreSettings, payload.FieldSettings);
         }
 
         /// <summary>

@@ -48,8 +48,7 @@ namespace Modules.Game.Core.Controller.Command.Impl.Game.Progress
 
             
             
-            var coreProcessModel = _coreProcessModel;
-            var packagesPacket = coreProcessModel.PackagesPacket;
+            var packagesPacket = _coreProcessModel.PackagesPacket;
             var packages = packagesPacket.Packages;
             
             
