@@ -27,12 +27,12 @@ namespace m3core.v3.service
 
         private readonly int COLOR_TROGGLEHUMPERS = 7;
         private readonly int LIMIT_ELEMENTS_1 = 1;
+        private readonly int SIZE_MATCH3 = 3;
         /// <summary>
         /// Adding-element counts above this go through the multi-pass layout instead of the
         /// rotation search, because the rotation search tries one arrangement per palette entry and
         /// each try checks every element.
         /// </summary>
-        private readonly int SIZE_MATCH3 = 3;
         private readonly int SIZE_MATCH5 = 5;
 
         private int maxColorsInLevel;
