@@ -51,8 +51,7 @@ namespace Game.Tests.Tools
         [InlineData("TestGeneratoNT")]
         public void GeneratorExploresALevelAndWritesItsSeeds(string scene)
         {
-            var config = new SGConfigItem { levelId = Level, numberSeeds = 2, limitation = 1, balance = new System.Collections.Generic.List<TuningStep> { Balance() }, strategyOfBot = new[] { "COMBO", "MATCH" } };
-            File.WriteAllText("config.txt", JsonConvert.SerializeObject(config));
+            WriteConfig();
 
             Engine.ThrowOnException = true;
             Boot.Start(scene);
