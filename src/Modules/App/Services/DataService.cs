@@ -1477,7 +1477,7 @@ namespace Modules.App.Services
         {
             var player = new Player();
             player.LastUnlockLevel = 1;
-            player.AmountLives = 5;
+            player.AmountLives = Player.MaxLives;
             if (NetworkService.IsConnect())
             {
                 player.IsLoggedFb = _facebookService.IsLoggedIn();

@@ -977,7 +977,7 @@ namespace Modules.States.InGame
 		/// </summary>
 		private void SetLifeNotifications()
 		{
-			if (_playerModel.CurrentPlayer.AmountLives == 5)
+			if (_playerModel.CurrentPlayer.AmountLives == Player.MaxLives)
 			{
 				return;
 			}

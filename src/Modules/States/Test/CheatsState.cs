@@ -154,7 +154,7 @@ namespace Modules.States.Test
 		private void CheatsWindow_AddLife()
 		{
 			// Lives are capped at 5 here; the timer refresh runs whether or not a life was added.
-			if(_currentPlayer.AmountLives < 5)
+			if(_currentPlayer.AmountLives < Player.MaxLives)
 			{
 				_dataService.AddLifes (1);
 			}

@@ -70,7 +70,7 @@ namespace Modules.UI.Popups.GetMoreLives
             if(_currentPlayer==null)
                 return;
             // At 5 lives the timer is not advanced and the popup just shows "Full".
-            if( _currentPlayer.AmountLives==5)
+            if( _currentPlayer.AmountLives==Modules.App.Domain.Player.MaxLives)
             {
                 SetAmountLives(_currentPlayer.AmountLives);
                 _textTimer.text = "Full";

@@ -110,7 +110,7 @@ namespace Modules.UI.Controls.Map.Panels
             }
 
             // Five lives is taken as full, so the refill timer is not advanced.
-            if (_currentPlayer.AmountLives == 5)
+            if (_currentPlayer.AmountLives == Player.MaxLives)
             {
                 SetAmountLives(_currentPlayer.AmountLives);
 
