@@ -320,7 +320,7 @@ namespace Modules.States.InGame
             {
                 _tempModel.PopupFacebookStateContext = PopupInformationContext.NoInternet;
                 _uiManager.Show(_popupInformation);
-                StartCoroutine(ShowDelayPopUp(1f));
+                StartCoroutine(ShowDelayPopUp(DelayToShowPopup));
                 return;
             }
             _tempModel.PopupFacebookStateContext = PopupInformationContext.Connecting;
@@ -334,7 +334,7 @@ namespace Modules.States.InGame
                     
                     _tempModel.PopupFacebookStateContext = PopupInformationContext.Connected;
                     _uiManager.Show(_popupInformation);
-                    StartCoroutine(ShowDelayPopUp(1f));
+                    StartCoroutine(ShowDelayPopUp(DelayToShowPopup));
                 }, () =>
                    {
                        _uiManager.Hide(_popupInformation);
@@ -346,7 +346,7 @@ namespace Modules.States.InGame
                             _uiManager.Hide(_popupSynchronization);
                             _tempModel.PopupFacebookStateContext = PopupInformationContext.CouldntConnect;
                             _uiManager.Show(_popupInformation);
-                            StartCoroutine(ShowDelayPopUp(1f));
+                            StartCoroutine(ShowDelayPopUp(DelayToShowPopup));
                         });
             _rgAnalyticsService.TrackFB(RgAnalyticsEvents.FConnect, RgAnalyticsEvents.Click);
         }
@@ -535,8 +535,7 @@ namespace Modules.States.InGame
 			yield return new WaitForSeconds(delay);
 			_isRemoveLifes = true;
 
-			PopupOutOfMoves popupOutOfMoves = _popupOutOfMoves;
-			_uiManager.Show(popupOutOfMoves);
+			_uiManager.Show(_popupOutOfMoves);
 		}
 
 		/// <summary>
@@ -570,7 +569,7 @@ namespace Modules.States.InGame
 
 			_uiManager.Hide(_popupLevelCelebration);
 
-			StartCoroutine(ShowPopupLevelTargetWithDelay(target, DelayToHidePopup));
+			StartCoroutine(ShowPopupLevelTargetWithDelay(target, ShowLevelCompletePopupDelay));
 		}
 
 		private IEnumerator ShowPopupLevelTargetWithDelay(ITarget target, float delay)
@@ -675,7 +674,7 @@ namespace Modules.States.InGame
 		/// </summary>
 		private Color32 GetGoalTrailColor(GElement element)
 		{
-			Color32 color = (Color) Color.black;
+			Color32 color = Color.black;
 
 			if (element.type == TypeElement.JEWEL)
 			{
