@@ -1116,11 +1116,11 @@ namespace Modules.App.Services
             }
 
             var score = target.findSetting(TypeTrSetting.USER_SCORE).collected;
-            var threeStars = target.stars[0].numberPoints;
+            var oneStar = target.stars[0].numberPoints;
             var twoStars = target.stars[1].numberPoints;
-            var oneStar = target.stars[2].numberPoints;
+            var threeStars = target.stars[2].numberPoints;
             _playerModel.CurrentPlayer.LastCompleteLevel = numberLevel;
-            var levelProgressResult = _sqlDataService.SetLevelProgress(new int[] { numberLevel, score, threeStars, twoStars, oneStar });
+            var levelProgressResult = _sqlDataService.SetLevelProgress(new int[] { numberLevel, score, oneStar, twoStars, threeStars });
 
             _networkService.SetLevelScore(numberLevel, levelProgressResult.hightScore);
 

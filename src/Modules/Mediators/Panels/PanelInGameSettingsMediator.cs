@@ -44,20 +44,20 @@ namespace Modules.Mediators.Panels
             
             // The value passed to SetMusicMute and to the icon is the same new mute state, so the
             // icon follows the stored setting.
-            bool isEnable = !_soundManager.GetMusicMute();
-            _soundManager.SetMusicMute(isEnable);
+            bool isMuted = !_soundManager.GetMusicMute();
+            _soundManager.SetMusicMute(isMuted);
             
-            SetMusicImageState(isEnable);
+            SetMusicImageState(isMuted);
         }
 
         private void PanelSettings_SoundClicked()
         {
             PlayClickSfx();
             
-            bool isEnable = !_soundManager.GetSfxMute();
-            _soundManager.SetSfxMute(isEnable);
+            bool isMuted = !_soundManager.GetSfxMute();
+            _soundManager.SetSfxMute(isMuted);
             
-            SetSoundImageState(isEnable);
+            SetSoundImageState(isMuted);
         }
 
         /// <summary>
@@ -79,9 +79,9 @@ namespace Modules.Mediators.Panels
         /// A true value, meaning muted as passed by the callers, shows the inactive sprite, and
         /// false shows the active one.
         /// </summary>
-        private void SetMusicImageState(bool isEnable)
+        private void SetMusicImageState(bool isMuted)
         {
-            if (isEnable)
+            if (isMuted)
             {
                 _panelSettings.SetImageMusic(_spriteProvider.SettingsMusicUnactive);
             }
@@ -91,9 +91,9 @@ namespace Modules.Mediators.Panels
             }
         }
 
-        private void SetSoundImageState(bool isEnable)
+        private void SetSoundImageState(bool isMuted)
         {
-            if (isEnable)
+            if (isMuted)
             {
                 _panelSettings.SetImageSound(_spriteProvider.SettingsSoundUnactive);
             }

@@ -52,9 +52,9 @@ namespace Modules.Mediators.Panels
 
             // Each click flips the music mute flag. The flipped value is both stored and handed to
             // the icon setter, so the icon matches the new state.
-            var isMusicEnabled = !_soundManager.GetMusicMute();
-            _soundManager.SetMusicMute(isMusicEnabled);
-            SetMusicImageState(isMusicEnabled);
+            var isMusicMuted = !_soundManager.GetMusicMute();
+            _soundManager.SetMusicMute(isMusicMuted);
+            SetMusicImageState(isMusicMuted);
         }
 
         private void PanelSettings_SoundClicked()
@@ -62,9 +62,9 @@ namespace Modules.Mediators.Panels
             PlaySfx();
 
             // Same toggle as music, applied to the sound-effects mute flag.
-            var isSfxEnabled = !_soundManager.GetSfxMute();
-            _soundManager.SetSfxMute(isSfxEnabled);
-            SetSoundImageState(isSfxEnabled);
+            var isSfxMuted = !_soundManager.GetSfxMute();
+            _soundManager.SetSfxMute(isSfxMuted);
+            SetSoundImageState(isSfxMuted);
         }
 
         private void PanelSettings_CreditsClicked()
@@ -90,13 +90,13 @@ namespace Modules.Mediators.Panels
 
 
         /// <summary>
-        /// Callers pass the mute flag here, not an enabled flag. True selects the "unactive" sprite
+        /// Callers pass the mute flag here. True selects the "unactive" sprite
         /// and false the "active" one, so the icon must stay consistent with what SetMusicMute
         /// stores.
         /// </summary>
-        private void SetMusicImageState(bool isEnable)
+        private void SetMusicImageState(bool isMuted)
         {
-            if (isEnable)
+            if (isMuted)
                 _panelSettings.SetImageMusic(_spriteProvider.SettingsMusicUnactive);
             else
                 _panelSettings.SetImageMusic(_spriteProvider.SettingsMusicActive);
@@ -105,9 +105,9 @@ namespace Modules.Mediators.Panels
         /// <summary>
         /// Same mapping as the music icon: a true mute flag shows the "unactive" sound sprite.
         /// </summary>
-        private void SetSoundImageState(bool isEnable)
+        private void SetSoundImageState(bool isMuted)
         {
-            if (isEnable)
+            if (isMuted)
                 _panelSettings.SetImageSound(_spriteProvider.SettingsSoundUnactive);
             else
                 _panelSettings.SetImageSound(_spriteProvider.SettingsSoundActive);
