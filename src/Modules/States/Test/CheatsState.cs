@@ -58,7 +58,7 @@ namespace Modules.States.Test
             // The player is captured at Setup; if CurrentPlayer is replaced later, the handlers
             // that use _currentPlayer edit the old object.
             _currentPlayer = _playerModel.CurrentPlayer;
-            _cheatsWindow.BackClicked += TestSDKWindow_BackClicked;
+            _cheatsWindow.BackClicked += CheatsWindow_BackClicked;
             _cheatsWindow.Get100CoinsClicked += CheatsWindow_Get100CoinsClicked;
             _cheatsWindow.ResetAllLevelsClicked += CheatsWindow_ResetAllLevelsClicked;
             _cheatsWindow.UnlockAllLevelsClicked += CheatsWindow_UnlockAllLevelsClicked;
@@ -76,7 +76,7 @@ namespace Modules.States.Test
 
         protected override void Clear()
 		{
-            _cheatsWindow.BackClicked -= TestSDKWindow_BackClicked;
+            _cheatsWindow.BackClicked -= CheatsWindow_BackClicked;
             _cheatsWindow.Get100CoinsClicked -= CheatsWindow_Get100CoinsClicked;
             _cheatsWindow.ResetAllLevelsClicked -= CheatsWindow_ResetAllLevelsClicked;
             _cheatsWindow.UnlockAllLevelsClicked -= CheatsWindow_UnlockAllLevelsClicked;
@@ -102,7 +102,7 @@ namespace Modules.States.Test
         /// <summary>
         /// Back returns to the map, not the menu.
         /// </summary>
-        private void TestSDKWindow_BackClicked()
+        private void CheatsWindow_BackClicked()
         {
             _stateManager.Activate(_stateManager.MapState);
         }

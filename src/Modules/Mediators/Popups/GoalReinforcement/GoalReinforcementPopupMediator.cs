@@ -18,16 +18,15 @@ namespace Modules.Mediators.Popups.GoalReinforcement
       protected override void Activation()
       {
          _popupGoalReinforcement = _uiManager.GoalReinforcementPopup;
-         // The handler names say OutOfMoves, but they are bound to the goal reminder popup.
          // Deactivation must remove these same delegates.
-         _popupGoalReinforcement.Showing += OutOfMovesPopup_Showing;
-         _popupGoalReinforcement.Hiding += OutOfMovesPopup_Hiding;
+         _popupGoalReinforcement.Showing += GoalReinforcementPopup_Showing;
+         _popupGoalReinforcement.Hiding += GoalReinforcementPopup_Hiding;
       }
 
       protected override void Deactivation()
       {
-         _popupGoalReinforcement.Showing -= OutOfMovesPopup_Showing;
-         _popupGoalReinforcement.Hiding -= OutOfMovesPopup_Hiding;
+         _popupGoalReinforcement.Showing -= GoalReinforcementPopup_Showing;
+         _popupGoalReinforcement.Hiding -= GoalReinforcementPopup_Hiding;
          // Clearing the reference after unsubscribing means any later use before the next
          // Activation fails at once.
          _popupGoalReinforcement = null;
@@ -37,13 +36,13 @@ namespace Modules.Mediators.Popups.GoalReinforcement
 
       #region Private methods
 
-      private void OutOfMovesPopup_Showing()
+      private void GoalReinforcementPopup_Showing()
       {
          _soundManager.PlaySfx(AppSounds.WindowOpen);
          SetPopupTexts();
       }
 
-      private void OutOfMovesPopup_Hiding()
+      private void GoalReinforcementPopup_Hiding()
       {
          _soundManager.PlaySfx(AppSounds.WindowClose);
       }
