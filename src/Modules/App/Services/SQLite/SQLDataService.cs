@@ -30,10 +30,8 @@ namespace Modules.App.Services.SQLite
             }
            
             // open connection
-            var dbPath = filepath; 
-            
             // The false argument stores DateTime values as ticks rather than strings.
-            _connection = new SQLiteConnection(dbPath, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false);
+            _connection = new SQLiteConnection(filepath, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false);
         }
 
         public void CreateTable<T>(CreateFlags flag = CreateFlags.None)

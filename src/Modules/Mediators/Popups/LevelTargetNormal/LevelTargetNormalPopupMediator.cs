@@ -262,7 +262,7 @@ namespace Modules.Mediators.Popups.LevelTargetNormal
                     // component through PanelGoalElements.
                     GoalElementType goalElementType = targetType == TypeTarget.CLEAR_FLOOR
                         ? GoalElementType.ClearFloor
-                        : (GoalElementType)PanelGoalElements.GetGoalElementType(collectibleSettings.component);
+                        : PanelGoalElements.GetGoalElementType(collectibleSettings.component);
 
                     _popupLevelTargetNormal.AddGoalItem(goalElementType, needToCollected, collectibleSettings.complete);
                 }
