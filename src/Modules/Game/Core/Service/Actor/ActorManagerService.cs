@@ -1,4 +1,3 @@
-using Modules.Game.Core.Data.Types.Const.Entity;
 using System;
 using System.Collections.Generic;
 using Common.Tools.Collections.List;
@@ -6,6 +5,7 @@ using Common.Utils;
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Data.Objects.Entity.Api;
 using Modules.Game.Core.Data.Types.Const.Actor;
+using Modules.Game.Core.Data.Types.Const.Entity;
 using Modules.Game.Core.Service.Base;
 using Modules.Game.Core.View.Actor.Base;
 using Modules.Game.Core.View.Actor.Extensions;

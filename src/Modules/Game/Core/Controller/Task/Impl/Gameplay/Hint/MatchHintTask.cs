@@ -1,4 +1,3 @@
-using Modules.Game.Core.Data.Types.Const.Entity;
 using System.Collections.Generic;
 using m3core.v3.cmp;
 using Modules.Game.Core.Context;
@@ -7,6 +6,7 @@ using Modules.Game.Core.Controller.Task.Base.Types;
 using Modules.Game.Core.Controller.Visual.Base.Timeline;
 using Modules.Game.Core.Controller.Visual.Impl.Animations.Hint;
 using Modules.Game.Core.Controller.Visual.Impl.Effects.Hints;
+using Modules.Game.Core.Data.Types.Const.Entity;
 using Modules.Game.Core.Service.Heartbeat;
 using Modules.Game.Core.View.Actor.Base;
 using Modules.Game.Core.View.Actor.Views;
