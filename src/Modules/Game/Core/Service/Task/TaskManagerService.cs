@@ -63,7 +63,17 @@ namespace Modules.Game.Core.Service.Task
 
         public void StopAll(bool includePermanent = true)
         {
-            var tasks = this._taskRegistryModel.RegisteredTasks;
+            this.StopAll(this._taskRegistryModel.RegisteredTasks, includePermanent);
+
+            // Tasks started but not yet registered are stopped the same way before flushing, so only
+            // the ones kept running join the registry.
+            this.StopAll(this._taskRegistryModel.PendingAddTasks, includePermanent);
+
+            this.UpdatePendingTasks();
+        }
+
+        private void StopAll(BetterList<TaskBase> tasks, bool includePermanent)
+        {
             var taskItems = tasks.buffer;
 
             for (var i = 0; i < tasks.size; ++i)
@@ -76,23 +86,6 @@ namespace Modules.Game.Core.Service.Task
 
                 this.Stop(task);
             }
-
-            // Tasks started but not yet registered are stopped the same way before flushing, so only
-            // the ones kept running join the registry.
-            var pendingAddTasks = this._taskRegistryModel.PendingAddTasks;
-            var pendingAddTaskItems = pendingAddTasks.buffer;
-
-            for (var i = 0; i < pendingAddTasks.size; ++i)
-            {
-                var task = pendingAddTaskItems[i];
-
-                if (task.IsPermanent && !includePermanent)
-                    continue;
-
-                this.Stop(task);
-            }
-
-            this.UpdatePendingTasks();
         }
 
         public void Update()
