@@ -85,7 +85,7 @@ namespace Game.Tests.App
         }
 
         [Fact]
-        public void Achievements_ReportEvenNetTotals_Capped_TheBigScoreOnTheNextLevel_AndCountWhileSignedOut()
+        public void Achievements_ReportEvenNetTotals_Capped_TheBigScoreOnItsOwnLevel_AndCountWhileSignedOut()
         {
             PlayerPrefs.DeleteKey("game_launched_before");
             AppRun.Start();
@@ -101,9 +101,10 @@ namespace Game.Tests.App
 
             reported.Clear();
             achievements.SetScoreByLevel(150000);
-            Assert.Empty(reported);
-            achievements.SetScoreByLevel(10);
             Assert.Equal(new KeyValuePair<string, double>("ACHIEVEMENT_ID_4", 100), reported.Single());
+            reported.Clear();
+            achievements.SetScoreByLevel(10);
+            Assert.Empty(reported);
 
             reported.Clear();
             AppRun.Context.SocialGameService.SingOut();

@@ -118,12 +118,12 @@ namespace Modules.App.Services
         }
 
         /// <summary>
-        /// Reports 100 percent based on the score stored by the previous call, then stores the new
+        /// Reports 100 percent when this level's score reaches the threshold, then stores the
         /// score.
         /// </summary>
         public void SetScoreByLevel(int score)
         {
-            if (_sqProgress.numberScoreInALevel >= MaxScoreInALevel)
+            if (score >= MaxScoreInALevel)
             {
                 _socialGameService.ActivateAchievment(Achievement100000, 100);
             }
