@@ -1,6 +1,9 @@
 using System;
+using System.Linq;
 using m3core.v3.type;
 using Modules.App.Domain;
+using Modules.App.Services.Network.Response;
+using Modules.App.Services.SQLite.Wrap;
 using Xunit;
 
 namespace Game.Tests.App
@@ -10,6 +13,14 @@ namespace Game.Tests.App
     public class AppRulesTests
     {
         static Player FullPlayer() => new Player { AmountLives = Player.MaxLives, LastUnlockLevel = 1 };
+
+        // A level's seed types are taken in turn, the last one included.
+        [Fact]
+        public void SeedTypes_TakenInTurn_TheLastIncluded()
+        {
+            var complexity = new SqComplexity(new[] { 5, 6, 7 }.Select(t => new ResponseLevelComplexity { level_id = 4, seed_type = t }).ToArray());
+            Assert.Equal(new[] { 5, 6, 7, 5 }, new[] { 1, 2, 3, 4 }.Select(complexity.GetTypeSeed));
+        }
 
         [Fact]
         public void PowerUps_UsingOneTakesItsOwnBalance_NeverBelowZero()

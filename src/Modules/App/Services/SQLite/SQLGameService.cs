@@ -456,13 +456,12 @@ namespace Modules.App.Services.SQLite
             
             if( complexity == null )
             {
-                // Wraps the seed number into 1..count, e.g. with 3 seeds 4 gives 1 and 2 gives 2,
-                // but 3 gives 0 and is moved to 1, so the last seed is reachable only when count
-                // is 1.
+                // Wraps the seed number into 1..count, e.g. with 3 seeds 4 gives 1, 2 gives 2 and
+                // 3 gives 3.
                 numberSeed = numberSeed % countSeed;
                 if( numberSeed == 0 )
                 {
-                    numberSeed = 1;
+                    numberSeed = countSeed;
                 }
                 config.seedConfig = table.ElementAt( numberSeed - 1).deserialize();
                 return config;

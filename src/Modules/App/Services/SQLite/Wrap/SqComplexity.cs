@@ -36,12 +36,11 @@ namespace Modules.App.Services.SQLite.Wrap
         public int GetTypeSeed(int number)
         {
             var array = JsonConvert.DeserializeObject<int[]>( complexity );
-            // Same wrap as seed selection: with 4 types, 5 gives type index 0, and 4 also maps to
-            // index 0, so the last type is reached only when the array has length 1.
+            // Same wrap as seed selection: with 4 types, 5 gives the first type and 4 the last.
             number = number % array.Length;
             if ( number == 0 )
             {
-                number = 1;
+                number = array.Length;
             }
             return array[number - 1];
         }
