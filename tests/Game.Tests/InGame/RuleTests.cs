@@ -11,6 +11,7 @@ using Modules.Game.Core.Data.Objects.Core.Packet.Impl;
 using Modules.Game.Core.Data.Objects.Entity.Api;
 using Modules.Game.Core.Data.Types.Enum.Game;
 using Modules.Game.Core.Data.Types.Enum.Input;
+using Modules.Game.Core.Controller.Visual.Base.Timeline;
 using UnityEngine;
 using Xunit;
 
@@ -40,6 +41,8 @@ namespace Game.Tests.InGame
             Engine.Reset();
             var context = new GameContext();
             context.Initialize();
+            // One beat sets the heartbeat's clock to the engine's, which Reset restarted.
+            context.ServiceScope.HeartbeatService.Update();
             return context;
         }
 
@@ -124,6 +127,29 @@ namespace Game.Tests.InGame
             for (int i = 0; i < 15; i++) { Engine.Tick(); context.ServiceScope.HeartbeatService.Update(); }
             Assert.Equal(1, latePermanent.Runs);
             Assert.Equal(TaskState.Stopped, late.State);
+        }
+
+        // A timeline's delay counts once, from its start, for appended and inserted entries alike;
+        // a prepended animation moves the other entries later.
+        [Fact]
+        public void TimelineAddsItsDelayOnceAndPrependMovesTheOtherEntries()
+        {
+            var context = Context();
+            var heartbeat = context.ServiceScope.HeartbeatService;
+            AnimationTimeline OneSecond() { var t = new AnimationTimeline(context); t.InsertCallback(1f, _ => { }); return t; }
+            var timeline = new AnimationTimeline(context);
+            var fired = new List<float>();
+            timeline.InsertCallback(0f, _ => fired.Add(Time.time));
+            timeline.SetDelay(0.5f);
+            timeline.Append(OneSecond());
+            Assert.Equal(1.5f, timeline.TotalDuration(), 3);
+            timeline.Prepend(OneSecond());
+            Assert.Equal(2.5f, timeline.TotalDuration(), 3);
+
+            float start = Time.time;
+            timeline.Start();
+            for (int i = 0; i < 200 && fired.Count == 0; i++) { Engine.Tick(); heartbeat.Update(); timeline.Update(); }
+            Assert.InRange(fired[0] - start, 1.5f, 1.6f);
         }
 
         [Fact]

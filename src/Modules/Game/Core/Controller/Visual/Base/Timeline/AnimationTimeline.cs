@@ -52,8 +52,7 @@ namespace Modules.Game.Core.Controller.Visual.Base.Timeline
             // becomes 0.8 after prepending a 0.3 animation.
             for (i = 0, arrayEntries = _entries.buffer, arrayCount = _entries.size; i < arrayCount; i++)
             {
-                var entry = arrayEntries[i];
-                entry.AtTime += previousDuration;
+                arrayEntries[i].AtTime += previousDuration;
             }
 
             // The prepended animation always starts at time zero, so this returns 0.
@@ -80,9 +79,9 @@ namespace Modules.Game.Core.Controller.Visual.Base.Timeline
         {
             if (animation == null) return 0f;
 
-            // Appends after the timeline's own delay plus its current length, e.g. delay 0.2 and
-            // length 1.0 place the entry at 1.2.
-            var duration    = _delay + _duration;
+            // Appends after the timeline's current length, e.g. length 1.0 places the entry at 1.0;
+            // Start adds the delay.
+            var duration    = _duration;
             var animEntry   = CreateTimelineEntry(duration, animation, null);
 
             _entries.Add(animEntry);
@@ -95,7 +94,7 @@ namespace Modules.Game.Core.Controller.Visual.Base.Timeline
         {
             if (callback == null) return 0f;
 
-            var duration    = _delay + _duration;
+            var duration    = _duration;
             InsertCallback(duration, callback);
 
             return duration;
@@ -179,14 +178,15 @@ namespace Modules.Game.Core.Controller.Visual.Base.Timeline
             _pendingEntries.Sort();
             _triggeredEntries.Clear();
 
-            // Adds the delay to entry times for this run. These entry objects are shared with
-            // _entries, so each Start adds the delay again.
+            // Adds the delay to entry times for this run. The pending entries are copies, so
+            // _entries keep their times and each Start adds the delay once.
             if (_delay > 0f)
             {
                 for (i = 0, count = _pendingEntries.Count; i < count; i++)
                 {
                     var entry = _pendingEntries[i];
                     entry.AtTime += _delay;
+                    _pendingEntries[i] = entry;
                 }
             }
 
