@@ -183,6 +183,30 @@ namespace Game.Tests.Tools
             Assert.All(seeds, s => Assert.Equal(29, s.primaryField.Count));
         }
 
+        // A goal count field the designer clears counts as 0: a recipe item's, a grab item's and
+        // the floor's.
+        [Fact]
+        public void TargetCounts_AClearedFieldCountsAsZero()
+        {
+            Start().createLevel();
+            Tab("TargetTab").isOn = true;
+            var target = Find<TargetConstructor>();
+            target.toggleRecipe.isOn = true;
+            var item = target.components.Single();
+            item.changeNeedToCollect("5");
+            item.changeNeedToCollect("");
+            Assert.Equal(0, item.setting.needToCollected);
+            target.toggleRS.isOn = true;
+            var grab = target.grabComponents.Single();
+            grab.changeNeedToCollect("5");
+            grab.changeNeedToCollect("");
+            Assert.Equal(0, grab.setting.needToCollected);
+            target.toggleCF.isOn = true;
+            Type(target.numberFloor, "4");
+            Type(target.numberFloor, "");
+            Assert.Equal(0, target.target.findSetting(TypeTrSetting.FLOOR).needToCollected);
+        }
+
         // The editor's server buttons against the admin server stand-in, which holds the shipped
         // levels 1 to 15 as the host puts them there.
         [Fact]

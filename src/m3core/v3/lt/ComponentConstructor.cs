@@ -62,8 +62,10 @@ namespace m3core.v3.lt
 		{
 			if (this.isCanChange)
 			{
-				// Throws FormatException on empty or non-numeric input.
-				this.setting.needToCollected = int.Parse(value);
+				// Empty or non-numeric input counts as 0.
+				int count;
+				int.TryParse(value, out count);
+				this.setting.needToCollected = count;
 			}
 		}
 

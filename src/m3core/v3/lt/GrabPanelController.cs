@@ -79,7 +79,12 @@ namespace m3core.v3.lt
         public void changeNeedToCollect (string value)
         {
             if (isCanChange)
-                setting.needToCollected = int.Parse(value);
+            {
+                // Empty or non-numeric input counts as 0.
+                int count;
+                int.TryParse(value, out count);
+                setting.needToCollected = count;
+            }
 
         }
 

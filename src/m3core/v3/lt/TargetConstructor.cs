@@ -263,9 +263,8 @@ namespace m3core.v3.lt {
 
         // clear floor /// 
         public void changeNumberFloor(string value) { 
-            // Skipped during self-updates; unlike parseInt, an empty field makes int.Parse throw
-            // here.
-            if(isCanChangeTargetType) target.findSetting(TypeTrSetting.FLOOR).needToCollected = int.Parse(value);
+            // Skipped during self-updates.
+            if(isCanChangeTargetType) target.findSetting(TypeTrSetting.FLOOR).needToCollected = parseInt(value);
         }
 
 
@@ -585,7 +584,7 @@ namespace m3core.v3.lt {
                 if(isCanChangeTargetType) {
                     TrSetting tr = target.findSetting(TypeTrSetting.ELEMENT);
                     if (tr != null) {
-                       tr.needToCollected = int.Parse(value);
+                       tr.needToCollected = parseInt(value);
                     }
                 }
             }
