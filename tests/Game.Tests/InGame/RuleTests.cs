@@ -6,12 +6,12 @@ using m3core.v3.type;
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Controller.Task.Base;
 using Modules.Game.Core.Controller.Task.Base.Types;
+using Modules.Game.Core.Controller.Visual.Base.Timeline;
 using Modules.Game.Core.Data.Objects.Core.Packet.Base;
 using Modules.Game.Core.Data.Objects.Core.Packet.Impl;
 using Modules.Game.Core.Data.Objects.Entity.Api;
 using Modules.Game.Core.Data.Types.Enum.Game;
 using Modules.Game.Core.Data.Types.Enum.Input;
-using Modules.Game.Core.Controller.Visual.Base.Timeline;
 using UnityEngine;
 using Xunit;
 
